@@ -1,0 +1,16 @@
+namespace VMT
+{
+    public partial class CloseProject
+    {
+        protected global::System.Web.UI.ScriptManager ScriptManager1;
+        protected global::System.Web.UI.UpdatePanel UpdatePanel2;
+        protected global::System.Web.UI.WebControls.DropDownList ddlBUnit;
+        protected global::System.Web.UI.WebControls.DropDownList ddlYear;
+        protected global::System.Web.UI.WebControls.DropDownList ddlEventCode;
+        protected global::System.Web.UI.WebControls.Button btnGo;
+        protected global::System.Web.UI.WebControls.HiddenField hdn_role;
+        protected global::System.Web.UI.WebControls.GridView gdvCloseProject;
+        protected global::System.Web.UI.WebControls.Button btnSubmit;
+        protected global::System.Web.UI.WebControls.Button btnExportExcel;
+    }
+}

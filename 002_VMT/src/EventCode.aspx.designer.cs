@@ -1,0 +1,29 @@
+namespace VMT
+{
+    public partial class EventCode
+    {
+        protected global::System.Web.UI.ScriptManager ScriptManager1;
+
+        protected global::System.Web.UI.UpdatePanel UpdatePanel2;
+
+        protected global::System.Web.UI.WebControls.HiddenField hdn_keyid;
+
+        protected global::System.Web.UI.WebControls.Button btn_create;
+
+        protected global::System.Web.UI.WebControls.DropDownList ddl_BUnit;
+
+        protected global::System.Web.UI.WebControls.DropDownList ddl_District;
+
+        protected global::System.Web.UI.WebControls.TextBox txt_EventCode;
+
+        protected global::System.Web.UI.WebControls.TextBox txt_ProjectTrimDate;
+
+        protected global::System.Web.UI.WebControls.Button btn_add;
+
+        protected global::System.Web.UI.WebControls.Button btn_delete;
+
+        protected global::System.Web.UI.WebControls.Button btn_reset;
+
+        protected global::System.Web.UI.WebControls.GridView gdv_EventCode;
+    }
+}

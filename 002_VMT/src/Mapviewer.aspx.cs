@@ -1,0 +1,18 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+namespace VMT
+{
+    public partial class MapViewer : System.Web.UI.Page
+    {
+        /// <summary>
+        /// This page does no server-side work on load.
+        /// </summary>
+        protected void Page_Load(object sender, EventArgs e)
+        {
+
+        }
+    }
+}

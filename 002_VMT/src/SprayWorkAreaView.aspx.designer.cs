@@ -1,0 +1,16 @@
+namespace VMT
+{
+    public partial class SprayWorkAreaView
+    {
+        protected global::System.Web.UI.ScriptManager ScriptManager1;
+        protected global::System.Web.UI.UpdatePanel UpdatePanel2;
+        protected global::System.Web.UI.UpdateProgress UpdateProgress1;
+        protected global::System.Web.UI.WebControls.DropDownList ddlBUnit;
+        protected global::System.Web.UI.WebControls.DropDownList ddlYear;
+        protected global::System.Web.UI.WebControls.DropDownList ddlBidStatus;
+        protected global::System.Web.UI.WebControls.DropDownList ddlEventCode;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl griddiv;
+        protected global::System.Web.UI.WebControls.GridView gdvWorkArea;
+        protected global::System.Web.UI.WebControls.Button btnExportExcel;
+    }
+}
