@@ -5,7 +5,7 @@ using System.Web.UI.WebControls;
 using System.Data;
 using System.Data.OleDb;
 using System.Collections.Generic;
-using VMT.DataAccess;
+using DataAccess;
 using System.Web.Security;
 using System.Web.UI.HtmlControls;
 using System.Net.Mail;

@@ -1,4 +1,4 @@
-using VMT.DataAccess;
+using DataAccess;
 using System;
 using System.Web;
 using System.Web.UI;

@@ -4,7 +4,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data.OleDb;
 using System.Collections.Generic;
-using VMT.DataAccess;
+using DataAccess;
 
 namespace VMT
 {

@@ -1,4 +1,3 @@
-using Business;
 using DataAccess;
 using System;
 using System.Collections.Generic;

@@ -11,7 +11,7 @@ using System.Data.OleDb;
 using OfficeOpenXml;
 using OfficeOpenXml.Drawing;
 using System.Drawing.Imaging;
-using VMT.DataAccess;
+using DataAccess;
 
 namespace VMT
 {
