@@ -131,6 +131,16 @@ CREATE TABLE WORK_AREA (
     LAST_UPDATED_DATE DATETIME
 );
 
+-- An employee assigned to inspect an event code of a business unit.
+CREATE TABLE EVENT_CODE_INSPECTOR (
+    BUSINESS_UNIT_ID INT NOT NULL REFERENCES BUSINESS_UNIT (BUSINESS_UNIT_ID),
+    EVENT_CODE_ID INT NOT NULL REFERENCES EVENT_CODE (EVENT_CODE_ID),
+    EMPLOYEE_ID INT NOT NULL REFERENCES EMPLOYEE (EMPLOYEE_ID),
+    LAST_UPDATED_USER_ID VARCHAR(100),
+    LAST_UPDATED_DATE DATETIME,
+    PRIMARY KEY (BUSINESS_UNIT_ID, EVENT_CODE_ID, EMPLOYEE_ID)
+);
+
 CREATE TABLE RATE_TYPE (
     RATE_TYPE_ID INT AUTO_INCREMENT PRIMARY KEY,
     RATE_TYPE_NAME VARCHAR(50) NOT NULL UNIQUE,
@@ -245,6 +255,11 @@ BEGIN
     END IF;
 END //
 
+DELIMITER ;
+
+-- Each part below holds the tables and procedures of its pages; procedures stand between
+-- DELIMITER // and DELIMITER ;.
+
 -- ==== Reference data pages ====
 
 -- (end of reference data pages)
@@ -255,14 +270,24 @@ END //
 -- (end of rate pages)
 
 
--- ==== Trim project pages ====
+-- ==== Trim project pages: mapping, cycles, close, report, inspectors ====
 
--- (end of trim project pages)
+-- (end of trim project pages: mapping, cycles, close, report, inspectors)
 
 
--- ==== Spray pages ====
+-- ==== Trim project pages: inspection, issue and tree-removal views, work notes ====
 
--- (end of spray pages)
+-- (end of trim project pages: views and work notes)
+
+
+-- ==== Spray pages: cycles, event codes, contractor, inspection, close ====
+
+-- (end of spray pages: cycles, event codes, contractor, inspection, close)
+
+
+-- ==== Spray pages: re-treatment, status view, bids ====
+
+-- (end of spray pages: re-treatment, status view, bids)
 
 
 -- ==== Flight pages ====
@@ -273,5 +298,3 @@ END //
 -- ==== Map pages ====
 
 -- (end of map pages)
-
-DELIMITER ;
