@@ -112,8 +112,14 @@ namespace VMT
                     {
                         // A button (a sort link in the header) renders only inside the page's
                         // Render, so its caption is taken as it is.
-                        if (control is IButtonControl) writer.Write(((IButtonControl)control).Text);
-                        else control.RenderControl(new HtmlTextWriter(writer));
+                        if (control is IButtonControl)
+                        {
+                            writer.Write(((IButtonControl)control).Text);
+                        }
+                        else
+                        {
+                            control.RenderControl(new HtmlTextWriter(writer));
+                        }
                     }
                     text = Regex.Replace(writer.ToString(), "<[^>]*>", " ");
                 }
