@@ -43,6 +43,7 @@ namespace VMT
                 // The default business unit is applied only after binding, since SelectedValue
                 // must match an item already in the list.
                 this.ddlBunit.SelectedValue = Properties.Settings.Default.SELECTED_BUNIT;
+                this.BindYear(); // the years follow the default unit, not the first one listed
             }
         }
 

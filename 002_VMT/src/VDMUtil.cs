@@ -110,6 +110,9 @@ namespace VMT
                 {
                     foreach (Control control in cell.Controls)
                     {
+                        // A button or link (a header's sort link) gives its caption: rendering it
+                        // outside the page's Render fails event validation.
+                        if (control is IButtonControl) { writer.Write(((IButtonControl)control).Text); continue; }
                         control.RenderControl(new HtmlTextWriter(writer));
                     }
                     text = Regex.Replace(writer.ToString(), "<[^>]*>", " ");

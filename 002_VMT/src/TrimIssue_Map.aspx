@@ -1,0 +1,13 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="TrimIssue_Map.aspx.cs" Inherits="VMT.TrimIssue_Map" %>
+<!DOCTYPE html>
+<html>
+<head><title>Trim Issue</title></head>
+<body>
+    <form id="form1" runat="server">
+        <asp:ScriptManager ID="ScriptManager1" runat="server" />
+        <div><span id="lblWa" runat="server">Work Area:</span> <span id="lblWaValue" runat="server"><%= hdnEventCode.Value %> <%= hdnWworkArea.Value %></span></div>
+        <asp:HiddenField ID="hdnEventCode" runat="server" />
+        <asp:HiddenField ID="hdnWworkArea" runat="server" />
+    </form>
+</body>
+</html>
