@@ -110,6 +110,13 @@ namespace VMT
                 {
                     foreach (Control control in cell.Controls)
                     {
+                        // A button (a header's sort link) registers for event validation when it
+                        // renders, which only the page's own rendering may do: take its text.
+                        if (control is IButtonControl)
+                        {
+                            writer.Write(" " + ((IButtonControl)control).Text + " ");
+                            continue;
+                        }
                         control.RenderControl(new HtmlTextWriter(writer));
                     }
                     text = Regex.Replace(writer.ToString(), "<[^>]*>", " ");

@@ -32,6 +32,9 @@ namespace VMT
 
             if (!this.Page.IsPostBack)
             {
+                userRole = UserRole.CallNewUserRoleWebService(m_SP_UR_GET_USER_ACCESS, pageName, HttpContext.Current.User.Identity.Name.ToUpper());
+                if (userRole == "0")
+                    HttpContext.Current.Response.Redirect("Default.aspx");
                 this.BindBusinessUnit();
             }
         }
@@ -140,7 +143,7 @@ namespace VMT
                 headerList.Add("Event Code", ddlEventCode.SelectedItem.Text);
                 headerList.Add("Work Area", ddlWorkArea.SelectedItem.Text);
                 List<int> numbericFormatColoumnIndexList = new List<int> { 3 };
-                VDMUtil.ExportGridToExcel(this.gdvBidProcess, "Work Notess", "Work Notes", headerList, numbericFormatColoumnIndexList);
+                VDMUtil.ExportGridToExcel(this.gdvBidProcess, "Work Notes", "Work Notes", headerList, numbericFormatColoumnIndexList);
             }
             catch
             {
@@ -255,7 +258,7 @@ namespace VMT
                     {
                         ImageButton button = control as ImageButton;
                         if (button != null && button.CommandName == "Delete")
-                            button.OnClientClick = "if (!confirm('Are you sure you want to delete this Note?')) return;";
+                            button.OnClientClick = "if (!confirm('Are you sure you want to delete this Note?')) return false;";
                     }
                 }
             }
