@@ -146,6 +146,7 @@ namespace VMT
 
         protected void ddlEventCode_SelectedIndexChanged(object sender, EventArgs e)
         {
+            EventCode = Convert.ToInt32(ddlEventCode.SelectedValue);
             BindWorkAreaAll();
         }
 
