@@ -181,6 +181,16 @@ namespace VMT.Tests
             Assert.DoesNotContain(">Accrual Prefill A</option>", page.Html);
         }
 
+        // The end of the total amount box whose value is asserted.
+        private const string TotalAmount = "\" name=\"ctl00$cphMainContentPlaceHolder$txtTotBillAmt\"";
+
+        // Assignment History, opened on the tag's work area A.
+        private WebPage History(string tag)
+        {
+            WebPage page = WebPage.Get(site, "editor", "DraviRiaCompanyHistory.aspx").Choose("ddlBUnit", tag).Event("ddlBUnit");
+            return page.Choose("ddlWorkArea", tag + " A").Event("ddlWorkArea");
+        }
+
         [Fact]
         public void ShowsRateHistoryAndTotalsTheNewRates()
         {
@@ -188,20 +198,19 @@ namespace VMT.Tests
             Rate("History", "A", 1, 100m, 60);
             Rate("History", "A", 2, 50m, 40);
             site.Sql("INSERT INTO VAC_YR_END_ACCRUAL (YEAR_ID, WORK_AREA_ID, MILEAGE, BILLABLE, NON_BILLABLE, URBAN_AMT) SELECT @p1, WORK_AREA_ID, 10, 7, 2, 550 FROM WORK_AREA WHERE WORK_AREA_DESC = @p0", "History A", year);
-            WebPage page = WebPage.Get(site, "editor", "DraviRiaCompanyHistory.aspx").Choose("ddlBUnit", "History").Event("ddlBUnit");
-            page = page.Choose("ddlWorkArea", "History A").Event("ddlWorkArea");
+            WebPage page = History("History");
 
             Assert.Contains("<td>Urban</td><td>Per Mile</td><td>100.00</td><td>60</td>", page.Html);
             Assert.Contains("lblSkipped\">1.00<", page.Html);
             Assert.Contains("lblTotBillAmt\">550.00<", page.Html);
             Assert.Matches("lblTotalRatio[^>]*>100<", page.Html);
-            Assert.Contains("value=\"560.00\" name=\"ctl00$cphMainContentPlaceHolder$txtTotBillAmt\"", page.Html);
+            Assert.Contains("value=\"560.00" + TotalAmount, page.Html);
 
             page = ClickImage(page, "btnshowhide");
             Assert.DoesNotContain(">Flat</option>", page.Html);
             page = page.Choose("ddlRateTypes", "Climbing").Event("ddlRateTypes").Set("txtRateamount", "200").Set("txtRatio", "10").Click("btnAddRates");
             Assert.Matches("lblTotalRatio[^>]*>110<", page.Html);
-            Assert.Contains("value=\"700.00\" name=\"ctl00$cphMainContentPlaceHolder$txtTotBillAmt\"", page.Html);
+            Assert.Contains("value=\"700.00" + TotalAmount, page.Html);
 
             page = page.Event("gdvRateNew", "Delete$1");
             Assert.Matches("lblTotalRatio[^>]*>70<", page.Html);
@@ -213,17 +222,15 @@ namespace VMT.Tests
         {
             Setup("History Edit", "T");
             Rate("History Edit", "A", 1, 30m, 100);
-            WebPage page = WebPage.Get(site, "editor", "DraviRiaCompanyHistory.aspx").Choose("ddlBUnit", "History Edit").Event("ddlBUnit");
-            page = page.Choose("ddlWorkArea", "History Edit A").Event("ddlWorkArea");
-            page = page.Set("txtBillable", "10").Event("txtBillable");
-            Assert.Contains("value=\"300.00\" name=\"ctl00$cphMainContentPlaceHolder$txtTotBillAmt\"", page.Html);
+            WebPage page = History("History Edit").Set("txtBillable", "10").Event("txtBillable");
+            Assert.Contains("value=\"300.00" + TotalAmount, page.Html);
 
             page = page.Set("gdvRateNew$ctl02$txtRateRatio", "50").Event("gdvRateNew$ctl02$txtRateRatio");
             Assert.Matches("lblTotalRatio[^>]*>50<", page.Html);
-            Assert.Contains("value=\"150.00\" name=\"ctl00$cphMainContentPlaceHolder$txtTotBillAmt\"", page.Html);
+            Assert.Contains("value=\"150.00" + TotalAmount, page.Html);
 
             page = page.Set("gdvRateNew$ctl02$txtRateTypeAmount", "40").Event("gdvRateNew$ctl02$txtRateTypeAmount");
-            Assert.Contains("value=\"200.00\" name=\"ctl00$cphMainContentPlaceHolder$txtTotBillAmt\"", page.Html);
+            Assert.Contains("value=\"200.00" + TotalAmount, page.Html);
         }
     }
 }
