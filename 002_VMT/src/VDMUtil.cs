@@ -34,7 +34,7 @@ namespace VMT
         /// <summary>
         /// Sends the grid as an .xlsx download: the title, then one line for each of the page's
         /// selections, then the grid's header and rows without the columns listed in
-        /// columnsToLeaveOut (null leaves none out).
+        /// columnsToLeaveOut (null leaves none out) and those whose cells the page hides.
         /// </summary>
         public static void ExportGridToExcel(GridView grid, string title, string fileName, Dictionary<string, string> headerItems, List<int> columnsToLeaveOut)
         {
@@ -59,7 +59,7 @@ namespace VMT
                 List<int> columns = new List<int>();
                 for (int i = 0; i < grid.Columns.Count || (grid.HeaderRow != null && i < grid.HeaderRow.Cells.Count); i++)
                 {
-                    bool visible = i >= grid.Columns.Count || grid.Columns[i].Visible;
+                    bool visible = (i >= grid.Columns.Count || grid.Columns[i].Visible) && (grid.HeaderRow == null || i >= grid.HeaderRow.Cells.Count || grid.HeaderRow.Cells[i].Visible);
                     if (visible && (columnsToLeaveOut == null || !columnsToLeaveOut.Contains(i)))
                     {
                         columns.Add(i);
