@@ -1,4 +1,4 @@
-<%@ Page Title="Project/Event Invoice Status" Language="C#" MasterPageFile="~/Site1.Master" AutoEventWireup="true" EnableEventValidation="false" CodeBehind="CloseProject.aspx.cs" Inherits="VMT.CloseProject" %>
+<%@ Page Title="Project/Event Invoice Status" Language="C#" MasterPageFile="~/Site1.Master" AutoEventWireup="true" CodeBehind="CloseProject.aspx.cs" Inherits="VMT.CloseProject" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="cphPageTitleContentPlaceHolder" runat="server">Project/Event Invoice Status</asp:Content>
 <asp:Content ID="Content2" ContentPlaceHolderID="cphMainContentPlaceHolder" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />

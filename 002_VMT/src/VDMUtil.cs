@@ -110,11 +110,15 @@ namespace VMT
                 {
                     foreach (Control control in cell.Controls)
                     {
-                        // A button (a sort link in the header) renders only inside the page's
-                        // Render, so its caption is taken as it is.
+                        // A button (a sort link in the header) or a checkbox renders only inside
+                        // the page's Render, so its caption is taken as it is.
                         if (control is IButtonControl)
                         {
                             writer.Write(((IButtonControl)control).Text);
+                        }
+                        else if (control is CheckBox)
+                        {
+                            writer.Write(((CheckBox)control).Text);
                         }
                         else
                         {
