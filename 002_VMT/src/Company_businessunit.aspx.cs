@@ -70,7 +70,7 @@ namespace VMT
                 {
                     if (ddl_company.SelectedIndex == -1)
                     {
-                        ScriptManager.RegisterStartupScript(this, GetType(), "alert", "alert('Choose Employee!')", true);
+                        ScriptManager.RegisterStartupScript(this, GetType(), "alert", "alert('Choose Company!')", true);
                         ddl_company.Focus();
                         return;
                     }

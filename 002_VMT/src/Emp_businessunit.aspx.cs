@@ -108,7 +108,7 @@ namespace VMT
             }
             else if (check == -1)
             {
-                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('Company name already exists')", true);
+                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('Employee already exists')", true);
             }
         }
 

@@ -138,7 +138,7 @@ namespace VMT
                     }
                     else if (RetValue == -1)
                     {
-                        ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('District already exists')", true);
+                        ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Issue Sub-type already exists')", true);
 
                     }
                 }
@@ -161,7 +161,7 @@ namespace VMT
             GridViewRow row1 = gdv_list.Rows[e.NewSelectedIndex];
             hdn_keyid.Value = row1.Cells[4].Text;
             ddlIssueTypeId.SelectedValue = row1.Cells[1].Text;
-            txtSubType.Text = row1.Cells[3].Text;
+            txtSubType.Text = HttpUtility.HtmlDecode(row1.Cells[3].Text);
             
             ddlIssueTypeId.Enabled= false;
             btn_add.Text = "Update";
