@@ -1,4 +1,4 @@
-<%@ Page Title="Close Spray Project/Event" Language="C#" MasterPageFile="~/Site1.Master" AutoEventWireup="true" EnableEventValidation="false" CodeBehind="SprayClose.aspx.cs" Inherits="VMT.SprayCloseProject" %>
+<%@ Page Title="Close Spray Project/Event" Language="C#" MasterPageFile="~/Site1.Master" AutoEventWireup="true" CodeBehind="SprayClose.aspx.cs" Inherits="VMT.SprayCloseProject" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="cphPageTitleContentPlaceHolder" runat="server">Close Spray Project/Event</asp:Content>
 <asp:Content ID="Content2" ContentPlaceHolderID="cphMainContentPlaceHolder" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />

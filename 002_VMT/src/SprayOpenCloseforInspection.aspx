@@ -1,4 +1,4 @@
-<%@ Page Title="Spray Project/Event Inspection" Language="C#" MasterPageFile="~/Site1.Master" AutoEventWireup="true" EnableEventValidation="false" CodeBehind="SprayOpenCloseforInspection.aspx.cs" Inherits="VMT.SprayOpenCloseforInspection" %>
+<%@ Page Title="Spray Project/Event Inspection" Language="C#" MasterPageFile="~/Site1.Master" AutoEventWireup="true" CodeBehind="SprayOpenCloseforInspection.aspx.cs" Inherits="VMT.SprayOpenCloseforInspection" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="cphPageTitleContentPlaceHolder" runat="server">Spray Project/Event Inspection</asp:Content>
 <asp:Content ID="Content2" ContentPlaceHolderID="cphMainContentPlaceHolder" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />

@@ -1,4 +1,4 @@
-<%@ Page Title="Open Work for Spray Contractor" Language="C#" MasterPageFile="~/Site1.Master" AutoEventWireup="true" EnableEventValidation="false" CodeBehind="SprayOpenForContractor1.aspx.cs" Inherits="VMT.SprayOpenForContractor1" %>
+<%@ Page Title="Open Work for Spray Contractor" Language="C#" MasterPageFile="~/Site1.Master" AutoEventWireup="true" CodeBehind="SprayOpenForContractor1.aspx.cs" Inherits="VMT.SprayOpenForContractor1" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="cphPageTitleContentPlaceHolder" runat="server">Open Work for Spray Contractor</asp:Content>
 <asp:Content ID="Content2" ContentPlaceHolderID="cphMainContentPlaceHolder" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
