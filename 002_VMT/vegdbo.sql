@@ -106,7 +106,7 @@ CREATE TABLE EVENT_CODE (
     MIDPOINT_LONG DECIMAL(9, 6),
     LAST_UPDATED_USER_ID VARCHAR(100),
     LAST_UPDATED_DATE DATETIME
-);
+) AUTO_INCREMENT = 2; -- SPRAY_EC_WA reads a saved id where "1" means "already exists"
 
 -- A work area (section) of an event code: its contractor, status, cycle and year. The year of a
 -- work area is WORK_YEAR; an event code belongs to the years of its work areas.
@@ -1726,10 +1726,6 @@ DELIMITER ;
 -- SYSTEM_ASSIGNED_YEAR (= CYCLE_YEAR), its target year TRIM_YEAR_TARGET (= WORK_YEAR) and the next
 -- one FUTURE_TRIM_YR_TGT.
 
--- SPRAY_EC_WA reads a saved event code's id from the result, where "1" means "already exists";
--- so no event code takes the id 1.
-ALTER TABLE EVENT_CODE AUTO_INCREMENT = 2;
-
 -- A spray work area's cycle and years as they were before each move (SprayCycle).
 CREATE TABLE SPRAY_MOVE_CYCLE (
     SPRAY_MOVE_CYCLE_ID INT AUTO_INCREMENT PRIMARY KEY,
@@ -1759,15 +1755,7 @@ CREATE TABLE SPRAY_EVENT_CODE_COMMENT (
 
 DELIMITER //
 
--- Change reasons, after a placeholder (0); Trim Cycle Management lists them too.
-CREATE PROCEDURE IF NOT EXISTS SP_VDM_SELECT_CHANGE_REASON()
-BEGIN
-    SELECT ID, NAME FROM (
-        SELECT 0 AS ID, '-Select-' AS NAME, 0 AS S
-        UNION ALL
-        SELECT CHANGE_REASON_ID, CHANGE_DESCRIPTION, 1 FROM CHANGE_REASON) R
-    ORDER BY S, NAME;
-END //
+-- SP_VDM_SELECT_CHANGE_REASON (SprayCycle's change reasons) is among the trim project pages'.
 
 -- ---- Spray Cycle Management (SprayCycle.aspx) ----
 
