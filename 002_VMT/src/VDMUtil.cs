@@ -97,25 +97,36 @@ namespace VMT
         }
 
         /// <summary>
-        /// The text a cell shows: its own text, or else what its controls render (a label, a link,
-        /// a checkbox's caption), without the markup. Rendering a control needs the page's
-        /// VerifyRenderingInServerForm override.
+        /// The text a cell shows: its own text, or else the text of its visible controls (a label,
+        /// a link, a checkbox's caption), without the markup.
         /// </summary>
         private static string CellText(TableCell cell)
         {
             string text = cell.Text;
             if (cell.Controls.Count > 0)
             {
-                using (StringWriter writer = new StringWriter())
-                {
-                    foreach (Control control in cell.Controls)
-                    {
-                        control.RenderControl(new HtmlTextWriter(writer));
-                    }
-                    text = Regex.Replace(writer.ToString(), "<[^>]*>", " ");
-                }
+                text = Regex.Replace(ControlText(cell), "<[^>]*>", " ");
             }
             return HttpUtility.HtmlDecode(Regex.Replace(text, "\\s+", " ")).Trim();
+        }
+
+        /// <summary>
+        /// Read from the controls, not rendered: a postback control (a sort link, a LinkButton, an
+        /// AutoPostBack checkbox) throws when it renders outside the page's Render.
+        /// </summary>
+        private static string ControlText(Control control)
+        {
+            if (!control.Visible || control is HiddenField) return " ";
+            if (control is ITextControl) return ((ITextControl)control).Text;
+            if (control is IButtonControl) return ((IButtonControl)control).Text;
+            if (control is CheckBox) return ((CheckBox)control).Text;
+            if (control is HyperLink) return ((HyperLink)control).Text;
+            string text = " ";
+            foreach (Control child in control.Controls)
+            {
+                text += ControlText(child) + " ";
+            }
+            return text;
         }
     }
 }
