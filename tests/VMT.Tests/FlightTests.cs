@@ -1,9 +1,7 @@
 using System;
-using System.IO;
+using System.Collections.Generic;
 using System.Linq;
-using System.Net;
 using System.Text.RegularExpressions;
-using OfficeOpenXml;
 using Xunit;
 
 namespace VMT.Tests
@@ -231,14 +229,9 @@ namespace VMT.Tests
             page = page.Event("gdvWorkArea", "Sort$WORK_AREA_DESC");
             Assert.True(page.Html.IndexOf("FLT Area C") < page.Html.IndexOf("FLT Area B"));
 
-            page = page.Click("btnExportExcel");
-            Assert.Equal("application/vnd.openxmlformats-officedocument.spreadsheetml.sheet", page.ContentType);
-            using (ExcelPackage package = new ExcelPackage(new MemoryStream(page.Body)))
-            {
-                string[] cells = package.Workbook.Worksheets[1].Cells.Select(c => c.Text).ToArray();
-                Assert.Contains("FLT Unit", cells);
-                Assert.Contains("FLT Area A", cells);
-            }
+            List<string> cells = page.Click("btnExportExcel").SheetTexts;
+            Assert.Contains("FLT Unit", cells);
+            Assert.Contains("FLT Area A", cells);
         }
     }
 }

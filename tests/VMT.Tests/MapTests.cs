@@ -1,9 +1,6 @@
 using System;
-using System.IO;
-using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
-using OfficeOpenXml;
 using Xunit;
 
 namespace VMT.Tests
@@ -89,13 +86,9 @@ namespace VMT.Tests
         {
             WebPage page = PrintingPage("MapTests Export").Choose("ddlOption", "Work Area").Event("ddlOption").Click("btnExportExcel");
 
-            Assert.Equal("application/vnd.openxmlformats-officedocument.spreadsheetml.sheet", page.ContentType);
-            using (ExcelPackage package = new ExcelPackage(new MemoryStream(page.Body)))
-            {
-                string cells = string.Join("|", package.Workbook.Worksheets[1].Cells.Select(c => c.Text));
-                Assert.Contains("Business Unit|MapTests Export", cells);
-                Assert.Contains("MapTests Export WA Short", cells);
-            }
+            string cells = string.Join("|", page.SheetTexts);
+            Assert.Contains("Business Unit|MapTests Export", cells);
+            Assert.Contains("MapTests Export WA Short", cells);
         }
 
         [Fact]

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Net;
-using OfficeOpenXml;
 using Xunit;
 
 namespace VMT.Tests
@@ -39,11 +37,11 @@ namespace VMT.Tests
 
             WebPage page = Open("editor", "Retreatment.aspx", bu).Choose("ddlEventCode", "RT1" + tag).Event("ddlEventCode");
             Assert.Contains("A" + tag + ", B" + tag, page.Html);
-            page = page.Set(Row(page, "gdvOpenRetreatment", "RT1" + tag) + "$cbSelect", "on").Click("btnSave");
+            page = page.Set(page.InRow("gdvOpenRetreatment", "RT1" + tag, "cbSelect"), "on").Click("btnSave");
 
             Assert.Contains("Update successful", page.Alerts);
             Assert.Equal(new[] { 9, 9, 6, 8 }, Statuses(a, b, open, c));
-            Assert.Contains("RT1" + tag, Excel(page.Click("btnExportExcel")));
+            Assert.Contains("RT1" + tag, page.Click("btnExportExcel").SheetTexts);
 
             WebPage viewer = Open("viewer", "Retreatment.aspx", bu);
             Assert.Contains("RT1" + tag, viewer.Html);
@@ -60,11 +58,11 @@ namespace VMT.Tests
             Bid(bu, "Lock", bid);
 
             WebPage page = Open("editor", "SprOpenforContRetreat.aspx", bu).Choose("ddlEventCode", "OC1" + tag).Event("ddlEventCode");
-            page = page.Set(Row(page, "gdvOpenContretreat", "B" + tag) + "$cbSelect", "on").Click("btnSave");
+            page = page.Set(page.InRow("gdvOpenContretreat", "B" + tag, "cbSelect"), "on").Click("btnSave");
 
             Assert.Contains("Update successful", page.Alerts);
             Assert.Equal(new[] { 9, 10 }, Statuses(a, b));
-            Assert.Contains("Re-treatment Open for Contractor", Excel(page.Click("btnExportExcel")));
+            Assert.Contains("Re-treatment Open for Contractor", page.Click("btnExportExcel").SheetTexts);
             page = page.Choose("ddlEventCode", "OC2" + tag).Event("ddlEventCode");
             Assert.Matches("cbSelect[^>]*disabled", page.Html);
         }
@@ -79,20 +77,20 @@ namespace VMT.Tests
 
             WebPage page = Open("editor", "SprayRetreatment.aspx", bu).Choose("ddlEventCode", "RI1" + tag).Event("ddlEventCode");
             Assert.Contains("RE-TREAT INSP OPEN", page.Html);
-            page = page.Set(Row(page, "gdvOpenContractor", "RI1" + tag) + "$cbSelect", "on").Click("btnSave");
+            page = page.Set(page.InRow("gdvOpenContractor", "RI1" + tag, "cbSelect"), "on").Click("btnSave");
             Assert.Contains("Update successful", page.Alerts);
             Assert.Equal(new[] { 11 }, Statuses(a));
 
             page = page.Set("Inspection", "rbt_close").Event("rbt_close").Choose("ddlBUnit", bu).Event("ddlBUnit").Choose("ddlEventCode", "RI1" + tag).Event("ddlEventCode");
-            page = page.Set(Row(page, "gdvOpenContractor", "RI1" + tag) + "$cbSelect", "on").Click("btnSave");
+            page = page.Set(page.InRow("gdvOpenContractor", "RI1" + tag, "cbSelect"), "on").Click("btnSave");
             Assert.Contains("Spray punches not yet resolved for Event RI1" + tag + ". Please close them before closing inspection.", page.Alerts);
             Assert.Equal(new[] { 11 }, Statuses(a));
 
             site.Sql("UPDATE SPRAY_PUNCH SET RESOLVED = 'Y' WHERE PUNCH_ID = @p0", punch);
-            page = page.Set(Row(page, "gdvOpenContractor", "RI1" + tag) + "$cbSelect", "on").Click("btnSave");
+            page = page.Set(page.InRow("gdvOpenContractor", "RI1" + tag, "cbSelect"), "on").Click("btnSave");
             Assert.Contains("Update successful", page.Alerts);
             Assert.Equal(new[] { 12 }, Statuses(a));
-            Assert.Contains("Re-treatment Inspection Closed", Excel(page.Click("btnExportExcel")));
+            Assert.Contains("Re-treatment Inspection Closed", page.Click("btnExportExcel").SheetTexts);
         }
 
         [Fact]
@@ -111,7 +109,7 @@ namespace VMT.Tests
             Assert.Contains("WA3" + tag, page.Html);
             Assert.DoesNotContain("WA1" + tag, page.Html);
 
-            List<string> sheet = Excel(page.Click("btnExportExcel"));
+            List<string> sheet = page.Click("btnExportExcel").SheetTexts;
             Assert.Contains("WA3" + tag, sheet);
             Assert.Contains("Inspection Closed", sheet);
             Assert.Contains(bu, sheet);
@@ -134,10 +132,10 @@ namespace VMT.Tests
             Assert.Equal("3,3,3", site.Sql("SELECT CONCAT(h.WORK_STATUS_ID, ',', GROUP_CONCAT(l.WORK_STATUS_ID)) FROM SPRAY_BID_HEADER h JOIN SPRAY_BID_LINE l ON l.BID_ID = h.BID_ID WHERE h.BID_ID = @p0 GROUP BY h.WORK_STATUS_ID", closing));
 
             page = Open("editor", "Spray_CloseBid.aspx", bu).Choose("ddlBidDesc", "Lines" + tag).Event("ddlBidDesc");
-            List<string> sheet = Excel(page.Click("btnExportExcel"));
+            List<string> sheet = page.Click("btnExportExcel").SheetTexts;
             Assert.Contains("Lines" + tag, sheet);
             Assert.Contains("B2" + tag, sheet);
-            page = page.Event(Row(page, "gdvBidClose", "B2" + tag) + "$lkBtnDelete");
+            page = page.Event(page.InRow("gdvBidClose", "B2" + tag, "lkBtnDelete"));
             Assert.Contains("Bid detail deleted successfully", page.Alerts);
             Assert.Equal(1L, site.Sql("SELECT COUNT(*) FROM SPRAY_BID_LINE WHERE BID_ID = @p0", lines));
 
@@ -187,21 +185,5 @@ namespace VMT.Tests
             return areas.Select(a => Convert.ToInt32(site.Sql("SELECT WORK_STATUS_ID FROM WORK_AREA WHERE WORK_AREA_ID = @p0", a))).ToArray();
         }
 
-        // The grid row that shows the text, as its controls are named (the first data row is ctl02).
-        private static string Row(WebPage page, string grid, string text)
-        {
-            return grid + "$ctl" + (page.RowOf(grid, text) + 2).ToString("00");
-        }
-
-        // The values of the downloaded workbook's first sheet.
-        private static List<string> Excel(WebPage download)
-        {
-            Assert.Equal("application/vnd.openxmlformats-officedocument.spreadsheetml.sheet", download.ContentType);
-            using (ExcelPackage package = new ExcelPackage(new MemoryStream(download.Body)))
-            {
-                ExcelWorksheet sheet = package.Workbook.Worksheets[1];
-                return sheet.Cells[sheet.Dimension.Address].Select(c => Convert.ToString(c.Value)).ToList();
-            }
-        }
     }
 }

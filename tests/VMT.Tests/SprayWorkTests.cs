@@ -1,8 +1,6 @@
 using System;
-using System.IO;
-using System.Linq;
+using System.Collections.Generic;
 using System.Net;
-using OfficeOpenXml;
 using Xunit;
 
 namespace VMT.Tests
@@ -122,15 +120,15 @@ namespace VMT.Tests
             WorkArea("SOC-1 C", "SOC-1", 1, Year, "SOC Crew B");
             Rates("SOC-1 A", "SOC-1 B");
             WebPage page = Select(WebPage.Get(site, "editor", "SprayOpenForContractor1.aspx"), "SprayOC BU", Year, null);
-            Assert.Contains("disabled", page.Html.Substring(page.Html.IndexOf(page.NameOf(Box(page, "gdvOpenContractor", "SOC Crew B")))).Split('>')[0]);
+            Assert.Contains("disabled", page.Html.Substring(page.Html.IndexOf(page.NameOf(page.InRow("gdvOpenContractor", "SOC Crew B", "cbSelect")))).Split('>')[0]);
 
-            page = page.Set(Box(page, "gdvOpenContractor", "SOC Crew A"), "on").Click("btnSave");
+            page = page.Set(page.InRow("gdvOpenContractor", "SOC Crew A", "cbSelect"), "on").Click("btnSave");
 
             Assert.Contains("Update successful", page.Alerts);
             Assert.Equal("4,4,1", site.Sql("SELECT GROUP_CONCAT(WORK_STATUS_ID ORDER BY WORK_AREA_DESC) FROM WORK_AREA WHERE WORK_AREA_DESC LIKE 'SOC-1 %'"));
-            ExcelWorksheet sheet = Export(page);
-            Assert.Contains("SprayOC BU", Texts(sheet));
-            Assert.Contains("SOC Crew A", Texts(sheet));
+            List<string> sheet = page.Click("btnExportExcel").SheetTexts;
+            Assert.Contains("SprayOC BU", sheet);
+            Assert.Contains("SOC Crew A", sheet);
         }
 
         [Fact]
@@ -143,7 +141,7 @@ namespace VMT.Tests
             Rates("SOC-2 A", "SOC-2 B");
             WebPage page = Select(WebPage.Get(site, "editor", "SprayOpenForContractor1.aspx"), "SprayOC2 BU", Year, "SOC-2");
 
-            page.Form.Remove(page.NameOf(Box(page, "gdvOpenContractor", "SOC Crew C")));
+            page.Form.Remove(page.NameOf(page.InRow("gdvOpenContractor", "SOC Crew C", "cbSelect")));
             page = page.Click("btnSave");
 
             Assert.Equal("1,4", site.Sql("SELECT GROUP_CONCAT(WORK_STATUS_ID ORDER BY WORK_AREA_DESC) FROM WORK_AREA WHERE WORK_AREA_DESC LIKE 'SOC-2 %'"));
@@ -161,16 +159,16 @@ namespace VMT.Tests
             WebPage page = Select(WebPage.Get(site, "editor", "SprayOpenCloseforInspection.aspx"), "SprayPI BU", Year, null);
             Assert.Contains("INSPECTION OPEN", page.Html);
 
-            page = page.Set(Box(page, "gdvOpenContractor", "SPI-1"), "on").Click("btnSave");
+            page = page.Set(page.InRow("gdvOpenContractor", "SPI-1", "cbSelect"), "on").Click("btnSave");
             Assert.Contains("Update successful", page.Alerts);
             Assert.Equal("6,6,4", site.Sql("SELECT GROUP_CONCAT(WORK_STATUS_ID ORDER BY WORK_AREA_DESC) FROM WORK_AREA WHERE WORK_AREA_DESC LIKE 'SPI-_ %'"));
 
             page = Select(page.Set("grpInspection", "rbt_close").Event("rbt_close"), "SprayPI BU", Year, null);
             Assert.Contains("INSPECTION CLOSE", page.Html);
-            ExcelWorksheet sheet = Export(page);
-            Assert.Contains("SprayPI BU", Texts(sheet));
-            Assert.Contains("SPI-1", Texts(sheet));
-            page = page.Set(Box(page, "gdvOpenContractor", "SPI-1"), "on").Click("btnSave");
+            List<string> sheet = page.Click("btnExportExcel").SheetTexts;
+            Assert.Contains("SprayPI BU", sheet);
+            Assert.Contains("SPI-1", sheet);
+            page = page.Set(page.InRow("gdvOpenContractor", "SPI-1", "cbSelect"), "on").Click("btnSave");
             Assert.Contains("Update successful", page.Alerts);
             Assert.Equal("8,8,4", site.Sql("SELECT GROUP_CONCAT(WORK_STATUS_ID ORDER BY WORK_AREA_DESC) FROM WORK_AREA WHERE WORK_AREA_DESC LIKE 'SPI-_ %'"));
         }
@@ -184,7 +182,7 @@ namespace VMT.Tests
             WebPage page = Select(WebPage.Get(site, "editor", "SprayOpenCloseforInspection.aspx"), "SprayPI2 BU", Year, null);
             site.Sql("UPDATE WORK_AREA SET WORK_STATUS_ID = 6 WHERE WORK_AREA_DESC = 'SPI-3 A'");
 
-            page = page.Set(Box(page, "gdvOpenContractor", "SPI-3"), "on").Click("btnSave");
+            page = page.Set(page.InRow("gdvOpenContractor", "SPI-3", "cbSelect"), "on").Click("btnSave");
 
             Assert.Contains("The following event code could not be updated:SPI-3", page.Alerts);
             Assert.Equal(6, site.Sql("SELECT WORK_STATUS_ID FROM WORK_AREA WHERE WORK_AREA_DESC = 'SPI-3 A'"));
@@ -201,11 +199,11 @@ namespace VMT.Tests
             WorkArea("SCL-1 D", "SCL-1", 6, Year, "SCL Crew");
             WebPage page = Select(WebPage.Get(site, "editor", "SprayClose.aspx"), "SprayCL BU", Year, "SCL-1");
             Assert.Contains("Inspection Closed, Re-treatment Inspection Closed", page.Html);
-            ExcelWorksheet sheet = Export(page);
-            Assert.Contains("SCL-1", Texts(sheet));
-            Assert.Contains("Inspection Closed, Re-treatment Inspection Closed", Texts(sheet));
+            List<string> sheet = page.Click("btnExportExcel").SheetTexts;
+            Assert.Contains("SCL-1", sheet);
+            Assert.Contains("Inspection Closed, Re-treatment Inspection Closed", sheet);
 
-            page = page.Set(Box(page, "gdvCloseProject", "Inspection Closed"), "on").Click("btnSubmit");
+            page = page.Set(page.InRow("gdvCloseProject", "Inspection Closed", "cbSelect"), "on").Click("btnSubmit");
 
             Assert.Contains("Update successful", page.Alerts);
             Assert.Equal("7,7,7,6", site.Sql("SELECT GROUP_CONCAT(WORK_STATUS_ID ORDER BY WORK_AREA_DESC) FROM WORK_AREA WHERE WORK_AREA_DESC LIKE 'SCL-1 %'"));
@@ -221,7 +219,7 @@ namespace VMT.Tests
             WebPage page = Select(WebPage.Get(site, "editor", "SprayClose.aspx"), "SprayCL2 BU", Year, "SCL-2");
             site.Sql("UPDATE WORK_AREA SET WORK_STATUS_ID = 9 WHERE WORK_AREA_DESC = 'SCL-2 A'");
 
-            page = page.Set(Box(page, "gdvCloseProject", "SCL-2"), "on").Click("btnSubmit");
+            page = page.Set(page.InRow("gdvCloseProject", "SCL-2", "cbSelect"), "on").Click("btnSubmit");
 
             Assert.Contains("The following event code could not be updated:SCL-2", page.Alerts);
             Assert.Equal(9, site.Sql("SELECT WORK_STATUS_ID FROM WORK_AREA WHERE WORK_AREA_DESC = 'SCL-2 A'"));
@@ -233,24 +231,6 @@ namespace VMT.Tests
             page = page.Choose("ddlBUnit", businessUnit).Event("ddlBUnit");
             page = page.Choose("ddlYear", year.ToString()).Event("ddlYear");
             return eventCode == null ? page : page.Choose("ddlEventCode", eventCode).Event("ddlEventCode");
-        }
-
-        // The name of a checkbox in the grid row that shows the text.
-        private static string Box(WebPage page, string grid, string text)
-        {
-            return grid + "$ctl" + (page.RowOf(grid, text) + 2).ToString("00") + "$cbSelect";
-        }
-
-        private static ExcelWorksheet Export(WebPage page)
-        {
-            WebPage download = page.Click("btnExportExcel");
-            Assert.Equal("application/vnd.openxmlformats-officedocument.spreadsheetml.sheet", download.ContentType);
-            return new ExcelPackage(new MemoryStream(download.Body)).Workbook.Worksheets[1];
-        }
-
-        private static string[] Texts(ExcelWorksheet sheet)
-        {
-            return sheet.Cells.Select(c => Convert.ToString(c.Value)).ToArray();
         }
 
         private void BusinessUnit(string name)

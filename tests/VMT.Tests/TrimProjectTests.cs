@@ -1,8 +1,5 @@
 using System;
-using System.IO;
-using System.Linq;
 using System.Text.RegularExpressions;
-using OfficeOpenXml;
 using Xunit;
 
 namespace VMT.Tests
@@ -105,14 +102,13 @@ namespace VMT.Tests
             site.Sql("UPDATE WORK_AREA SET WORK_STATUS_ID = 7 WHERE WORK_AREA_ID = @p0", closed);
             WebPage page = WebPage.Get(site, "editor", "CloseProject.aspx").Choose("ddlBUnit", "CP Unit").Event("ddlBUnit")
                 .Choose("ddlYear", year.ToString()).Event("ddlYear").Choose("ddlEventCode", "CP-1").Event("ddlEventCode");
-            Assert.Matches("name=\"" + Regex.Escape(RowCheckBox(page, "CP Area 3")) + "\"[^>]*disabled", page.Html);
+            Assert.Matches("name=\"" + Regex.Escape(page.InRow("gdvCloseProject", "CP Area 3", "cbSelect")) + "\"[^>]*disabled", page.Html);
 
-            WebPage sheet = page.Click("btnExportExcel");
-            Assert.Equal("application/vnd.openxmlformats-officedocument.spreadsheetml.sheet", sheet.ContentType);
-            Assert.Contains("|CP Unit|", Cells(sheet));
-            Assert.Contains("|CP Area 2|", Cells(sheet));
+            string cells = "|" + string.Join("|", page.Click("btnExportExcel").SheetTexts) + "|";
+            Assert.Contains("|CP Unit|", cells);
+            Assert.Contains("|CP Area 2|", cells);
 
-            page = page.Set(RowCheckBox(page, "CP Area 1"), "on").Click("btnSubmit");
+            page = page.Set(page.InRow("gdvCloseProject", "CP Area 1", "cbSelect"), "on").Click("btnSubmit");
             Assert.Contains("Update successful", page.Alerts);
             Assert.Equal(7, site.Sql("SELECT WORK_STATUS_ID FROM WORK_AREA WHERE WORK_AREA_ID = @p0", first));
             Assert.Equal(1, site.Sql("SELECT WORK_STATUS_ID FROM WORK_AREA WHERE WORK_AREA_ID = @p0", second));
@@ -152,9 +148,8 @@ namespace VMT.Tests
 
             Assert.Equal(2L, site.Sql("SELECT COUNT(*) FROM EVENT_CODE_INSPECTOR WHERE EMPLOYEE_ID = @p0", ivy));
             Assert.Contains("<td>PI-2</td>", page.Html);
-            WebPage sheet = page.Click("btn_expExcel");
-            Assert.Equal("application/vnd.openxmlformats-officedocument.spreadsheetml.sheet", sheet.ContentType);
-            Assert.Contains("|PI Unit|PI-1|PI Ivy|Utility Inspection|", Cells(sheet));
+            string cells = "|" + string.Join("|", page.Click("btn_expExcel").SheetTexts) + "|";
+            Assert.Contains("|PI Unit|PI-1|PI Ivy|Utility Inspection|", cells);
 
             page = page.Event("gdv_EC_CompEmp", "Delete$" + page.RowOf("gdv_EC_CompEmp", "PI-1"));
             Assert.Equal("PI-2", site.Sql("SELECT E.EVENT_CODE FROM EVENT_CODE_INSPECTOR I JOIN EVENT_CODE E ON E.EVENT_CODE_ID = I.EVENT_CODE_ID WHERE I.EMPLOYEE_ID = @p0", ivy));
@@ -191,23 +186,6 @@ namespace VMT.Tests
         private string Cycle(int workArea)
         {
             return (string)site.Sql("SELECT CONCAT_WS(',', SYSTEM_ASSIGNED_YEAR, TRIM_YEAR_TARGET, TRIM_CYCLE, FUTURE_TRIM_YR_TGT, IFNULL(CHANGE_REASON_ID, '')) FROM WORK_AREA WHERE WORK_AREA_ID = @p0", workArea);
-        }
-
-        // The form name of the checkbox in the row of the CloseProject grid that shows the text.
-        private static string RowCheckBox(WebPage page, string text)
-        {
-            return page.NameOf("gdvCloseProject") + "$ctl" + (page.RowOf("gdvCloseProject", text) + 2).ToString("00") + "$cbSelect";
-        }
-
-        // The texts of the downloaded sheet's cells, row by row, each between bars.
-        private static string Cells(WebPage sheet)
-        {
-            using (ExcelPackage package = new ExcelPackage(new MemoryStream(sheet.Body)))
-            {
-                ExcelWorksheet cells = package.Workbook.Worksheets[1];
-                return "|" + string.Join("|", Enumerable.Range(1, cells.Dimension.End.Row).Select(r =>
-                    string.Join("|", Enumerable.Range(1, cells.Dimension.End.Column).Select(c => cells.Cells[r, c].Text)))) + "|";
-            }
         }
     }
 }

@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Linq;
-using System.Net;
 using System.Text.RegularExpressions;
-using OfficeOpenXml;
 using Xunit;
 
 namespace VMT.Tests
@@ -36,7 +32,7 @@ namespace VMT.Tests
             Assert.Matches("IJV Area 1</td><td>IJV Inspector</td>", page.Html);
             Assert.Contains("IJV Area 2", page.Html);
 
-            List<string> sheet = Sheet(page.Click("btnExportExcel"));
+            List<string> sheet = page.Click("btnExportExcel").SheetTexts;
             Assert.Contains("Inspection Assigned Job View", sheet);
             Assert.Contains("IJV Area 2", sheet);
             Assert.Contains("Inspector", sheet);
@@ -56,7 +52,7 @@ namespace VMT.Tests
             Assert.Contains("TIV no access", page.Html);
             Assert.DoesNotContain("TIV locked gate", page.Html);
 
-            List<string> sheet = Sheet(page.Click("btnExportExcel"));
+            List<string> sheet = page.Click("btnExportExcel").SheetTexts;
             Assert.Contains("TIV wasp nest", sheet);
             Assert.Contains("TIV-EC", sheet);
             Assert.Contains("TIV Bob", sheet);
@@ -80,7 +76,7 @@ namespace VMT.Tests
             Assert.Contains("TRV Birch Co yard", page.Html);
             Assert.DoesNotContain("TRV Alder Co yard", page.Html);
 
-            List<string> sheet = Sheet(page.Click("btnExportExcel"));
+            List<string> sheet = page.Click("btnExportExcel").SheetTexts;
             Assert.Contains("TRV Birch Co yard", sheet);
             Assert.Contains("TRV-EC", sheet);
             Assert.Contains("Species", sheet);
@@ -108,7 +104,7 @@ namespace VMT.Tests
             Assert.Equal("WC gate code 34", site.Sql("SELECT COMMENT_TEXT FROM WORK_COMMENT WHERE WORKCOMMENT_ID = @p0", id));
             Assert.Equal("EDITOR", site.Sql("SELECT LAST_UPDATED_USER_ID FROM WORK_COMMENT WHERE WORKCOMMENT_ID = @p0", id));
 
-            List<string> sheet = Sheet(page.Click("btnExportExcel"));
+            List<string> sheet = page.Click("btnExportExcel").SheetTexts;
             Assert.Contains("WC gate code 34", sheet);
             Assert.Contains("WC Area", sheet);
 
@@ -154,17 +150,6 @@ namespace VMT.Tests
         {
             string row = page.Html.Substring(page.Html.LastIndexOf("<tr", page.Html.IndexOf(rowText)));
             return page.Event(Regex.Match(row, "<input type=\"image\" name=\"([^\"]+)\"[^>]*alt=\"" + button + "\"").Groups[1].Value);
-        }
-
-        // The texts of the cells of the downloaded workbook's sheet.
-        private static List<string> Sheet(WebPage download)
-        {
-            Assert.Equal(HttpStatusCode.OK, download.Status);
-            Assert.Equal("application/vnd.openxmlformats-officedocument.spreadsheetml.sheet", download.ContentType);
-            using (ExcelPackage package = new ExcelPackage(new MemoryStream(download.Body)))
-            {
-                return package.Workbook.Worksheets.First().Cells.Select(c => Convert.ToString(c.Value)).ToList();
-            }
         }
     }
 }

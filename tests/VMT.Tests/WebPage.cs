@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -7,6 +8,8 @@ using System.Net.Http.Headers;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
+using OfficeOpenXml;
+using Xunit;
 
 namespace VMT.Tests
 {
@@ -51,6 +54,28 @@ namespace VMT.Tests
             int start = Html.IndexOf("_" + gridId + "\"");
             int at = Html.IndexOf(text, start);
             return Regex.Matches(Html.Substring(start, at - start), "<tr").Count - 2;
+        }
+
+        /// <summary>The form name of a control in the grid row that shows the text (data rows are ctl02, ctl03, ...).</summary>
+        public string InRow(string gridId, string text, string controlId)
+        {
+            return NameOf(gridId) + "$ctl" + (RowOf(gridId, text) + 2).ToString("00") + "$" + controlId;
+        }
+
+        /// <summary>The texts of the cells of the downloaded workbook's first sheet, row by row.</summary>
+        public List<string> SheetTexts
+        {
+            get
+            {
+                Assert.Equal(HttpStatusCode.OK, Status);
+                Assert.Equal("application/vnd.openxmlformats-officedocument.spreadsheetml.sheet", ContentType);
+                using (ExcelPackage package = new ExcelPackage(new MemoryStream(Body)))
+                {
+                    ExcelWorksheet sheet = package.Workbook.Worksheets[1];
+                    return Enumerable.Range(1, sheet.Dimension.End.Row)
+                        .SelectMany(r => Enumerable.Range(1, sheet.Dimension.End.Column).Select(c => sheet.Cells[r, c].Text)).ToList();
+                }
+            }
         }
 
         public WebPage Set(string id, string value)
