@@ -57,7 +57,6 @@ namespace System.Data.OleDb
         public string ParameterName { get; set; }
         public object Value { get; set; }
         public ParameterDirection Direction { get; set; }
-        public int Size { get; set; }
     }
 
     public sealed class OleDbParameterCollection : List<OleDbParameter>
@@ -68,9 +67,10 @@ namespace System.Data.OleDb
             return parameter;
         }
 
+        // The procedure's declaration gives the parameter its type and size.
         public OleDbParameter Add(string name, OleDbType type, int size)
         {
-            return Add(new OleDbParameter(name, null) { Size = size });
+            return Add(new OleDbParameter(name, null));
         }
 
         public OleDbParameter AddWithValue(string name, object value)
