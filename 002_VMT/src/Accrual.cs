@@ -2,7 +2,8 @@ namespace VMT
 {
     /// <summary>
     /// One year-end accrual as AddVMSAccrual saves it through SP_VAC_YR_END_ACCRUAL_INS_DEL:
-    /// each member is the procedure parameter of the same name.
+    /// AddDelete passes each member as one procedure parameter; the names mostly match, but
+    /// the miles and amounts differ (V_URBAN_MILE is passed as V_URBAN_MILES, V_FLAT_AMOUNT as V_FLAT_AMT).
     /// </summary>
     public class Accrual
     {

@@ -71,7 +71,7 @@ namespace VMT.Tests
             WebPage page = WebPage.Get(site, "viewer", "help.aspx");
 
             Assert.Equal(HttpStatusCode.OK, page.Status);
-            Assert.Contains("<h2>Help</h2>", page.Html);
+            Assert.Contains("For assistance: Please contact this application's technical expert, VMT Support either via email at vmt.support@example.com or via phone at 555-0100.", page.Html);
         }
     }
 }
