@@ -1014,7 +1014,7 @@ namespace DataAccess
                 foreach (SqlDataCell field in row.DataCells)
                 {
                     System.Web.UI.WebControls.TableCell cell = new System.Web.UI.WebControls.TableCell();
-                    cell.Text = field.Value;
+                    cell.Text = HttpUtility.HtmlEncode(field.Value);
                     resultRow.Cells.Add(cell);
                 }
                 results.Add(resultRow);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -35,6 +36,15 @@ namespace VMT.Tests
             // App.config sets the name and e-mail but not the phone.
             Assert.Equal("For assistance: Please contact this application's technical expert, Pat Expert either via email at pat@example.com or via phone at .",
                 DataAccessUtility.TechExpertContactStatement());
+        }
+
+        [Fact]
+        public void TableRowsShowStoredTextAsText()
+        {
+            SqlDataCell cell = new SqlDataCell { Value = "Span < 10 ft & brush" };
+            SqlDataTable table = new SqlDataTable { DataRows = new List<SqlDataRow> { new SqlDataRow { DataCells = new List<SqlDataCell> { cell } } } };
+
+            Assert.Equal("Span &lt; 10 ft &amp; brush", DataAccessUtility.convertSqlDataTableToListOfTableRows(table)[0].Cells[0].Text);
         }
 
         [Fact]
