@@ -119,6 +119,7 @@ namespace VMT
             }
             catch (Exception)
             {
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('" + strOperation + " failed')", true);
             }
             finally
             {
@@ -134,7 +135,7 @@ namespace VMT
             }
         }
 
-        private void AddUpdate(string strOperation, int recordId, string recordName, string inspector)
+        private int AddUpdate(string strOperation, int recordId, string recordName, string inspector)
         {
             int result = 0;
             try
@@ -151,6 +152,7 @@ namespace VMT
             }
             catch
             {
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('" + strOperation + " failed')", true);
             }
             finally
             {
@@ -165,6 +167,7 @@ namespace VMT
             {
                 ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Flight record already exists')", true);
             }
+            return result;
         }
 
         protected void gdv_list_RowEditing(object sender, GridViewEditEventArgs e)
@@ -185,9 +188,12 @@ namespace VMT
                 ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Select Inspector for this flight record.')", true);
             else
             {
-                AddUpdate("UPDATE", recordId, txtName.Text, ddl.SelectedValue);
-                gdv_list.EditIndex = -1;
-                BindGrid();
+                // A failed update (0) keeps the row in edit mode with what the user entered.
+                if (AddUpdate("UPDATE", recordId, txtName.Text, ddl.SelectedValue) != 0)
+                {
+                    gdv_list.EditIndex = -1;
+                    BindGrid();
+                }
             }
 
         }
@@ -239,7 +245,9 @@ namespace VMT
 
                 string value = DataBinder.Eval(e.Row.DataItem, "INSPECTOR").ToString();
 
-                ddl.Items.FindByValue(value).Selected = true;
+                ListItem item = ddl.Items.FindByValue(value);
+                if (item != null)
+                    item.Selected = true;
 
             }
         }

@@ -109,6 +109,7 @@ namespace VMT
         protected void btnSave_Click(object sender, EventArgs e)
         {
             int result = 0;
+            bool failed = false;
             foreach (GridViewRow row in gdvFlightRecord.Rows)
             {
                 int _FlightRcdId;
@@ -133,13 +134,18 @@ namespace VMT
 
 
                     result = DataAccess.DataAccessUtility.InsertUpdateDeleteViaStoreProcedureParam(m_SP_FRS_UPD_FLIGHT_REC_STATUS, oleDbParameters);
+                    if (result != 1)
+                        failed = true;
                 }
                 catch
                 {
+                    failed = true;
                 }
             }
 
-            if (result == 1)
+            if (failed)
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Update failed');", true);
+            else if (result == 1)
                 ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Update successful');", true);
             else
                 ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('No update done');", true);

@@ -48,9 +48,9 @@ namespace VMT
                 // is bound again below so it follows the selected unit.
                 BindBusinessUnit();
                 BindYear();
-                // The year list values are two-digit years. For example, 2024 becomes "24". This
-                // call throws if the current year is not in the list.
-                ddlYear.SelectedValue = DateTime.Now.Year.ToString().Substring((DateTime.Now.Year.ToString().Length) - 2);
+                // The year list values are two-digit years. For example, 2024 becomes "24". If the
+                // current year is not in the list, the first (newest) year stays selected.
+                ddlYear.SelectedIndex = ddlYear.Items.IndexOf(ddlYear.Items.FindByValue(DateTime.Now.Year.ToString().Substring((DateTime.Now.Year.ToString().Length) - 2)));
                 // This rebinds the status list for the year that was just selected. Its DataBound
                 // handler then loads the event codes and the grid.
                 BindWorkAreaStatus();
@@ -85,6 +85,7 @@ namespace VMT
             }
             catch
             {
+                ddlYear.Items.Clear();
             }
         }
 
@@ -94,7 +95,7 @@ namespace VMT
 
         private void BindWorkAreaStatus()
         {
-            // If either value does not parse, the status list is not rebound.
+            // If either value does not parse or the query fails, the status list is emptied.
             int BU = 0, Y = 0;
             try
             {
@@ -107,6 +108,7 @@ namespace VMT
             }
             catch
             {
+                ddlBidStatus.Items.Clear();
             }
             
         }
@@ -138,6 +140,12 @@ namespace VMT
             }
             catch
             {
+                // The grid is bound when the event codes are, so it is emptied with them.
+                ddlEventCode.Items.Clear();
+                gdvWorkArea.DataSource = null;
+                gdvWorkArea.DataBind();
+                ViewState["dataTable"] = null;
+                btnExportExcel.Visible = false;
             }
         }
         /// <summary>
@@ -262,6 +270,10 @@ namespace VMT
             }
             catch
             {
+                gdvWorkArea.DataSource = null;
+                gdvWorkArea.DataBind();
+                ViewState["dataTable"] = null;
+                btnExportExcel.Visible = false;
             }
             
         }

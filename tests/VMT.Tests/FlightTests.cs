@@ -91,6 +91,40 @@ namespace VMT.Tests
             Assert.Contains("Flight record already exists", page.Set("txtRecordName", "FRC Survey East").Event(UpdateLink(page)).Alerts);
         }
 
+        [Fact]
+        public void TellsWhenARecordCannotBeSaved()
+        {
+            // The new record's name, "<flight type> <year>-<n>", is too long for its column.
+            string type = "FRC " + new string('L', 96);
+            FlightRows.FlightType(site, type, "FRC Eve");
+            FlightRows.Record(site, type, "FRC Long 1", "FRC Eve", 6);
+            WebPage page = WebPage.Get(site, "editor", "Flight_Record_Creation.aspx").Choose("ddlFlightType0", type);
+            page = page.Event("ddlFlightType0").Choose("ddlFlightInspector", "FRC Eve").Click("btnAddnew");
+            Assert.Contains("INSERT failed", page.Alerts);
+
+            string name = new string('N', 101);
+            page = page.Event("gdv_list", "Edit$" + page.RowOf("gdv_list", "FRC Long 1"));
+            page = page.Set("txtRecordName", name).Event(UpdateLink(page));
+            Assert.Contains("UPDATE failed", page.Alerts);
+            Assert.Contains("value=\"" + name + "\"", page.Html);
+        }
+
+        [Fact]
+        public void EditsARecordWhoseInspectorNoLongerFliesTheType()
+        {
+            FlightRows.FlightType(site, "FRC Night", "FRC Gil", "FRC Hal");
+            FlightRows.Record(site, "FRC Night", "FRC Night 1", "FRC Gil", 6);
+            FlightRows.Record(site, "FRC Night", "FRC Night 2", "FRC Hal", 6);
+            site.Sql("DELETE FROM FLIGHT_TYPE_INSPECTOR WHERE EMPLOYEE_ID = (SELECT EMPLOYEE_ID FROM EMPLOYEE WHERE EMPLOYEE_NAME = 'FRC Gil')");
+            WebPage page = WebPage.Get(site, "editor", "Flight_Record_Creation.aspx").Choose("ddlFlightType0", "FRC Night").Event("ddlFlightType0");
+
+            page = page.Event("gdv_list", "Edit$" + page.RowOf("gdv_list", "FRC Night 1"));
+            Assert.Contains("FRC Night 2", page.Html);
+            page = page.Choose("ddlInspector", "FRC Hal").Event(UpdateLink(page));
+            Assert.Contains("UPDATE successful", page.Alerts);
+            Assert.Equal("FRC Hal", site.Sql("SELECT EMPLOYEE_NAME FROM FLIGHT_RECORD R JOIN EMPLOYEE E ON E.EMPLOYEE_ID = R.INSPECTOR_ID WHERE FLIGHT_RECORD_NAME = 'FRC Night 1'"));
+        }
+
         // The edit row's Update link posts back under its own name.
         private static string UpdateLink(WebPage page)
         {
@@ -140,6 +174,26 @@ namespace VMT.Tests
 
             page = page.Choose("ddlFlightType", "FRS Unflown").Event("ddlFlightType").Click("btnSave");
             Assert.Contains("No update done", page.Alerts);
+        }
+
+        [Fact]
+        public void TellsWhenARecordCouldNotBeSaved()
+        {
+            FlightRows.FlightType(site, "FRS Night", "FRS Cy");
+            FlightRows.Record(site, "FRS Night", "FRS Night 1", "FRS Cy", 6);
+            FlightRows.Record(site, "FRS Night", "FRS Night 2", "FRS Cy", 6);
+            WebPage page = WebPage.Get(site, "editor", "Flight_Record_Status.aspx").Choose("ddlFlightType", "FRS Night").Event("ddlFlightType");
+            foreach (string box in Boxes(page))
+            {
+                page.Set(box, "on");
+            }
+            // Another user deletes the first record meanwhile.
+            site.Sql("DELETE FROM FLIGHT_RECORD WHERE FLIGHT_RECORD_NAME = 'FRS Night 1'");
+
+            page = page.Click("btnSave");
+
+            Assert.Contains("Update failed", page.Alerts);
+            Assert.Equal(8, FlightRows.Status(site, "FRS Night 2"));
         }
 
         private static string[] Boxes(WebPage page)
