@@ -226,6 +226,10 @@ namespace VMT
                 {
                     this.txtEventDescription.Text = ds.Tables[0].Rows[0]["event_code_description"].ToString();
                 }
+                else
+                {
+                    this.txtEventDescription.Text = "";
+                }
                 if (ds.Tables[0].Rows[0]["SPRAY_CYCLE"].ToString() != "")
                 {
                     this.ddlCycle.SelectedValue = ds.Tables[0].Rows[0]["SPRAY_CYCLE"].ToString();
@@ -250,9 +254,21 @@ namespace VMT
                 {
                     this.ddlDistrict.SelectedValue = ds.Tables[0].Rows[0]["DISTRICT_ID"].ToString();
                 }
+                else
+                {
+                    this.ddlDistrict.ClearSelection();
+                }
             }
             catch
             {
+                this.txtEventCode.Text = "";
+                this.txtEventDescription.Text = "";
+                this.ddlCycle.ClearSelection();
+                this.ddlCycleYear.ClearSelection();
+                this.ddlSprayYear.ClearSelection();
+                this.txtFSYT.Text = "";
+                this.txtTrimDate.Text = "";
+                this.ddlDistrict.ClearSelection();
             }
         }
 
@@ -296,7 +312,12 @@ namespace VMT
                 spraycycle = System.Convert.ToInt32(ddlCycle.SelectedValue);
                 Systemassingnedyear = System.Convert.ToInt32(ddlCycleYear.SelectedValue);
                 Sprayyeartraget = System.Convert.ToInt32(ddlSprayYear.SelectedValue);
-                futuresprayyrtgt = System.Convert.ToInt32(this.txtFSYT.Text);
+                if (!Int32.TryParse(this.txtFSYT.Text, out futuresprayyrtgt))
+                {
+                    ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Future Spray Year Target must be a number!')", true);
+                    txtFSYT.Focus();
+                    return;
+                }
 
                 if (this.ddlDistrict.SelectedIndex > 0)
                 {
@@ -338,9 +359,14 @@ namespace VMT
                         this.BindEventCode();
                         this.ddlEventCode.SelectedValue = returnSaveValue;
                     }
+                    else
+                    {
+                        ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Save failed')", true);
+                    }
                 }
                 catch
                 {
+                    ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Save failed')", true);
                 }
                 finally
                 {

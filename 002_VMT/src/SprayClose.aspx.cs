@@ -66,6 +66,7 @@ namespace VMT
                 }
 
                 hdn_role.Value = userRole;
+                ViewState["userRole"] = userRole;
                 BindBusinessUnit();
                 ddlBUnit.SelectedValue = VMT.Properties.Settings.Default.SELECTED_BUNIT;
                 BindYear();
@@ -137,7 +138,10 @@ namespace VMT
             i = Convert.ToInt32(ddlEventCode.SelectedValue);
 
             BindEventCode();
-            ddlEventCode.SelectedValue = i.ToString();
+            if (ddlEventCode.Items.FindByValue(i.ToString()) != null)
+            {
+                ddlEventCode.SelectedValue = i.ToString();
+            }
 
         }
 
@@ -177,6 +181,10 @@ namespace VMT
                 }
                 catch (Exception ex)
                 {
+                    gdvCloseProject.DataSource = null;
+                    gdvCloseProject.DataBind();
+                    ViewState["dataTable"] = null;
+                    ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
                 }
 
 
@@ -191,19 +199,21 @@ namespace VMT
                 btnExportExcel.Visible = false;
             }
 
-            if (gdvCloseProject.Rows.Count > 0 && hdn_role.Value == "2") {
+            string role = ViewState["userRole"] as string ?? string.Empty;
+
+            if (gdvCloseProject.Rows.Count > 0 && role == "2") {
 
                 btnSubmit.Visible = true;
             }
-            else if (gdvCloseProject.Rows.Count > 0 && hdn_role.Value == "3")
+            else if (gdvCloseProject.Rows.Count > 0 && role == "3")
             {
                 btnSubmit.Visible = true;
             }
-            else if (gdvCloseProject.Rows.Count > 0 && hdn_role.Value == "1")
+            else if (gdvCloseProject.Rows.Count > 0 && role == "1")
             {
                 btnSubmit.Visible = false;
             }
-            else if (hdn_role.Value == "0") {
+            else if (role == "0") {
                 Response.Redirect("Default.aspx");
             }
 
@@ -226,7 +236,7 @@ namespace VMT
             }
             else
             {
-                btnSubmit.Visible = true;
+                btnSubmit.Visible = role == "2" || role == "3";
                 cnt = 0;
             }
 

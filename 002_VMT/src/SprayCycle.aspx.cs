@@ -346,6 +346,7 @@ namespace VMT
                 }
                 catch (Exception ex)
                 {
+                    ClearMoveCycleData();
                 }
             }
         }
@@ -443,6 +444,8 @@ namespace VMT
                     }
                     catch (Exception ex)
                     {
+                        ScriptManager.RegisterStartupScript(this, this.GetType(), "alert",
+                               "alert('Update failed')", true);
                     }
                     finally
                     {

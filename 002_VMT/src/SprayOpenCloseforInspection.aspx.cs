@@ -150,7 +150,10 @@ namespace VMT
             int EventCode = 0;
             EventCode = Convert.ToInt32(ddlEventCode.SelectedValue);
             BindEventCode();
-            ddlEventCode.SelectedValue = EventCode.ToString();
+            if (ddlEventCode.Items.FindByValue(EventCode.ToString()) != null)
+            {
+                ddlEventCode.SelectedValue = EventCode.ToString();
+            }
         }
 
         private void BindGrid()
@@ -380,7 +383,10 @@ namespace VMT
 
                     }
                 }
-                catch { }
+                catch
+                {
+                    strLegend = strLegend + "," + strEventCode;
+                }
             }
 
             if (strLegend != "")

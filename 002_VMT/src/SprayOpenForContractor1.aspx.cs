@@ -101,7 +101,10 @@ namespace VMT
             int EventCode = 0;
             EventCode = Convert.ToInt32(ddlEventCode.SelectedValue);
             BindEventCode();
-            ddlEventCode.SelectedValue = EventCode.ToString();
+            if (ddlEventCode.Items.FindByValue(EventCode.ToString()) != null)
+            {
+                ddlEventCode.SelectedValue = EventCode.ToString();
+            }
         }
 
         private void BindGrid()
@@ -215,6 +218,7 @@ namespace VMT
         protected void btnSave_Click(object sender, EventArgs e)
         {
             int result = 0;
+            bool updateFailed = false;
             int iEventCodeId, iWorkStatus, iCompanionId;
             foreach (GridViewRow row in gdvOpenContractor.Rows)
             {
@@ -241,10 +245,17 @@ namespace VMT
 
                     result = DataAccessUtility.InsertUpdateDeleteViaStoreProcedureParam(m_SP_SPR_UPD_OPEN_CONT_STATUS_S, lstParam);
                 }
-                catch { }
+                catch
+                {
+                    updateFailed = true;
+                }
             }
 
-            if (result == 1)
+            if (updateFailed)
+            {
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Update failed')", true);
+            }
+            else if (result == 1)
             {
                 ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Update successful')", true);
             }

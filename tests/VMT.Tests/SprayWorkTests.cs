@@ -61,16 +61,25 @@ namespace VMT.Tests
         }
 
         [Fact]
-        public void SprayCycleMovesNothingWithoutACycleYearOrAYes()
+        public void SprayCycleMovesNothingWithoutACycleYearOrAYesOrWhenTheMoveFails()
         {
             BusinessUnit("SprayCycle2 BU");
             EventCode("SCY-2", "SprayCycle2 BU");
+            EventCode("SCY-3", "SprayCycle2 BU");
             WorkArea("SCY-2 A", "SCY-2", 1, Year);
-            WebPage page = Select(WebPage.Get(site, "editor", "SprayCycle.aspx"), "SprayCycle2 BU", Year, "SCY-2");
+            WorkArea("SCY-3 A", "SCY-3", 1, Year);
+            site.Sql("UPDATE WORK_AREA SET TRIM_CYCLE = 3, FUTURE_TRIM_YR_TGT = @p0 + 3 WHERE WORK_AREA_DESC = 'SCY-3 A'", Year);
+            WebPage page = Select(WebPage.Get(site, "editor", "SprayCycle.aspx"), "SprayCycle2 BU", Year, "SCY-3");
+            Assert.Equal((Year + 6).ToString(), page.Form[page.NameOf("txtFuFuTrimYrTarget")]);
 
+            // SCY-2's work has no future target: the page shows none of SCY-3's values.
+            page = page.Choose("ddlEventCode", "SCY-2").Event("ddlEventCode");
+            Assert.Equal("", page.Form[page.NameOf("txtFuFuTrimYrTarget")]);
             Assert.Contains("Select a cycle year", page.Click("btnUpdate").Alerts);
             page = page.Choose("ddlSysAssnYear", (Year + 2).ToString()).Event("ddlSysAssnYear");
             Assert.Contains("No update was performed", page.Set("hfConfirmMsg", "No").Click("btnUpdate").Alerts);
+            // A target longer than the procedure takes makes the update fail.
+            Assert.Contains("Update failed", page.Set("txtFuTrimYrTarget", new string('9', 21)).Set("hfConfirmMsg", "Yes").Click("btnUpdate").Alerts);
             Assert.Equal(DBNull.Value, site.Sql("SELECT SYSTEM_ASSIGNED_YEAR FROM WORK_AREA WHERE WORK_AREA_DESC = 'SCY-2 A'"));
         }
 
@@ -108,6 +117,54 @@ namespace VMT.Tests
             page = page.Set("txtEventCode", "sec-2").Event("txtEventCode");
             Assert.Contains("This event code exists.", page.Alerts);
             Assert.Equal("", page.Form[page.NameOf("txtEventCode")]);
+        }
+
+        [Fact]
+        public void SprayEventCodeSaysWhenTheSaveFails()
+        {
+            site.Sql("INSERT INTO DISTRICT (DISTRICT_NAME) VALUES ('SprayEC Gone')");
+            BusinessUnit("SprayEC3 BU");
+            EventCode("SEC-7", "SprayEC3 BU");
+            WebPage page = WebPage.Get(site, "editor", "SPRAY_EC_WA.aspx").Choose("ddlBunit", "SprayEC3 BU").Event("ddlBunit")
+                .Set("txtEventCode", "SEC-6").Choose("ddlDistrict", "SprayEC Gone");
+            // Another user deletes the district, then the event code, meanwhile.
+            site.Sql("DELETE FROM DISTRICT WHERE DISTRICT_NAME = 'SprayEC Gone'");
+            Assert.Contains("Save failed", page.Click("btnSubmit").Alerts);
+            Assert.Equal(0L, site.Sql("SELECT COUNT(*) FROM EVENT_CODE WHERE EVENT_CODE = 'SEC-6'"));
+
+            page = page.Set("rblEventCode", "1").Event("rblEventCode$1");
+            page = page.Choose("ddlEventCode", "SEC-7").Event("ddlEventCode");
+            site.Sql("DELETE FROM EVENT_CODE WHERE EVENT_CODE = 'SEC-7'");
+            Assert.Contains("Save failed", page.Click("btnSubmit").Alerts);
+        }
+
+        [Fact]
+        public void SprayEventCodeShowsNothingOfTheEventCodeChosenBefore()
+        {
+            site.Sql("INSERT INTO DISTRICT (DISTRICT_NAME) VALUES ('SprayEC South')");
+            BusinessUnit("SprayEC4 BU");
+            foreach (string code in new[] { "SEC-8", "SEC-9", "SEC-10" })
+            {
+                EventCode(code, "SprayEC4 BU");
+            }
+            site.Sql("UPDATE EVENT_CODE SET SPRAY_CYCLE = 3, SYSTEM_ASSIGNED_YEAR = @p0, SPRAY_YEAR_TARGET = @p0, FUTURE_SPRAY_YR_TGT = @p0 + 3, DISTRICT_ID = IF(EVENT_CODE = 'SEC-9', NULL, (SELECT DISTRICT_ID FROM DISTRICT WHERE DISTRICT_NAME = 'SprayEC South')), EVENT_CODE_DESCRIPTION = IF(EVENT_CODE = 'SEC-9', NULL, EVENT_CODE_DESCRIPTION) WHERE EVENT_CODE IN ('SEC-8', 'SEC-9', 'SEC-10')", Year);
+            WebPage page = WebPage.Get(site, "editor", "SPRAY_EC_WA.aspx").Choose("ddlBunit", "SprayEC4 BU").Event("ddlBunit");
+            page = page.Set("rblEventCode", "1").Event("rblEventCode$1");
+            page = page.Choose("ddlEventCode", "SEC-8").Event("ddlEventCode");
+            Assert.Equal("SEC-8 spray", page.Form[page.NameOf("txtEventDescription")]);
+
+            // SEC-9 has neither a description nor a district.
+            page = page.Choose("ddlEventCode", "SEC-9").Event("ddlEventCode");
+            Assert.Equal("", page.Form[page.NameOf("txtEventDescription")]);
+            Assert.Equal("0", page.Form[page.NameOf("ddlDistrict")]);
+
+            // Another user deletes SEC-10 before it is chosen.
+            page = page.Choose("ddlEventCode", "SEC-8").Event("ddlEventCode");
+            site.Sql("DELETE FROM EVENT_CODE WHERE EVENT_CODE = 'SEC-10'");
+            page = page.Choose("ddlEventCode", "SEC-10").Event("ddlEventCode");
+            Assert.Equal("", page.Form[page.NameOf("txtEventCode")]);
+            Assert.Equal("", page.Form[page.NameOf("txtFSYT")]);
+            Assert.Equal("0", page.Form[page.NameOf("ddlDistrict")]);
         }
 
         [Fact]
@@ -207,6 +264,20 @@ namespace VMT.Tests
 
             Assert.Contains("Update successful", page.Alerts);
             Assert.Equal("7,7,7,6", site.Sql("SELECT GROUP_CONCAT(WORK_STATUS_ID ORDER BY WORK_AREA_DESC) FROM WORK_AREA WHERE WORK_AREA_DESC LIKE 'SCL-1 %'"));
+            Assert.DoesNotContain(page.NameOf("btnSubmit"), page.Html);
+        }
+
+        [Fact]
+        public void CloseOffersNoSubmitToAUserWhoMayOnlyView()
+        {
+            // The editor may only view the page here; the constructor gives level 3 back.
+            site.Grant("VMT_EDIT", "Close Spray Project/Event", 1);
+            BusinessUnit("SprayCL3 BU");
+            EventCode("SCL-3", "SprayCL3 BU");
+            WorkArea("SCL-3 A", "SCL-3", 8, Year);
+            WebPage page = Select(WebPage.Get(site, "editor", "SprayClose.aspx"), "SprayCL3 BU", Year, "SCL-3");
+
+            Assert.Contains("SCL-3 spray", page.Html);
             Assert.DoesNotContain(page.NameOf("btnSubmit"), page.Html);
         }
 
