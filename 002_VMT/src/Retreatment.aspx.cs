@@ -78,7 +78,7 @@ namespace VMT
         }
 
         /// <summary>
-        /// Any failure is swallowed, leaving the list empty or unchanged.
+        /// A failure leaves the list empty or unchanged and tells the user.
         /// </summary>
         private void BindBusinessUnit()
         {
@@ -86,7 +86,10 @@ namespace VMT
             {
                 DataAccessUtility.BindDropdownListWithoutConditionViaProcedure(m_SP_SPRRT_VDM_SELECT_BU, ddlBUnit);
             }
-            catch { }
+            catch
+            {
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
+            }
         }
 
         /// <summary>
@@ -128,19 +131,23 @@ namespace VMT
 
         /// <summary>
         /// Rebinding event codes resets the selection. This keeps the user's event code across the
-        /// rebind, for example 42 before and 42 after.
+        /// rebind, for example 42 before and 42 after, while the list still holds it.
         /// </summary>
         protected void ResertEventcode()
         {
             int iEventCode = 0;
             iEventCode = Convert.ToInt32(ddlEventCode.SelectedValue);
             BindEventCode();
-            ddlEventCode.SelectedValue = iEventCode.ToString();
+            ListItem item = ddlEventCode.Items.FindByValue(iEventCode.ToString());
+            if (item != null)
+            {
+                ddlEventCode.SelectedValue = iEventCode.ToString();
+            }
         }
 
         /// <summary>
-        /// Needs all three lists to hold numeric selections. Otherwise the conversion throws, and
-        /// the grid and buttons keep their previous state.
+        /// Needs all three lists to hold numeric selections. Otherwise the conversion throws; the
+        /// grid is then emptied, the export button hidden and the user told.
         /// </summary>
         private void BindGrid()
         {
@@ -198,7 +205,14 @@ namespace VMT
                 }
 
             }
-            catch { }
+            catch
+            {
+                gdvOpenRetreatment.DataSource = null;
+                gdvOpenRetreatment.DataBind();
+                this.ViewState["dataTable"] = null;
+                btnExportExcel.Visible = false;
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
+            }
         }
 
         protected void ddlBUnit_SelectedIndexChanged(object sender, EventArgs e)
@@ -254,7 +268,10 @@ namespace VMT
 
                 VDMUtil.ExportGridToExcel(gdvOpenRetreatment, "Open for Retreatment", "Open_for_Retreatment", filter, null);
             }
-            catch { }
+            catch
+            {
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Export failed')", true);
+            }
         }
 
         
@@ -268,7 +285,7 @@ namespace VMT
 
         /// <summary>
         /// Every row is written, not only the ticked ones. Ticked rows get status 9 and unticked
-        /// rows get status 8.
+        /// rows get status 8, keyed by company and event code.
         /// </summary>
         protected void btnSave_Click(object sender, EventArgs e)
         {
@@ -276,6 +293,7 @@ namespace VMT
             int ibu = 0;
             int icompanyId = 0;
             int iResult = 0;
+            bool bFailed = false;
 
             int iEventCode = 0;
             int iStatus = 0;
@@ -307,24 +325,28 @@ namespace VMT
 
                     updateParam.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", ibu));
                     updateParam.Add(new OleDbParameter("V_EVENT_CODE_ID", iEventCode));
+                    updateParam.Add(new OleDbParameter("V_COMPANY_ID", icompanyId));
                     updateParam.Add(new OleDbParameter("V_WORK_STATUS_ID", iStatus));
                     // The domain prefix is stripped from the user name before it is recorded.
                     updateParam.Add(new OleDbParameter("V_LAST_UPDATED_USER_ID", HttpContext.Current.User.Identity.Name.Replace("PRINORIX\\", "").ToUpper()));
 
-                    // A failing row is skipped and the rest are still saved. iResult keeps only
-                    // the last row's result.
+                    // A failing row is skipped and the rest are still saved; bFailed remembers it.
                     iResult = DataAccessUtility.InsertUpdateDeleteViaStoreProcedureParam(m_SP_SPRRT_VDM_UPD_STATUS, updateParam);
 
                 }
                 catch
                 {
-
+                    bFailed = true;
                 }
 
             }
 
-            // The success alert depends on the last row's result alone.
-            if (iResult == 1)
+            // Any failed row makes the save fail; otherwise the last row's result decides.
+            if (bFailed)
+            {
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Update failed')", true);
+            }
+            else if (iResult == 1)
             {
                 ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Update successful')", true);
             }

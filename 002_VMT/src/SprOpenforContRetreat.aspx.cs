@@ -98,6 +98,7 @@ namespace VMT
         protected void btnSave_Click(object sender, EventArgs e)
         {
             int iResult = 0;
+            bool bFailed = false;
 
             int iEventCode = 0;
         
@@ -128,19 +129,22 @@ namespace VMT
                     // The domain prefix is removed from the user name before it is recorded.
                     updateParam.Add(new OleDbParameter("V_LAST_UPDATED_USER_ID", HttpContext.Current.User.Identity.Name.Replace("PRINORIX\\", "").ToUpper()));
 
-                    // A failed row is skipped and the loop continues. Only the last row's result
-                    // is kept.
+                    // A failed row is skipped and the loop continues; bFailed remembers it.
                     iResult = DataAccessUtility.InsertUpdateDeleteViaStoreProcedureParam(m_SP_SPROCT_UPD_OPN_CONT_RETREAT, updateParam);
 
                 }
                 catch
                 {
-
+                    bFailed = true;
                 }
             }
 
-            // The success alert reflects the last row only.
-            if (iResult == 1)
+            // Any failed row makes the save fail; otherwise the last row's result decides.
+            if (bFailed)
+            {
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Update failed')", true);
+            }
+            else if (iResult == 1)
             {
                 ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Update successful')", true);
             }
@@ -151,14 +155,18 @@ namespace VMT
 
         /// <summary>
         /// Keeps the chosen event code across the rebind, which would otherwise reset the
-        /// selection.
+        /// selection, while the list still holds it.
         /// </summary>
         protected void ResertEventcode()
         {
             int iEventCode = 0;
             iEventCode = Convert.ToInt32(ddlEventCode.SelectedValue);
             BindEventCode();
-            ddlEventCode.SelectedValue = iEventCode.ToString();
+            ListItem item = ddlEventCode.Items.FindByValue(iEventCode.ToString());
+            if (item != null)
+            {
+                ddlEventCode.SelectedValue = iEventCode.ToString();
+            }
         }
 
 
@@ -175,7 +183,10 @@ namespace VMT
 
                 VDMUtil.ExportGridToExcel(gdvOpenContretreat, "Open for Re-Treatment Contractor", "Open_for_Re-Treatment_Contractor", filter, null);
             }
-            catch { }
+            catch
+            {
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Export failed')", true);
+            }
         }
 
         protected void gdvOpenContretreat_Sorting(object sender, GridViewSortEventArgs e)
@@ -226,7 +237,10 @@ namespace VMT
             {
                 DataAccessUtility.BindDropdownListWithoutConditionViaProcedure(m_SP_SPROCT_SEL_BUSINESS_UNIT, ddlBUnit);
             }
-            catch { }
+            catch
+            {
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
+            }
         }
 
         private void BindYear()
@@ -262,8 +276,8 @@ namespace VMT
         }
 
         /// <summary>
-        /// All three selections must be numeric. A failure leaves the grid and buttons as they
-        /// were.
+        /// All three selections must be numeric. A failure empties the grid, hides the export
+        /// button and tells the user.
         /// </summary>
         private void BindGrid()
         {
@@ -324,7 +338,14 @@ namespace VMT
                 }
 
             }
-            catch { }
+            catch
+            {
+                gdvOpenContretreat.DataSource = null;
+                gdvOpenContretreat.DataBind();
+                this.ViewState["dataTable"] = null;
+                btnExportExcel.Visible = false;
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
+            }
         }
 
         /// <summary>

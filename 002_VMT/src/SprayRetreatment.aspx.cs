@@ -95,7 +95,7 @@ namespace VMT
             }
             catch
             {
-                //Do nothing
+                System.Web.UI.ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
             }
         }
 
@@ -168,7 +168,12 @@ namespace VMT
             int selectedvalue = 0;
             selectedvalue = Convert.ToInt32(ddlEventCode.SelectedValue);
             BindEventCode();
-            ddlEventCode.SelectedValue = selectedvalue.ToString();
+            //To keep the selection while the list still holds it
+            ListItem item = ddlEventCode.Items.FindByValue(selectedvalue.ToString());
+            if (item != null)
+            {
+                ddlEventCode.SelectedValue = selectedvalue.ToString();
+            }
         }
         private void BindGrid()
         {
@@ -259,7 +264,11 @@ namespace VMT
             }
             catch
             {
-                //Do nothing
+                gdvOpenContractor.DataSource = null;
+                gdvOpenContractor.DataBind();
+                this.ViewState["dataTable"] = null;
+                btnExportExcel.Visible = false;
+                System.Web.UI.ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
             }
         }
         #endregion
@@ -357,6 +366,7 @@ namespace VMT
             int v_EventCode = 0;
             int v_WorkStatus = 0;
             int v_CompanyId = 0;
+            bool v_Failed = false;
             string v_EventCodeDesc = string.Empty;
 
             v_BussinessUnit = Convert.ToInt32(ddlBUnit.SelectedValue);
@@ -398,6 +408,7 @@ namespace VMT
                     param.Add(new OleDbParameter("V_INSPECTION_OPT", inspectOption));
                     param.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", v_BussinessUnit));
                     param.Add(new OleDbParameter("V_EVENT_CODE_ID", v_EventCode));
+                    param.Add(new OleDbParameter("V_COMPANY_ID", v_CompanyId));
                     param.Add(new OleDbParameter("V_WORK_STATUS_ID", v_WorkStatus));
                     param.Add(new OleDbParameter("V_LAST_UPDATED_USER_ID", HttpContext.Current.User.Identity.Name.Replace("PRINORIX\\", "").ToUpper()));
                     v_RetVal = DataAccessUtility.InsertUpdateDeleteViaStoreProcedureParam(m_SP_SPRRT_VDM_INP_UPD_STATUS, param);
@@ -408,11 +419,16 @@ namespace VMT
                 }
                 catch
                 {
-                    //Do nothing
+                    //A failed row fails the save
+                    v_Failed = true;
                 }
             }
 
-            if (strRetunForSelWA != "")
+            if (v_Failed)
+            {
+                System.Web.UI.ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Update failed')", true);
+            }
+            else if (strRetunForSelWA != "")
             {
                 strRetunForSelWA = strRetunForSelWA.Substring(1, strRetunForSelWA.Length - 1);
                 System.Web.UI.ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Spray punches not yet resolved for Event " + strRetunForSelWA + ". Please close them before closing inspection.')", true);
@@ -440,7 +456,7 @@ namespace VMT
             }
             catch
             {
-                //Do nothing
+                System.Web.UI.ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Export failed')", true);
             }
         }
         #endregion

@@ -66,7 +66,7 @@ namespace VMT
             }
             catch
             {
-                //Do nothing
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
             }
         }
         private void BindYear()
@@ -131,7 +131,12 @@ namespace VMT
             }
             catch
             {
-                //Do nothing
+                //No event codes or work areas of an earlier selection may stay
+                ddlEventCode.Items.Clear();
+                gdvWorkArea.DataSource = null;
+                gdvWorkArea.DataBind();
+                this.ViewState["dataTable"] = null;
+                btnExportExcel.Visible = false;
             }
         }
         private void BindBidGrid()
@@ -165,7 +170,11 @@ namespace VMT
             }
             catch
             {
-                //Do nothing
+                gdvWorkArea.DataSource = null;
+                gdvWorkArea.DataBind();
+                this.ViewState["dataTable"] = null;
+                btnExportExcel.Visible = false;
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
             }
         }
         #endregion

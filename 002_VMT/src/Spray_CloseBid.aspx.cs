@@ -70,7 +70,7 @@ namespace VMT
             }
             catch
             {
-
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
             }
         }
         /// <summary>
@@ -132,6 +132,9 @@ namespace VMT
             }
             catch
             {
+                //No bids of an earlier selection may stay to be closed or deleted
+                this.ddlBidDesc.Items.Clear();
+                this.BindBidGrid();
             }
         }
 
@@ -209,7 +212,8 @@ namespace VMT
 
             //Retriecing the Page name 
             pageName = string.Empty;
-            pageName = ddlBidDesc.Items[ddlBidDesc.SelectedIndex].Text;
+            if (ddlBidDesc.SelectedIndex >= 0)
+                pageName = ddlBidDesc.Items[ddlBidDesc.SelectedIndex].Text;
         }
 
         protected void gdvBidClose_RowDataBound(object sender, GridViewRowEventArgs e)
@@ -456,6 +460,7 @@ namespace VMT
             }
             catch
             {
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Export failed')", true);
             }
         }
         public override void VerifyRenderingInServerForm(Control control)
@@ -465,6 +470,7 @@ namespace VMT
         protected void ddlYear_DataBound(object sender, EventArgs e)
         {
             this.BindBidStatus();
+            this.BindBidDescription();
        }
 
         protected void ddlBUnit_DataBound(object sender, EventArgs e)

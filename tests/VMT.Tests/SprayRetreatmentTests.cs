@@ -36,11 +36,10 @@ namespace VMT.Tests
             object a = Area(ec, "A", 8), b = Area(ec, "B", 8), open = Area(ec, "A", 6), c = Area(other, "A", 8);
 
             WebPage page = Open("editor", "Retreatment.aspx", bu).Choose("ddlEventCode", "RT1" + tag).Event("ddlEventCode");
-            Assert.Contains("A" + tag + ", B" + tag, page.Html);
-            page = page.Set(page.InRow("gdvOpenRetreatment", "RT1" + tag, "cbSelect"), "on").Click("btnSave");
+            page = page.Set(page.InRow("gdvOpenRetreatment", "A" + tag, "cbSelect"), "on").Click("btnSave");
 
             Assert.Contains("Update successful", page.Alerts);
-            Assert.Equal(new[] { 9, 9, 6, 8 }, Statuses(a, b, open, c));
+            Assert.Equal(new[] { 9, 8, 6, 8 }, Statuses(a, b, open, c));
             Assert.Contains("RT1" + tag, page.Click("btnExportExcel").SheetTexts);
 
             WebPage viewer = Open("viewer", "Retreatment.aspx", bu);
@@ -72,14 +71,14 @@ namespace VMT.Tests
         {
             string bu = Unit();
             object ec = Event(bu, "RI1");
-            object a = Area(ec, "A", 10);
+            object a = Area(ec, "A", 10), b = Area(ec, "B", 10);
             object punch = site.Sql("INSERT INTO SPRAY_PUNCH (EVENT_CODE_ID, PUNCH_DESCRIPTION) VALUES (@p0, 'Missed strip'); SELECT LAST_INSERT_ID()", ec);
 
             WebPage page = Open("editor", "SprayRetreatment.aspx", bu).Choose("ddlEventCode", "RI1" + tag).Event("ddlEventCode");
             Assert.Contains("RE-TREAT INSP OPEN", page.Html);
-            page = page.Set(page.InRow("gdvOpenContractor", "RI1" + tag, "cbSelect"), "on").Click("btnSave");
+            page = page.Set(page.InRow("gdvOpenContractor", "A" + tag, "cbSelect"), "on").Click("btnSave");
             Assert.Contains("Update successful", page.Alerts);
-            Assert.Equal(new[] { 11 }, Statuses(a));
+            Assert.Equal(new[] { 11, 10 }, Statuses(a, b));
 
             page = page.Set("Inspection", "rbt_close").Event("rbt_close").Choose("ddlBUnit", bu).Event("ddlBUnit").Choose("ddlEventCode", "RI1" + tag).Event("ddlEventCode");
             page = page.Set(page.InRow("gdvOpenContractor", "RI1" + tag, "cbSelect"), "on").Click("btnSave");
