@@ -24,7 +24,7 @@ namespace VMT
         int WorkArea;
         int company;
         int year;
-        public static string OperationMode = string.Empty;
+        string OperationMode = string.Empty;
 
         #endregion
 
@@ -33,6 +33,10 @@ namespace VMT
         // Executes when user navigates to web page
         protected void Page_Load(object sender, EventArgs e)
         {
+            // "A" is the mode that asks for a single accrued amount. Any other value,
+            // including a missing one, shows the detailed mileage and amount fields instead.
+            // It is read from this page's query string on every request, postbacks included.
+            OperationMode = Request.QueryString["om"];
             if (!Page.IsPostBack)
             {
                 // A missing parameter gives null and Convert.ToInt32(null) is 0, so a missing or
@@ -43,9 +47,6 @@ namespace VMT
                 WorkArea = Request.QueryString["wa"] == "" ? 0 : Convert.ToInt32(Request.QueryString["wa"]);
                 company= Request.QueryString["ci"] == "" ? 0 : Convert.ToInt32(Request.QueryString["ci"]);
                 year    = Request.QueryString["yr"] == "" ? 0 : Convert.ToInt32(Request.QueryString["yr"]);
-                // "A" is the mode that asks for a single accrued amount. Any other value,
-                // including a missing one, shows the detailed mileage and amount fields instead.
-                OperationMode = Request.QueryString["om"];
                 // The order matters. Company and year must be bound first, and binding the event
                 // codes also rebinds the work areas through ddlEventCode_DataBound. getdetail runs
                 // last because it reads the year and work area selections.
@@ -200,9 +201,10 @@ namespace VMT
                     obj.V_CLIMBING_AMOUNT = (txtClimbingAmount.Text == "") ? 0 : Convert.ToDouble(txtClimbingAmount.Text.Trim());
                     obj.V_HELICOPTER_AMOUNT = (txtHelicopterAmount.Text == "") ? 0 : Convert.ToDouble(txtHelicopterAmount.Text.Trim());
                     obj.V_FLAT_AMOUNT= (txtFlatAmount.Text == "") ? 0 : Convert.ToDouble(txtFlatAmount.Text.Trim());
-                    // The fields are cleared only after the save call returns, so a failed
-                    // conversion above leaves the user's input in place.
-                    AddDelete(obj);
+                    // The fields are cleared only after a save that succeeded, so a failed
+                    // conversion above or a failed save leaves the user's input in place.
+                    if (AddDelete(obj) != 1)
+                        return;
                     txtAmount.Text = "";
                     txtMileage.Text = "";
                     txtFlatAmount.Text = "";
@@ -235,9 +237,10 @@ namespace VMT
         /// <summary>
         /// This is a helper function that saves the object information in the database 
         /// </summary>    
-        private void AddDelete(Accrual obj)
+        private Int32 AddDelete(Accrual obj)
         {
-            // Stays 0 if the call throws. Only 1 produces the success alert.
+            // Stays 0 if the call throws, which the failure alert reports. Only 1 produces the
+            // success alert, and only then does the caller close the pop-up.
             Int32 save = 0;
             try
             {
@@ -269,7 +272,7 @@ namespace VMT
             }
             catch
             {
-             
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('" + obj.V_OPERATION.ToLower() + " failed.')", true);
             }
             finally
             {
@@ -283,6 +286,7 @@ namespace VMT
             {
                 
             }
+            return save;
         }
         #endregion
         /// <summary>

@@ -96,6 +96,9 @@ namespace VMT
                 listPara.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", Busines));
                 listPara.Add(new OleDbParameter("V_YEAR_ID", Year));
                 DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SELECT_HIST_EC, listPara, ddlEventCode);
+                // An empty list raises no DataBound, so the work areas and the data follow here.
+                if (ddlEventCode.Items.Count == 0)
+                    BindWorkArea();
             }
             catch { }
         }
@@ -246,6 +249,13 @@ namespace VMT
                     gdvRateNew.DataSource = dt;
                     gdvRateNew.DataBind();
                 }
+                else
+                {
+                    // No rates (any more): none of an earlier work area's stay to be edited.
+                    ViewState["NewRates"] = null;
+                    gdvRateNew.DataSource = null;
+                    gdvRateNew.DataBind();
+                }
             }
             catch
             {
@@ -265,8 +275,11 @@ namespace VMT
             Label lblId = (Label) row.FindControl("lblRateTypeId");   
             TextBox txt = (TextBox)row.FindControl("txtRateTypeAmount");
             int ID = Convert.ToInt32(lblId.Text);
-            // A blank or non-numeric amount throws here; there is no catch in this handler.
-            decimal Amount = Convert.ToDecimal(txt.Text);
+            // A blank or non-numeric amount is not taken: the rate set and the total stay as they
+            // were.
+            decimal Amount;
+            if (!decimal.TryParse(txt.Text, out Amount))
+                return;
             if (ViewState["NewRates"] != null)
             {
                 DataTable dt = (DataTable)ViewState["NewRates"];
@@ -298,8 +311,11 @@ namespace VMT
             Label lblId = (Label)row.FindControl("lblRateTypeId");
             TextBox txt = (TextBox)row.FindControl("txtRateRatio");
             int ID = Convert.ToInt32(lblId.Text);
-            // The ratio is parsed as a whole number, so a decimal ratio throws.
-            int Ratio = Convert.ToInt32(txt.Text);
+            // The ratio is parsed as a whole number; a blank, decimal or non-numeric ratio is not
+            // taken, and the rate set and the total stay as they were.
+            int Ratio;
+            if (!int.TryParse(txt.Text, out Ratio))
+                return;
             if (ViewState["NewRates"] != null)
             {
                 DataTable dt = (DataTable)ViewState["NewRates"];
@@ -1028,6 +1044,12 @@ namespace VMT
             if (ddlWorkArea.SelectedValue.ToString() != "-1")
             {
                 BindData();
+                // An earlier bind on "-1" may have hidden these; show them as a selection does.
+                gdvRateHistory.Visible = true;
+                gdvRateNew.Visible = true;
+                tableHistory.Visible = true;
+                tableNew.Visible = true;
+                Header.Visible = true;
             }
             if (ddlWorkArea.SelectedValue.ToString() == "-1")
             {

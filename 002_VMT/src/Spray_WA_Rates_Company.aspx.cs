@@ -102,6 +102,8 @@ namespace VMT
                 List<OleDbParameter> arrA = new List<OleDbParameter>();
                 arrA.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", ddl_Bunit.SelectedValue));
                 DataAccess.DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SPRWRA_YEAR, arrA, ddl_Year);
+                // An empty list raises no DataBound, so the lists below and the grid follow here.
+                if (ddl_Year.Items.Count == 0) bindEventCode();
             }
             catch { }
         }
@@ -144,6 +146,8 @@ namespace VMT
                 arrA.Add(new OleDbParameter("V_YEAR_ID", ddl_Year.SelectedValue));
                 arrA.Add(new OleDbParameter("V_EVENT_CODE_ID", ddl_EventCode.SelectedValue));
                 DataAccess.DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SPRWRA_SEL_COMPANY, arrA, ddl_Company);
+                // An empty list raises no DataBound, so the lists below and the grid follow here.
+                if (ddl_Company.Items.Count == 0) bindWorkAreas();
             }
             catch { }
         }
@@ -156,6 +160,8 @@ namespace VMT
                 arrA.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", ddl_Bunit.SelectedValue));
                 arrA.Add(new OleDbParameter("V_YEAR_ID", ddl_Year.SelectedValue));
                 DataAccess.DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SPRWRA_SEL_EVENTCODE, arrA, ddl_EventCode);
+                // An empty list raises no DataBound, so the lists below and the grid follow here.
+                if (ddl_EventCode.Items.Count == 0) bindCompany();
             }
             catch { }
 
@@ -222,7 +228,12 @@ namespace VMT
                 arrA.Add(new OleDbParameter("V_WORK_AREA_ID", WorkArea));
                 DataAccess.DataAccessUtility.BindGridViewWithConditionViaProcedure(m_SP_SPRWRA_SEL_RATES_COMPANY_WA, arrA, gdv_Rate_Company);
             }
-            catch { }
+            catch
+            {
+                // No company or work area to show: no rates of an earlier selection stay either.
+                gdv_Rate_Company.DataSource = null;
+                gdv_Rate_Company.DataBind();
+            }
         }
 
         private void getUOM()
@@ -248,7 +259,7 @@ namespace VMT
             catch { }
         }
 
-        private void AddDelete(string strOperation, int V_RATE_YEAR_ID, int V_RATE_TYPE_ID, int V_COMPANY_ID, int V_EVENT_CODE_ID, int V_WORK_AREA_ID, double V_RATE_TYPE_AMOUNT)
+        private int AddDelete(string strOperation, int V_RATE_YEAR_ID, int V_RATE_TYPE_ID, int V_COMPANY_ID, int V_EVENT_CODE_ID, int V_WORK_AREA_ID, double V_RATE_TYPE_AMOUNT)
         {
             int result = 0;
             try
@@ -267,6 +278,11 @@ namespace VMT
             }
             catch { }
             finally { }
+            // 1 is done; 0 (the call threw) and -1 (the work area has a rate of that type
+            // already) are failures, and the caller leaves the page as it was.
+            if (result != 1)
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('" + strOperation + " failed')", true);
+            return result;
         }
 
         private void resetControl()
@@ -319,7 +335,8 @@ namespace VMT
                     Comp = System.Convert.ToInt32(ddl_Company.SelectedValue);
                     Evnt = System.Convert.ToInt32(ddl_EventCode.SelectedValue);
                     WA = System.Convert.ToInt32(ddl_gridWorkArea.SelectedValue);
-                    AddDelete(Operation, Year, RateType, Comp, Evnt, WA, RateAmount);
+                    if (AddDelete(Operation, Year, RateType, Comp, Evnt, WA, RateAmount) != 1)
+                        return;
                     bindGrid();
                     bindGridWorkAreas();
                     bindrateType();
@@ -420,7 +437,8 @@ namespace VMT
                 int WORK_AREA_ID = System.Convert.ToInt32(((Label)row.FindControl("lbl_WORK_AREA_ID")).Text);
                 double RATE_TYPE_AMOUNT = 0;
 
-                AddDelete("DELETE", RATE_YEAR_ID, RATE_TYPE_ID, COMPANY_ID, EVENT_CODE_ID, WORK_AREA_ID, RATE_TYPE_AMOUNT);
+                if (AddDelete("DELETE", RATE_YEAR_ID, RATE_TYPE_ID, COMPANY_ID, EVENT_CODE_ID, WORK_AREA_ID, RATE_TYPE_AMOUNT) != 1)
+                    return;
                 bindGrid();
                 bindrateType();
                 resetControl();

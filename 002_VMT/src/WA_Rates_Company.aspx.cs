@@ -165,6 +165,9 @@ namespace VMT
                 List<OleDbParameter> strResult = new List<OleDbParameter>();
                 strResult.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", ddl_Bunit.SelectedValue));
                 DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SELECT_YEAR_FOR_RATE_ASSGN, strResult, ddl_Year);
+                // An empty list raises no DataBound, so the lists below and the grid follow here.
+                if (ddl_Year.Items.Count == 0)
+                    bindEventCode();
             }
             catch
             {
@@ -222,6 +225,9 @@ namespace VMT
                 strResult.Add(new OleDbParameter("V_YEAR_ID", ddl_Year.SelectedValue));
                 strResult.Add(new OleDbParameter("V_EVENT_CODE_ID", ddl_EventCode.SelectedValue));
                 DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SELECT_CMPNY_FOR_RATE_ASSGN, strResult, ddl_Company);
+                // An empty list raises no DataBound, so the lists below and the grid follow here.
+                if (ddl_Company.Items.Count == 0)
+                    bindWorkAreas();
             }
             catch
             {
@@ -239,6 +245,9 @@ namespace VMT
                 strResult.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", ddl_Bunit.SelectedValue));
                 strResult.Add(new OleDbParameter("V_YEAR_ID", ddl_Year.SelectedValue));
                 DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SELECT_EC_FOR_RATE_ASSGN, strResult, ddl_EventCode);
+                // An empty list raises no DataBound, so the lists below and the grid follow here.
+                if (ddl_EventCode.Items.Count == 0)
+                    bindCompany();
             }
             catch
             {
@@ -311,6 +320,9 @@ namespace VMT
             }
             catch
             {
+                // No company or work area to show: no rates of an earlier selection stay either.
+                gdv_Rate_Company.DataSource = null;
+                gdv_Rate_Company.DataBind();
             }
         }
 
@@ -346,7 +358,7 @@ namespace VMT
         /// <param name="V_WORK_AREA_ID"></param>
         /// <param name="V_RATE_TYPE_AMOUNT"></param>
 
-        private void AddDelete(string strOperation, Int32 V_RATE_YEAR_ID, Int32 V_RATE_TYPE_ID, Int32 V_COMPANY_ID, Int32 V_EVENT_CODE_ID, Int32 V_WORK_AREA_ID,
+        private int AddDelete(string strOperation, Int32 V_RATE_YEAR_ID, Int32 V_RATE_TYPE_ID, Int32 V_COMPANY_ID, Int32 V_EVENT_CODE_ID, Int32 V_WORK_AREA_ID,
                               Double V_RATE_TYPE_AMOUNT)
         {
             int iReturn = 0;
@@ -370,6 +382,11 @@ namespace VMT
             catch
             {
             }
+            // 1 is done; 0 (the call threw) and -1 (the work area has a rate of that type
+            // already) are failures, and the caller leaves the page as it was.
+            if (iReturn != 1)
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('" + strOperation + " failed')", true);
+            return iReturn;
         }
 
         /// <summary>
@@ -435,10 +452,11 @@ namespace VMT
                   C = Convert.ToInt32(ddl_Company.SelectedValue);
                   A = Convert.ToInt32(ddl_EventCode.SelectedValue);
                   WA = Convert.ToInt32(ddl_gridWorkArea.SelectedValue);
-                  AddDelete(strOperation, Y, RT, C, A, WA, Rate);
-                  // After the insert, the grid, the grid work area list and the rate type list are
-                  // rebound, because their procedures take the current assignment filters. The
-                  // amount box is cleared last.
+                  if (AddDelete(strOperation, Y, RT, C, A, WA, Rate) != 1)
+                      return;
+                  // After an insert that succeeded, the grid, the grid work area list and the rate
+                  // type list are rebound, because their procedures take the current assignment
+                  // filters. The amount box is cleared last.
                   bindGrid();
                   bindGridWorkAreas();
                   bindrateType();
@@ -607,7 +625,8 @@ namespace VMT
                 // A delete still passes an amount, because the insert/delete procedure takes the
                 // same parameter list for both operations.
                 Double RA = 0.0;
-                AddDelete("DELETE", RY,RT, C, A, WA, RA);
+                if (AddDelete("DELETE", RY,RT, C, A, WA, RA) != 1)
+                    return;
                 bindGrid();
                 bindrateType();
                 resetControl();

@@ -128,6 +128,46 @@ namespace VMT.Tests
             Assert.Null(RateAmount("WaRate Spray", 4));
         }
 
+        [Theory]
+        [InlineData("WA_Rates_Company.aspx", "T")]
+        [InlineData("Spray_WA_Rates_Company.aspx", "S")]
+        public void AFailedAddSaysSoAndKeepsTheAmount(string path, string program)
+        {
+            string tag = "Rate Fail " + program;
+            WebPage page = AddRate(WebPage.Get(site, "editor", path + Setup(tag, program)), tag + " A", "Climbing", "99999999999");
+            Assert.Contains("INSERT failed", page.Alerts);
+            Assert.Contains("value=\"99999999999\"", page.Html);
+
+            // Another user adds the same rate meanwhile.
+            Rate(tag, "A", 3, 9m);
+            page = page.Set("txt_Rateamount", "12").Click("btn_addRates");
+            Assert.Contains("INSERT failed", page.Alerts);
+            Assert.Contains("value=\"12\"", page.Html);
+            Assert.Null(RateAmount(tag, 3));
+        }
+
+        [Theory]
+        [InlineData("WA_Rates_Company.aspx", "T")]
+        [InlineData("Spray_WA_Rates_Company.aspx", "S")]
+        public void AnEventCodeOrUnitWithoutContractorsShowsNoRatesOfTheFormerOne(string path, string program)
+        {
+            string tag = "Rate Stale " + program;
+            string query = Setup(tag, program);
+            Rate(tag, "A", 1, 5m);
+            // An event code whose work area has no contractor yet, and a business unit without work areas.
+            site.Sql("INSERT INTO EVENT_CODE (EVENT_CODE, BUSINESS_UNIT_ID, PROGRAM) SELECT CONCAT(@p0, ' 2'), BUSINESS_UNIT_ID, @p1 FROM BUSINESS_UNIT WHERE BUSINESS_UNIT_NAME = @p0", tag, program);
+            site.Sql("INSERT INTO WORK_AREA (WORK_AREA_DESC, EVENT_CODE_ID, WORK_YEAR) SELECT CONCAT(@p0, ' 2 A'), EVENT_CODE_ID, @p1 FROM EVENT_CODE WHERE EVENT_CODE = CONCAT(@p0, ' 2')", tag, year);
+            site.Sql("INSERT INTO BUSINESS_UNIT (BUSINESS_UNIT_NAME) VALUES (CONCAT(@p0, ' 2'))", tag);
+            foreach (string list in new[] { "ddl_EventCode", "ddl_Bunit" })
+            {
+                WebPage page = WebPage.Get(site, "editor", path + query);
+                Assert.Contains("<td>" + tag + " A</td>", page.Html);
+                page = page.Choose(list, tag + " 2").Event(list);
+                Assert.DoesNotContain("<td>" + tag + " A</td>", page.Html);
+                Assert.DoesNotContain(">" + tag + " A</option>", page.Html);
+            }
+        }
+
         private string AccrualPath(string tag, string mode)
         {
             return "AddVMSAccrual.aspx?bu=" + Id("BUSINESS_UNIT_ID FROM BUSINESS_UNIT WHERE BUSINESS_UNIT_NAME", tag) + "&ec=" + Id("EVENT_CODE_ID FROM EVENT_CODE WHERE EVENT_CODE", tag) +
@@ -145,7 +185,13 @@ namespace VMT.Tests
         {
             Setup("Accrual Save", "T");
             WebPage page = WebPage.Get(site, "editor", AccrualPath("Accrual Save", ""))
-                .Set("txtMileage", "10").Set("txtBillable", "7").Set("txtNonBillable", "2").Set("txtUrbanMiles", "7").Set("txtUrbanAmount", "700").Click("btn_addRates");
+                .Set("txtMileage", "123456789").Set("txtBillable", "7").Set("txtNonBillable", "2").Set("txtUrbanMiles", "7").Set("txtUrbanAmount", "700").Click("btn_addRates");
+            // A mileage too large to keep fails: the pop-up says so and stays open with the entry.
+            Assert.Contains("insert failed.", page.Alerts);
+            Assert.DoesNotContain("window.close", page.Html);
+            Assert.Contains("value=\"7\" maxlength=\"12\" name=\"txtBillable\"", page.Html);
+
+            page = page.Set("txtMileage", "10").Click("btn_addRates");
 
             Assert.Equal(7m, Accrual("Accrual Save", "BILLABLE"));
             Assert.Equal(700m, Accrual("Accrual Save", "URBAN_AMT"));
@@ -159,6 +205,8 @@ namespace VMT.Tests
             Setup("Accrual ModeA", "T");
             WebPage page = WebPage.Get(site, "editor", AccrualPath("Accrual ModeA", "&om=A"));
             Assert.DoesNotContain("txtMileage", page.Html);
+            // Another user opens the pop-up in the detailed mode meanwhile.
+            WebPage.Get(site, "editor", AccrualPath("Accrual ModeA", ""));
 
             Assert.Contains("Amount could not be blank.", page.Click("btn_addRates").Alerts);
             page.Set("txtAmount", "1234.5").Click("btn_addRates");
@@ -231,6 +279,32 @@ namespace VMT.Tests
 
             page = page.Set("gdvRateNew$ctl02$txtRateTypeAmount", "40").Event("gdvRateNew$ctl02$txtRateTypeAmount");
             Assert.Contains("value=\"200.00" + TotalAmount, page.Html);
+
+            // A cleared amount or a ratio with decimals is not taken; the total stays.
+            page = page.Set("gdvRateNew$ctl02$txtRateTypeAmount", "").Event("gdvRateNew$ctl02$txtRateTypeAmount");
+            Assert.Contains("value=\"200.00" + TotalAmount, page.Html);
+            page = page.Set("gdvRateNew$ctl02$txtRateRatio", "1.5").Event("gdvRateNew$ctl02$txtRateRatio");
+            Assert.Contains("value=\"200.00" + TotalAmount, page.Html);
+        }
+
+        [Fact]
+        public void NoRatesOfAnEarlierSelectionStay()
+        {
+            Setup("History Gone", "T");
+            Rate("History Gone", "A", 1, 30m, 100);
+            Rate("History Gone", "B", 2, 20m, 100);
+            site.Sql("INSERT INTO BUSINESS_UNIT (BUSINESS_UNIT_NAME) VALUES ('History Gone 2')");
+            WebPage page = History("History Gone");
+            Assert.Contains("txtRateTypeAmount", page.Html);
+
+            // A business unit without rate history, and a work area whose rates another user deleted meanwhile.
+            WebPage other = page.Choose("ddlBUnit", "History Gone 2").Event("ddlBUnit");
+            Assert.DoesNotContain("<td>Per Mile</td>", other.Html);
+            Assert.DoesNotContain("txtRateTypeAmount", other.Html);
+            site.Sql("DELETE R FROM WA_COMPANY_RATES R JOIN WORK_AREA W ON W.WORK_AREA_ID = R.WORK_AREA_ID WHERE W.WORK_AREA_DESC = 'History Gone B'");
+            other = page.Choose("ddlBUnit", "History Gone").Choose("ddlWorkArea", "History Gone B").Event("ddlWorkArea");
+            Assert.DoesNotContain("<td>Per Mile</td>", other.Html);
+            Assert.DoesNotContain("txtRateTypeAmount", other.Html);
         }
     }
 }
