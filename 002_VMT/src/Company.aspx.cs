@@ -89,6 +89,7 @@ namespace VMT
                 }
                 catch
                 {
+                    ScriptManager.RegisterStartupScript(this, GetType(), "alert", "alert('" + strOperation + " failed')", true);
                 }
                 finally
                 {
@@ -122,6 +123,9 @@ namespace VMT
             }
             catch
             {
+                gdv_Company.DataSource = null;
+                gdv_Company.DataBind();
+                ScriptManager.RegisterStartupScript(this, GetType(), "alert", "alert('Data could not be loaded')", true);
             }
         }
 
@@ -158,6 +162,10 @@ namespace VMT
             }
             catch
             {
+                txt_CompanyName.Text = "";
+                txt_CompanyAddr.Text = "";
+                txt_CompanyEmail.Text = "";
+                txt_CompanyPhone.Text = "";
             }
             finally
             {

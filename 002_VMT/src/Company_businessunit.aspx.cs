@@ -94,6 +94,7 @@ namespace VMT
                 }
                 catch
                 {
+                    ScriptManager.RegisterStartupScript(this, GetType(), "alert", "alert('" + strOperation + " failed')", true);
                 }
                 finally
                 {
@@ -121,6 +122,7 @@ namespace VMT
             }
             catch
             {
+                ScriptManager.RegisterStartupScript(this, GetType(), "alert", "alert('Data could not be loaded')", true);
             }
         }
 
@@ -134,6 +136,8 @@ namespace VMT
             }
             catch
             {
+                ddl_company.Items.Clear();
+                ScriptManager.RegisterStartupScript(this, GetType(), "alert", "alert('Data could not be loaded')", true);
             }
         }
 
@@ -147,6 +151,8 @@ namespace VMT
             }
             catch
             {
+                lst_BUnitCompany.Items.Clear();
+                ScriptManager.RegisterStartupScript(this, GetType(), "alert", "alert('Data could not be loaded')", true);
             }
         }
 

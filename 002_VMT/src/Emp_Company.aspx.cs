@@ -56,7 +56,10 @@ namespace VMT
                 DataAccessUtility.BindDropdownListWithoutConditionViaProcedure
                         (m_SP_SELECT_COMPANY,ddl_c0mpany);
             }
-            catch { }
+            catch
+            {
+                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
+            }
         }
         protected void btn_add0_Click(object sender, EventArgs e)
         {
@@ -113,7 +116,7 @@ namespace VMT
             }
             catch
             {
-
+                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('" + strOperation + " failed')", true);
             }
             if (check == 1)
             {
@@ -140,7 +143,12 @@ namespace VMT
                         (m_SP_SELECT_EMP_FOR_COMPANY,parameters, gdv_Company);
                 gdv_Company.SelectedIndex = -1;
             }
-            catch { }
+            catch
+            {
+                gdv_Company.DataSource = null;
+                gdv_Company.DataBind();
+                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
+            }
         }
 
         private void clearfields()
@@ -178,7 +186,12 @@ namespace VMT
 
                
             }
-            catch { }
+            catch
+            {
+                txt_EmployeeName.Text = "";
+                txt_txtempemailid.Text = "";
+                txt_empNetworkID.Text = "";
+            }
         }
 
         protected void btn_reset_Click(object sender, EventArgs e)

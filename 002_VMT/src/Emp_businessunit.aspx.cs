@@ -98,7 +98,7 @@ namespace VMT
             }
             catch
             {
-
+                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('" + strOperation + " failed')", true);
             }
             if (check == 1)
             {
@@ -119,7 +119,10 @@ namespace VMT
                 DataAccessUtility.BindDropdownListWithoutConditionViaProcedure
                         (m_SP_SELECT_BUSINESS_UNIT, ddl_BUnit);
             }
-            catch { }
+            catch
+            {
+                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
+            }
         }
 
         private void bindBusinessUnitNotEmp()
@@ -135,7 +138,11 @@ namespace VMT
                 DataAccessUtility.BindDropdownListWithConditionViaProcedure
                        (m_SP_SELECT_BSUNIT_NOT_EMP, parameters, ddl_emp);
             }
-            catch { }
+            catch
+            {
+                ddl_emp.Items.Clear();
+                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
+            }
         }
 
         private void bindBusinessUnitExistingEmp()
@@ -151,7 +158,11 @@ namespace VMT
                 DataAccessUtility.BindListboxWithConditionViaProcedure
                        (m_SP_SELECT_BSUNIT_EMP, parameters, lst_BUnitEmp);
             }
-            catch { }
+            catch
+            {
+                lst_BUnitEmp.Items.Clear();
+                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
+            }
         }
 
         protected void ddl_BUnit_SelectedIndexChanged(object sender, EventArgs e)

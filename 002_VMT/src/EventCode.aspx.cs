@@ -51,7 +51,10 @@ namespace VMT
                 DataAccessUtility.BindDropdownListWithoutConditionViaProcedure
                         (m_SP_VDM_SELECT_BUSINESS_UNIT, ddl_BUnit);
             }
-            catch { }
+            catch
+            {
+                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
+            }
         }
 
         private void BindDistrict()
@@ -61,7 +64,10 @@ namespace VMT
                 DataAccessUtility.BindDropdownListWithoutConditionViaProcedure
                         (m_SP_SELECT_ALL_DISTRICT, ddl_District);
             }
-            catch { }
+            catch
+            {
+                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
+            }
         }
 
         protected void btn_add_Click(object sender, EventArgs e)
@@ -132,7 +138,7 @@ namespace VMT
             }
             catch
             {
-
+                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('" + strOperation + " failed')", true);
             }
             if (check == 1)
             {
@@ -156,7 +162,12 @@ namespace VMT
                         (m_SP_VDM_SELECT_EVTCODE, gdv_EventCode);
                 gdv_EventCode.SelectedIndex = -1;
             }
-            catch { }
+            catch
+            {
+                gdv_EventCode.DataSource = null;
+                gdv_EventCode.DataBind();
+                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
+            }
         }
 
         private void clearfields()
@@ -196,6 +207,7 @@ namespace VMT
             }
             catch
             {
+                txt_EventCode.Text = "";
                 txt_ProjectTrimDate.Text = "";
             }
             finally

@@ -63,6 +63,9 @@ namespace VMT
             }
             catch
             {
+                gdv_list.DataSource = null;
+                gdv_list.DataBind();
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
             }
         }
         #endregion 
@@ -124,6 +127,7 @@ namespace VMT
                 }
                 catch (Exception)
                 {
+                    ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('" + strOperation + " failed')", true);
                 }
                 finally
                 {
@@ -189,6 +193,7 @@ namespace VMT
             }
             catch
             {
+                txt_desc.Text = "";
             }
             finally
             {

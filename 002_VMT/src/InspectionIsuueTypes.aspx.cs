@@ -49,7 +49,7 @@ namespace VMT
             }
             catch 
             {
-                
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
             }
         }
         private void BindIssueSubGroup()
@@ -63,7 +63,8 @@ namespace VMT
             }
             catch
             {
-
+                ddlIssueSubGroup.Items.Clear();
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
             }
         }
         protected void ddlIssueGroup_SelectedIndexChanged(object sender, EventArgs e)
@@ -84,7 +85,9 @@ namespace VMT
             }
             catch
             {
-
+                gdv_list.DataSource = null;
+                gdv_list.DataBind();
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
             }
         }
         protected void btn_add_Click(object sender, EventArgs e)
@@ -136,7 +139,7 @@ namespace VMT
                 }
                 catch
                 {
-
+                    ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('" + strOperation + " failed')", true);
                 }
                 finally
                 {
@@ -184,7 +187,7 @@ namespace VMT
             }
             catch
             {
-
+                txtIssueType.Text = "";
             }
             finally
             {

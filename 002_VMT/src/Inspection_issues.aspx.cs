@@ -49,7 +49,9 @@ namespace VMT
             }
             catch
             {
-
+                gdv_list.DataSource = null;
+                gdv_list.DataBind();
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
             }
         }
 
@@ -107,7 +109,7 @@ namespace VMT
                 }
                 catch
                 {
-
+                    ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('" + strOperation + " failed')", true);
                 }
                 finally
                 {
@@ -169,7 +171,7 @@ namespace VMT
             }
             catch
             {
-
+                txt_desc.Text = "";
             }
             finally
             {

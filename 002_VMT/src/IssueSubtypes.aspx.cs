@@ -48,7 +48,7 @@ namespace VMT
             }
             catch
             {
-
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
             }
         }
         private void bindGrid()
@@ -63,7 +63,9 @@ namespace VMT
             }
             catch
             {
-
+                gdv_list.DataSource = null;
+                gdv_list.DataBind();
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
             }
         }
         protected void btn_add_Click(object sender, EventArgs e)
@@ -123,7 +125,7 @@ namespace VMT
                     }
                     catch
                     {
-
+                        ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('" + strOperation + " failed')", true);
                     }
                     finally
                     {

@@ -66,6 +66,24 @@ namespace VMT.Tests
         }
 
         [Fact]
+        public void TellsThatADeleteFailedAndShowsNothingStaleForACompanyDeletedMeanwhile()
+        {
+            site.Sql("INSERT INTO COMPANY (COMPANY_NAME, COMPANY_PHONE) VALUES ('Busy Haulers Ltd', '555-0102'), ('Gone Mowers Ltd', NULL); " +
+                "INSERT INTO EVENT_CODE (EVENT_CODE, BUSINESS_UNIT_ID) VALUES ('CO-HAULERS', 1); " +
+                "INSERT INTO WORK_AREA (WORK_AREA_DESC, EVENT_CODE_ID, COMPANY_ID) SELECT 'Haulers WA', LAST_INSERT_ID(), COMPANY_ID FROM COMPANY WHERE COMPANY_NAME = 'Busy Haulers Ltd'");
+            WebPage page = WebPage.Get(site, "editor", "Company.aspx");
+
+            page = page.Event("gdv_Company", "Select$" + page.RowOf("gdv_Company", "Busy Haulers Ltd")).Click("btn_delete");
+            Assert.Contains("DELETE failed", page.Alerts);
+            Assert.NotNull(site.Sql("SELECT COMPANY_ID FROM COMPANY WHERE COMPANY_NAME = 'Busy Haulers Ltd'"));
+
+            site.Sql("DELETE FROM COMPANY WHERE COMPANY_NAME = 'Gone Mowers Ltd'");
+            page = page.Event("gdv_Company", "Select$" + page.RowOf("gdv_Company", "Gone Mowers Ltd"));
+            Assert.DoesNotContain("value=\"Busy Haulers Ltd\"", page.Html);
+            Assert.DoesNotContain("value=\"555-0102\"", page.Html);
+        }
+
+        [Fact]
         public void HelpPageOpens()
         {
             WebPage page = WebPage.Get(site, "viewer", "help.aspx");

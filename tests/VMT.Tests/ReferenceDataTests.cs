@@ -215,6 +215,53 @@ namespace VMT.Tests
         }
 
         [Fact]
+        public void TellsThatASaveFailed()
+        {
+            // A name of spaces alone is sent as NULL, which the name columns refuse.
+            foreach (string[] list in new[] { new[] { "Flight_type.aspx", "txt_desc" }, new[] { "Inspection_issues.aspx", "txt_desc" }, new[] { "InspectionIsuueTypes.aspx", "txtIssueType" } })
+            {
+                Assert.Contains("INSERT failed", WebPage.Get(site, "editor", list[0]).Set(list[1], "  ").Click("btn_add").Alerts);
+            }
+
+            // Another user deletes the company or the issue type meanwhile.
+            site.Sql("INSERT INTO COMPANY (COMPANY_NAME) VALUES ('RefBU Gone Crew')");
+            WebPage page = WebPage.Get(site, "editor", "Company_businessunit.aspx").Choose("ddl_company", "RefBU Gone Crew");
+            site.Sql("DELETE FROM COMPANY WHERE COMPANY_NAME = 'RefBU Gone Crew'");
+            Assert.Contains("INSERT failed", page.Click("btn_add").Alerts);
+
+            site.Sql("INSERT INTO ISSUE_GROUP (ISSUE_GROUP_NAME) VALUES ('RefST Gone Group')");
+            site.Sql("INSERT INTO ISSUE_TYPE (ISSUE_TYPE, ISSUE_GROUP_ID) SELECT 'RefST Gone', ISSUE_GROUP_ID FROM ISSUE_GROUP WHERE ISSUE_GROUP_NAME = 'RefST Gone Group'");
+            page = WebPage.Get(site, "editor", "IssueSubtypes.aspx").Choose("ddlIssueTypeId", "RefST Gone").Event("ddlIssueTypeId");
+            site.Sql("DELETE FROM ISSUE_TYPE WHERE ISSUE_TYPE = 'RefST Gone'");
+            Assert.Contains("INSERT failed", page.Set("txtSubType", "RefST Moss").Click("btn_add").Alerts);
+        }
+
+        [Fact]
+        public void ShowsNothingStaleForARowDeletedMeanwhile()
+        {
+            site.Sql("INSERT INTO FLIGHT_TYPE (FLIGHT_TYPE_DESC) VALUES ('RefFT Kept'), ('RefFT Gone')");
+            site.Sql("INSERT INTO ISSUE_STATUS (ISSUE_STATUS_NAME) VALUES ('RefIS Kept'), ('RefIS Gone')");
+            site.Sql("INSERT INTO ISSUE_GROUP (ISSUE_GROUP_NAME) VALUES ('RefIT Stale Group')");
+            site.Sql("INSERT INTO ISSUE_TYPE (ISSUE_TYPE, ISSUE_GROUP_ID) SELECT N, ISSUE_GROUP_ID FROM ISSUE_GROUP, (SELECT 'RefIT Kept' AS N UNION SELECT 'RefIT Gone') T WHERE ISSUE_GROUP_NAME = 'RefIT Stale Group'");
+            site.Sql("INSERT INTO DISTRICT (DISTRICT_NAME) VALUES ('RefEC Stale District')");
+            site.Sql("INSERT INTO EVENT_CODE (EVENT_CODE, BUSINESS_UNIT_ID, DISTRICT_ID) SELECT N, 1, DISTRICT_ID FROM DISTRICT, (SELECT 'RefEC Kept' AS N UNION SELECT 'RefEC Gone') T WHERE DISTRICT_NAME = 'RefEC Stale District'");
+            string[,] lists =
+            {
+                { "Flight_type.aspx", "gdv_list", "RefFT", "DELETE FROM FLIGHT_TYPE WHERE FLIGHT_TYPE_DESC = 'RefFT Gone'" },
+                { "Inspection_issues.aspx", "gdv_list", "RefIS", "DELETE FROM ISSUE_STATUS WHERE ISSUE_STATUS_NAME = 'RefIS Gone'" },
+                { "InspectionIsuueTypes.aspx", "gdv_list", "RefIT", "DELETE FROM ISSUE_TYPE WHERE ISSUE_TYPE = 'RefIT Gone'" },
+                { "EventCode.aspx", "gdv_EventCode", "RefEC", "DELETE FROM EVENT_CODE WHERE EVENT_CODE = 'RefEC Gone'" },
+            };
+            for (int i = 0; i < lists.GetLength(0); i++)
+            {
+                WebPage page = Select(WebPage.Get(site, "editor", lists[i, 0]), lists[i, 1], lists[i, 2] + " Kept");
+                Assert.Contains("value=\"" + lists[i, 2] + " Kept\"", page.Html);
+                site.Sql(lists[i, 3]);
+                Assert.DoesNotContain("value=\"" + lists[i, 2] + " Kept\"", Select(page, lists[i, 1], lists[i, 2] + " Gone").Html);
+            }
+        }
+
+        [Fact]
         public void OnlyFullAccessUpdatesOrDeletesFlightTypesAndIssueStatuses()
         {
             site.Sql("INSERT INTO FLIGHT_TYPE (FLIGHT_TYPE_DESC) VALUES ('RefFT Survey')");
