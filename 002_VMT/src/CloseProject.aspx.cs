@@ -98,6 +98,7 @@ namespace VMT
             }
             catch
             {
+                ddlEventCode.Items.Clear();
             }
         }
 
@@ -134,6 +135,9 @@ namespace VMT
                 }
                 catch
                 {
+                    gdvCloseProject.DataSource = null;
+                    gdvCloseProject.DataBind();
+                    this.ViewState["dataTable"] = null;
                 }
             }
 
@@ -205,6 +209,7 @@ namespace VMT
             int pId;
             int statusId = 7;
             int eventcodeId;
+            bool failed = false;
 
             string role = GetUserRole();
             if (role != "2" && role != "3")
@@ -226,10 +231,18 @@ namespace VMT
                     cmdList.Add(new OleDbParameter("V_WORK_STATUS_ID", statusId));
                     cmdList.Add(new OleDbParameter("V_LAST_UPDATED_USER_ID", HttpContext.Current.User.Identity.Name.Replace("PRINORIX\\", "").ToUpper()));
                     result = DataAccessUtility.InsertUpdateDeleteViaStoreProcedureParam(m_SP_VDM_UPDATE_STATUS_PJTCLOSE, cmdList);
+                    if (result != 1)
+                    {
+                        failed = true;
+                    }
                 }
             }
 
-            if (result == 1)
+            if (failed)
+            {
+                ScriptManager.RegisterStartupScript(this, GetType(), "alert", "alert('Update failed')", true);
+            }
+            else if (result == 1)
             {
                 ScriptManager.RegisterStartupScript(this, GetType(), "alert", "alert('Update successful')", true);
             }
@@ -250,6 +263,7 @@ namespace VMT
             }
             catch 
             {
+                ScriptManager.RegisterStartupScript(this, GetType(), "alert", "alert('Export failed')", true);
             }
         }          
 

@@ -78,7 +78,7 @@ namespace VMT
                 ClearMoveCycleData();
             }
             else
-                btnUpdate.Visible = true;
+                btnUpdate.Visible = false;
 
             string role = Convert.ToString(ViewState["userRole"]);
             if (role == "2" && ddlEventCode.SelectedIndex != 0)
@@ -267,6 +267,7 @@ namespace VMT
                 List<OleDbParameter> sqlParamListWayr = new List<OleDbParameter>();
                 try
                 {
+                    ClearMoveCycleData();
                     int nWorkAreaId;
                     if (ddlWorkArea.SelectedIndex == 0)
                         nWorkAreaId = int.Parse(ddlWorkArea.Items[1].Value);
@@ -410,7 +411,10 @@ namespace VMT
                             CheckSubmitButton();
                         }
                     }
-                    catch { }
+                    catch
+                    {
+                        ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Update failed')", true);
+                    }
 
                     if (nReturn == 1)
                     {

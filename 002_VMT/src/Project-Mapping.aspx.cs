@@ -128,7 +128,12 @@ namespace VMT
                 txtEventDescription.Text = myDS.Tables[0].Rows[0]["event_code_description"].ToString();
                 txtEventId.Text = myDS.Tables[0].Rows[0]["event_code_id"].ToString();
             }
-            catch { }
+            catch
+            {
+                txtEventCode.Text = "";
+                txtEventDescription.Text = "";
+                txtEventId.Text = "";
+            }
 
         }
 
@@ -160,6 +165,8 @@ namespace VMT
                 List<OleDbParameter> parameterList = new List<OleDbParameter>();
                 parameterList.Add(new OleDbParameter("V_YEAR_ID", v_Year));
                 parameterList.Add(new OleDbParameter("V_EVENT_CODE_ID", v_projectCodeId));
+                txtWorkArea.Text = "";
+                txtWorkAreaDesc.Text = "";
                 DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_VDM_SELECT_SECTION_CODE_PM, parameterList, ddlSectionCode);
             }
             catch { }
@@ -183,7 +190,11 @@ namespace VMT
                 txtWorkAreaDesc.Text = myDS.Tables[0].Rows[0]["WORK_AREA_DESC"].ToString();
             }
 
-            catch { }
+            catch
+            {
+                txtWorkArea.Text = "";
+                txtWorkAreaDesc.Text = "";
+            }
         }
 
         protected void ddlYear_DataBound(object sender, EventArgs e)

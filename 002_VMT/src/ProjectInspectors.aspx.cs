@@ -125,7 +125,7 @@ namespace VMT
             {
                 if (ddl_Company.SelectedIndex >= 0)
                 {
-                    lst_selWorkArea.Items.Clear();
+                    lst_selEmployee.Items.Clear();
                     List<OleDbParameter> parameterList = new List<OleDbParameter>();
                     parameterList.Add(new OleDbParameter("V_COMPANY_ID", Convert.ToInt32(ddl_Company.SelectedValue)));
                     DataAccessUtility.BindListboxWithConditionViaProcedure(m_SP_SELECT_COMPANY_EMP_LPI, parameterList, lst_Employee);
@@ -329,22 +329,25 @@ namespace VMT
                     return;
                 }
 
+                bool added = true;
                 foreach (ListItem item2 in lst_selEmployee.Items)
                 {
                     foreach (ListItem item1 in lst_selWorkArea.Items)
                     {
-                        AddDelete("INSERT", int.Parse(ddl_Bunit.SelectedValue), int.Parse(item1.Value), int.Parse(item2.Value));
+                        if (AddDelete("INSERT", int.Parse(ddl_Bunit.SelectedValue), int.Parse(item1.Value), int.Parse(item2.Value)) != 1)
+                            added = false;
                     }
                 }
                 bindGrid();
-                ResetControl();
+                if (added)
+                    ResetControl();
             }
             catch { }
 
 
         }
 
-        private void AddDelete(string strOperation, int V_BUSINESS_UNIT_ID, int V_EVENT_CODE_ID, int V_EMPLOYEE_ID)
+        private int AddDelete(string strOperation, int V_BUSINESS_UNIT_ID, int V_EVENT_CODE_ID, int V_EMPLOYEE_ID)
         {
             int intResult = 0;
 
@@ -358,7 +361,11 @@ namespace VMT
                 parameterList.Add(new OleDbParameter("V_LAST_UPDATED_USER_ID", HttpContext.Current.User.Identity.Name.Replace("PRINORIX\\", "").ToUpper()));
                 intResult = DataAccessUtility.InsertUpdateDeleteViaStoreProcedureParam(m_SP_VDM_EC_INSPECTOR_INS_DEL, parameterList);
             }
-            catch { }
+            catch
+            {
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('" + strOperation + " failed')", true);
+            }
+            return intResult;
         }
 
         private void bindGrid()

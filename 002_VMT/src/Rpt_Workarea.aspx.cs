@@ -2,6 +2,7 @@ using DataAccess;
 using System;
 using System.Collections.Generic;
 using System.Data.OleDb;
+using System.Web.UI;
 
 namespace VMT
 {
@@ -42,7 +43,10 @@ namespace VMT
             {
                 DataAccessUtility.BindDropdownListWithoutConditionViaProcedure(m_SP_VDM_SELECT_BUSINESS_UNIT, ddlBUnit);
             }
-            catch { }
+            catch
+            {
+                ScriptManager.RegisterStartupScript(this, GetType(), "alert", "alert('Data could not be loaded')", true);
+            }
         }
 
         private void BindYear()
@@ -77,8 +81,8 @@ namespace VMT
         }
 
         /// <summary>
-        /// A non-numeric unit or year makes int.Parse throw. The catch then leaves the grid
-        /// unbound.
+        /// A non-numeric unit or year makes int.Parse throw. The catch then empties the grid and
+        /// tells the user.
         /// </summary>
         private void BindGrid()
         {
@@ -93,7 +97,12 @@ namespace VMT
                 DataAccessUtility.BindGridViewWithConditionViaProcedure(m_SP_VDM_RPT_WORKAREA, parameters, gdvRptWorkarea);
                 gdvRptWorkarea.SelectedIndex = -1;
             }
-            catch { }
+            catch
+            {
+                gdvRptWorkarea.DataSource = null;
+                gdvRptWorkarea.DataBind();
+                ScriptManager.RegisterStartupScript(this, GetType(), "alert", "alert('Data could not be loaded')", true);
+            }
         }
     }
 }

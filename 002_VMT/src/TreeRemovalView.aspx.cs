@@ -142,7 +142,7 @@ namespace VMT
         private void BindEventCode()
         {
             // Event codes depend on both business unit and year; a non-numeric value in either
-            // leaves the list unchanged.
+            // empties the list.
             int i_BUSINESS_UNIT_ID = 0;
             int i_BID_YEAR = 0;
             try
@@ -157,7 +157,10 @@ namespace VMT
                 }
                 DataAccess.DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_TR_SELECT_EVENTCODE, parameters1, ddlEventCode);
             }
-            catch { }
+            catch
+            {
+                ddlEventCode.Items.Clear();
+            }
         }
         /// <summary>
         /// Event: Year dropdown Databound 
@@ -212,7 +215,10 @@ namespace VMT
                 }
                 DataAccess.DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_TR_SELECT_WA, parameters1, ddlWorkArea);
             }
-            catch { }
+            catch
+            {
+                ddlWorkArea.Items.Clear();
+            }
         }
 
         /// <summary>
@@ -221,7 +227,7 @@ namespace VMT
         private void BindCompany()
         {
             // Companies are filtered by all four choices above them; any non-numeric selection
-            // leaves the list unchanged.
+            // empties the list.
             int i_BUSINESS_UNIT_ID = 0;
             int i_BID_YEAR = 0;
             int i_EVENT_CODE = 0;
@@ -243,7 +249,10 @@ namespace VMT
                 }
                 DataAccess.DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_TR_SELECT_COMPANY, parameters1, ddlCompany);
             }
-            catch { }
+            catch
+            {
+                ddlCompany.Items.Clear();
+            }
         }
 
         /// <summary>
@@ -268,7 +277,7 @@ namespace VMT
         private void BindTreeRemoval()
         {
             // The grid query takes all five selections; int.Parse throws on an empty or
-            // non-numeric value and the grid then keeps its old rows.
+            // non-numeric value and the grid is then emptied.
             try
             {
                 List<OleDbParameter> parameters1 = new List<OleDbParameter>();
@@ -292,7 +301,13 @@ namespace VMT
                 else
                     btnExportExcel.Visible = false;
             }
-            catch { }
+            catch
+            {
+                gdvBidProcess.DataSource = null;
+                gdvBidProcess.DataBind();
+                ViewState["dataTable"] = null;
+                btnExportExcel.Visible = false;
+            }
         }
         /// <summary>
         /// Event Handler for Export to excel

@@ -66,7 +66,10 @@ namespace VMT
                 DataAccess.DataAccessUtility.BindDropdownListWithoutConditionViaProcedure(m_SP_TIV_SEL_BUSINESS_UNIT, ddlBUnit);
 
             }
-            catch { }
+            catch
+            {
+                ScriptManager.RegisterStartupScript(this, GetType(), "alert", "alert('Data could not be loaded')", true);
+            }
         }
         /// <summary>
         /// Event : Business unit change event
@@ -206,7 +209,7 @@ namespace VMT
             try
             {
                 // All four selections must be numeric; the first parse failure skips the query and
-                // leaves the grid as it was.
+                // empties the grid.
                 V_BUSINESS_UNIT_ID = int.Parse(ddlBUnit.SelectedValue.ToString());
                 V_EVENT_CODE_ID = Convert.ToInt32(ddlEventCode.SelectedValue);
                 V_WORK_AREA_ID = Convert.ToInt32(ddlWorkArea.SelectedValue);
@@ -235,7 +238,13 @@ namespace VMT
                     btnExportExcel.Visible = false;
                 }
             }
-            catch { }
+            catch
+            {
+                gdvWorkArea.DataSource = null;
+                gdvWorkArea.DataBind();
+                ViewState["dataTable"] = null;
+                btnExportExcel.Visible = false;
+            }
         }
         /// <summary>
         /// Populates the gridview with issues

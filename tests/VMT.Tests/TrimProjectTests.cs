@@ -51,6 +51,29 @@ namespace VMT.Tests
         }
 
         [Fact]
+        public void ProjectMappingShowsNothingOfAProjectOrWorkAreaAnotherUserDeleted()
+        {
+            int ec = EventCode("PD Unit", "PD-1");
+            int first = WorkArea(ec, "PD Area 1", year, "PD-S1");
+            int gone = WorkArea(ec, "PD Area 2", year, "PD-S2");
+            int other = EventCode("PD Unit", "PD-2");
+            int otherArea = WorkArea(other, "PD Area 3", year, "PD-S3");
+            WebPage page = WebPage.Get(site, "editor", "Project-Mapping.aspx").Choose("ddlBUnit", "PD Unit").Event("ddlBUnit");
+            // Another user deletes a work area of PD-1 and the project PD-2 meanwhile.
+            site.Sql("DELETE FROM WORK_AREA WHERE WORK_AREA_ID IN (@p0, @p1); DELETE FROM EVENT_CODE WHERE EVENT_CODE_ID = @p2", gone, otherArea, other);
+
+            page = page.Choose("ddlSectionCode", "PD-S2").Event("ddlSectionCode");
+            Assert.Equal("", page.Form[page.NameOf("txtWorkArea")]);
+            Assert.Equal("", page.Form[page.NameOf("txtWorkAreaDesc")]);
+            page = page.Choose("ddlSectionCode", "PD-S1").Event("ddlSectionCode");
+            Assert.Equal(first.ToString(), page.Form[page.NameOf("txtWorkArea")]);
+            page = page.Choose("ddlProjectCode", "PD-2").Event("ddlProjectCode");
+            Assert.Equal("", page.Form[page.NameOf("txtEventCode")]);
+            Assert.Equal("", page.Form[page.NameOf("txtEventId")]);
+            Assert.Equal("", page.Form[page.NameOf("txtWorkArea")]);
+        }
+
+        [Fact]
         public void MoveCycleMovesAWorkAreaAfterTheRateCheck()
         {
             int ec = EventCode("MC Unit", "MC-1");
@@ -93,6 +116,24 @@ namespace VMT.Tests
         }
 
         [Fact]
+        public void MoveCycleTellsOfAFailedUpdateAndShowsNothingOfADeletedWorkArea()
+        {
+            int ec = EventCode("MF Unit", "MF-1");
+            int first = WorkArea(ec, "MF Area 1", year, "MF-S1");
+            int gone = WorkArea(ec, "MF Area 2", year, "MF-S2");
+            // The database turns down a target that is not a year.
+            WebPage page = MoveCycleOf("MF Unit", "MF-1").Set("txtFuTrimYrTarget", "soon").Set("hfConfirmMsg", "Yes").Click("btnUpdate");
+            Assert.Equal(new[] { "Update failed" }, page.Alerts);
+            Assert.Equal(string.Join(",", year, year, 4, year + 4, ""), Cycle(first));
+
+            // Another user deletes a work area that the list still shows.
+            site.Sql("DELETE FROM WORK_AREA WHERE WORK_AREA_ID = @p0", gone);
+            page = page.Choose("ddlWorkArea", "MF Area 2").Event("ddlWorkArea");
+            Assert.Equal("0", page.Form[page.NameOf("ddlSysAssnYear")]);
+            Assert.Equal("", page.Form[page.NameOf("txtFuTrimYrTarget")]);
+        }
+
+        [Fact]
         public void CloseProjectClosesTheSelectedWorkAreasAndExportsThem()
         {
             int ec = EventCode("CP Unit", "CP-1");
@@ -115,6 +156,22 @@ namespace VMT.Tests
 
             page = page.Set("cbSelectAll", "on").Event("cbSelectAll").Click("btnSubmit");
             Assert.Equal(7, site.Sql("SELECT WORK_STATUS_ID FROM WORK_AREA WHERE WORK_AREA_ID = @p0", second));
+        }
+
+        [Fact]
+        public void CloseProjectTellsWhenAWorkAreaCouldNotBeClosed()
+        {
+            int ec = EventCode("CF Unit", "CF-1");
+            int gone = WorkArea(ec, "CF Area 1", year, "CF-S1");
+            int kept = WorkArea(ec, "CF Area 2", year, "CF-S2");
+            WebPage page = WebPage.Get(site, "editor", "CloseProject.aspx").Choose("ddlBUnit", "CF Unit").Event("ddlBUnit")
+                .Choose("ddlYear", year.ToString()).Event("ddlYear").Choose("ddlEventCode", "CF-1").Event("ddlEventCode");
+            // Another user deletes the first work area meanwhile; the second one is still closed.
+            site.Sql("DELETE FROM WORK_AREA WHERE WORK_AREA_ID = @p0", gone);
+
+            page = page.Set("cbSelectAll", "on").Event("cbSelectAll").Click("btnSubmit");
+            Assert.Equal(new[] { "Update failed" }, page.Alerts);
+            Assert.Equal(7, site.Sql("SELECT WORK_STATUS_ID FROM WORK_AREA WHERE WORK_AREA_ID = @p0", kept));
         }
 
         [Fact]

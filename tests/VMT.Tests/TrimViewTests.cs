@@ -87,6 +87,25 @@ namespace VMT.Tests
         }
 
         [Fact]
+        public void TreeRemovalShowsNoRowsOfEarlierFiltersOnceAListComesBackEmpty()
+        {
+            int year = DateTime.Now.Year % 100;
+            int wa = WorkArea(EventCode("TRE-EC"), "TRE Area", year);
+            int old = WorkArea(EventCode("TRE-EC-OLD"), "TRE Old Area", year - 2);
+            site.Sql("INSERT INTO COMPANY (COMPANY_NAME) VALUES ('TRE Ash Co'), ('TRE Elm Co')");
+            site.Sql("INSERT INTO TREE_REMOVAL (WORK_AREA_ID, COMPANY_ID, LOCATION) SELECT @p0, COMPANY_ID, CONCAT(COMPANY_NAME, ' yard') FROM COMPANY WHERE COMPANY_NAME LIKE 'TRE %'", wa);
+            site.Sql("INSERT INTO TREE_REMOVAL (WORK_AREA_ID, COMPANY_ID, LOCATION) VALUES (@p0, 1, 'TRE old yard')", old);
+            WebPage page = WebPage.Get(site, "editor", "TreeRemovalView.aspx").Choose("ddlEventCode", "TRE-EC").Event("ddlEventCode");
+            Assert.Contains("TRE Ash Co yard", page.Html);
+
+            // Another user deletes the old year's removals, so that year lists no event code.
+            site.Sql("DELETE FROM TREE_REMOVAL WHERE WORK_AREA_ID = @p0", old);
+            page = page.Choose("ddlYear", (year - 2).ToString()).Event("ddlYear").Choose("ddlCompany", "TRE Elm Co").Event("ddlCompany");
+            Assert.DoesNotContain("TRE Ash Co yard", page.Html);
+            Assert.DoesNotContain("Export to Excel", page.Html);
+        }
+
+        [Fact]
         public void WorkNotesUpdatesDeletesAndExportsNotes()
         {
             int wa = WorkArea(EventCode("WC-EC"), "WC Area", 26);
