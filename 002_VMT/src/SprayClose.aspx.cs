@@ -66,7 +66,6 @@ namespace VMT
                 }
 
                 hdn_role.Value = userRole;
-                ViewState["userRole"] = userRole;
                 BindBusinessUnit();
                 ddlBUnit.SelectedValue = VMT.Properties.Settings.Default.SELECTED_BUNIT;
                 BindYear();
@@ -199,21 +198,19 @@ namespace VMT
                 btnExportExcel.Visible = false;
             }
 
-            string role = ViewState["userRole"] as string ?? string.Empty;
-
-            if (gdvCloseProject.Rows.Count > 0 && role == "2") {
+            if (gdvCloseProject.Rows.Count > 0 && hdn_role.Value == "2") {
 
                 btnSubmit.Visible = true;
             }
-            else if (gdvCloseProject.Rows.Count > 0 && role == "3")
+            else if (gdvCloseProject.Rows.Count > 0 && hdn_role.Value == "3")
             {
                 btnSubmit.Visible = true;
             }
-            else if (gdvCloseProject.Rows.Count > 0 && role == "1")
+            else if (gdvCloseProject.Rows.Count > 0 && hdn_role.Value == "1")
             {
                 btnSubmit.Visible = false;
             }
-            else if (role == "0") {
+            else if (hdn_role.Value == "0") {
                 Response.Redirect("Default.aspx");
             }
 
@@ -236,7 +233,7 @@ namespace VMT
             }
             else
             {
-                btnSubmit.Visible = role == "2" || role == "3";
+                btnSubmit.Visible = hdn_role.Value == "2" || hdn_role.Value == "3";
                 cnt = 0;
             }
 
