@@ -143,7 +143,7 @@ namespace VMT
         /// </summary>
         private void bindBusinessUnit()
         {
-            // Errors are swallowed here and in the other bind methods. A failed lookup leaves the
+            // Errors are swallowed here and in the other list bind methods. A failed lookup leaves the
             // dropdown as it was and the page still renders.
             try
             {
