@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Builds the site and starts it: MariaDB (database vegdbo), fastcgi-mono-server4 with the web
-# root 002_VMT/src, and nginx in front on 127.0.0.1:PORT. The run folder RUN_DIR keeps the
+# root VMT/src, and nginx in front on 127.0.0.1:PORT. The run folder RUN_DIR keeps the
 # database, its socket, the logs and the pid files; the schema is loaded when its database is new.
 #   ./start.sh          start (PORT defaults to 8080, RUN_DIR to ./run)
 #   ./start.sh stop     stop what the run folder started
@@ -25,7 +25,7 @@ if [ "${1:-}" = stop ]; then
 fi
 stop
 
-dotnet build "$top/002_VMT/VMT.csproj" -nologo -v q
+dotnet build "$top/VMT/VMT.csproj" -nologo -v q
 
 new=
 if [ ! -d "$run/db" ]; then
@@ -39,11 +39,11 @@ for _ in $(seq 1 60); do
     sleep 0.5
 done
 if [ -n "$new" ]; then
-    mariadb --socket="$run/mysqld.sock" -u root < "$top/002_VMT/vegdbo.sql"
+    mariadb --socket="$run/mysqld.sock" -u root < "$top/VMT/vegdbo.sql"
 fi
 
 # The connection string names the socket "mysqld.sock" relative to the host's working directory.
-(cd "$run" && MONO_IOMAP=all exec fastcgi-mono-server4 /applications=/:"$top/002_VMT/src/" \
+(cd "$run" && MONO_IOMAP=all exec fastcgi-mono-server4 /applications=/:"$top/VMT/src/" \
     /socket=tcp:127.0.0.1:$fcgi_port > "$run/fastcgi.log" 2>&1) &
 echo $! > "$run/fastcgi.pid"
 
@@ -61,7 +61,7 @@ http {
     scgi_temp_path $run/nginx;
     server {
         listen 127.0.0.1:$port;
-        root $top/002_VMT/src;
+        root $top/VMT/src;
         index Default.aspx;
         location / {
             include /etc/nginx/fastcgi_params;
