@@ -39,15 +39,6 @@ namespace VMT.Tests
         }
 
         [Fact]
-        public void TableRowsShowStoredTextAsText()
-        {
-            SqlDataCell cell = new SqlDataCell { Value = "Span < 10 ft & brush" };
-            SqlDataTable table = new SqlDataTable { DataRows = new List<SqlDataRow> { new SqlDataRow { DataCells = new List<SqlDataCell> { cell } } } };
-
-            Assert.Equal("Span &lt; 10 ft &amp; brush", DataAccessUtility.convertSqlDataTableToListOfTableRows(table)[0].Cells[0].Text);
-        }
-
-        [Fact]
         public void IntParsingTruncatesDecimalsAndGivesZeroForBlankOrText()
         {
             Assert.Equal(new[] { 0, 12, 12, -3, 0 }, new[] { " ", "12", "12.7", "-3.9", "abc" }.Select(DataAccessUtility.parseDataCellValueToInt));
@@ -64,6 +55,29 @@ namespace VMT.Tests
         public void DecimalParsingRoundsToEvenCentsAndGivesZeroForBlankOrText()
         {
             Assert.Equal(new[] { 2.34m, 2.36m, 0m, 0m }, new[] { "2.345", "2.355", "", "x" }.Select(DataAccessUtility.parseDataCellValueDecimal));
+        }
+    }
+
+    /// <summary>
+    /// Under Mono, System.Web's encoder, once used, puts the web configuration in place of this
+    /// assembly's App.config, so the tests that read appSettings would find none: these tests run
+    /// after all others.
+    /// </summary>
+    [CollectionDefinition("System.Web", DisableParallelization = true)]
+    public class SystemWebCollection
+    {
+    }
+
+    [Collection("System.Web")]
+    public class HtmlEncodingTests
+    {
+        [Fact]
+        public void TableRowsShowStoredTextAsText()
+        {
+            SqlDataCell cell = new SqlDataCell { Value = "Span < 10 ft & brush" };
+            SqlDataTable table = new SqlDataTable { DataRows = new List<SqlDataRow> { new SqlDataRow { DataCells = new List<SqlDataCell> { cell } } } };
+
+            Assert.Equal("Span &lt; 10 ft &amp; brush", DataAccessUtility.convertSqlDataTableToListOfTableRows(table)[0].Cells[0].Text);
         }
     }
 }

@@ -7,7 +7,6 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Web;
 using OfficeOpenXml;
 using Xunit;
 
@@ -90,15 +89,15 @@ namespace VMT.Tests
             string name = NameOf(id);
             Match select = Regex.Match(Html, "<select[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>(.*?)</select>", RegexOptions.Singleline);
             Match option = Regex.Matches(select.Groups[1].Value, "<option[^>]*value=\"([^\"]*)\"[^>]*>(.*?)</option>", RegexOptions.Singleline)
-                .Cast<Match>().First(m => HttpUtility.HtmlDecode(m.Groups[2].Value).Trim() == text);
-            return Set(id, HttpUtility.HtmlDecode(option.Groups[1].Value));
+                .Cast<Match>().First(m => WebUtility.HtmlDecode(m.Groups[2].Value).Trim() == text);
+            return Set(id, WebUtility.HtmlDecode(option.Groups[1].Value));
         }
 
         public WebPage Click(string id)
         {
             Dictionary<string, string> form = new Dictionary<string, string>(Form);
             string name = NameOf(id);
-            form[name] = HttpUtility.HtmlDecode(Regex.Match(Html, "name=\"" + Regex.Escape(name) + "\"[^>]*value=\"([^\"]*)\"").Groups[1].Value);
+            form[name] = WebUtility.HtmlDecode(Regex.Match(Html, "name=\"" + Regex.Escape(name) + "\"[^>]*value=\"([^\"]*)\"").Groups[1].Value);
             return new WebPage(site, user, path).Send(form);
         }
 
@@ -166,7 +165,7 @@ namespace VMT.Tests
             }
             foreach (Match area in Regex.Matches(Html, "<textarea\\b([^>]*)>(.*?)</textarea>", RegexOptions.Singleline))
             {
-                Form[Attributes(area.Groups[1].Value)["name"]] = HttpUtility.HtmlDecode(area.Groups[2].Value);
+                Form[Attributes(area.Groups[1].Value)["name"]] = WebUtility.HtmlDecode(area.Groups[2].Value);
             }
         }
 
@@ -175,7 +174,7 @@ namespace VMT.Tests
             Dictionary<string, string> attributes = new Dictionary<string, string>();
             foreach (Match m in Regex.Matches(text, "([\\w-]+)(?:=\"([^\"]*)\")?"))
             {
-                attributes[m.Groups[1].Value.ToLowerInvariant()] = HttpUtility.HtmlDecode(m.Groups[2].Value);
+                attributes[m.Groups[1].Value.ToLowerInvariant()] = WebUtility.HtmlDecode(m.Groups[2].Value);
             }
             return attributes;
         }
