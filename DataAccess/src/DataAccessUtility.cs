@@ -172,7 +172,6 @@ namespace DataAccess
         public static void BindDropdownListWithoutConditionViaProcedure(string argStoredProcedureName, DropDownList ddl)
         {
             OleDbConnection conn;
-            DataSet ds = new DataSet();
             string connString = ConfigurationManager.ConnectionStrings["OracleConnectionString"].ConnectionString;
             OleDbCommand cmd;
             conn = new OleDbConnection(connString);
@@ -203,7 +202,6 @@ namespace DataAccess
         public static void BindDropdownListWithConditionViaProcedure(string argStoredProcedureName, List<OleDbParameter> argOleDbParameter, DropDownList ddl)
         {
             OleDbConnection conn;
-            DataSet ds = new DataSet();
             string connString = ConfigurationManager.ConnectionStrings["OracleConnectionString"].ConnectionString;
             OleDbCommand cmd;
             conn = new OleDbConnection(connString);
@@ -253,10 +251,9 @@ namespace DataAccess
             }
         }
 
-        public static void BindListboxWithConditionViaProcedure(string argStoredProcedureName, List<OleDbParameter> argOleDbParameter, ListBox ddl)
+        public static void BindListboxWithConditionViaProcedure(string argStoredProcedureName, List<OleDbParameter> argOleDbParameter, ListBox lst)
         {
             OleDbConnection conn;
-            DataSet ds = new DataSet();
             string connString = ConfigurationManager.ConnectionStrings["OracleConnectionString"].ConnectionString;
             OleDbCommand cmd;
             conn = new OleDbConnection(connString);
@@ -279,10 +276,10 @@ namespace DataAccess
                 DataTable dt = new DataTable();
                 da.Fill(dt);
 
-                ddl.DataSource = dt;
-                ddl.DataTextField = "NAME";
-                ddl.DataValueField = "ID";
-                ddl.DataBind();
+                lst.DataSource = dt;
+                lst.DataTextField = "NAME";
+                lst.DataValueField = "ID";
+                lst.DataBind();
                 cmd.Dispose();
             }
             catch (Exception ex)
@@ -295,10 +292,9 @@ namespace DataAccess
             }
         }
 
-        public static void BindListboxWithoutConditionViaProcedure(string argStoredProcedureName, ListBox ddl)
+        public static void BindListboxWithoutConditionViaProcedure(string argStoredProcedureName, ListBox lst)
         {
             OleDbConnection conn;
-            DataSet ds = new DataSet();
             string connString = ConfigurationManager.ConnectionStrings["OracleConnectionString"].ConnectionString;
             OleDbCommand cmd;
             conn = new OleDbConnection(connString);
@@ -310,10 +306,10 @@ namespace DataAccess
                 OleDbDataAdapter da = new OleDbDataAdapter(cmd);
                 DataTable dt = new DataTable();
                 da.Fill(dt);
-                ddl.DataSource = dt;
-                ddl.DataTextField = "NAME";
-                ddl.DataValueField = "ID";
-                ddl.DataBind();
+                lst.DataSource = dt;
+                lst.DataTextField = "NAME";
+                lst.DataValueField = "ID";
+                lst.DataBind();
                 cmd.Dispose();
             }
             catch (Exception ex)
@@ -398,10 +394,9 @@ namespace DataAccess
             }
         }
 
-        public static void BindCheckBoxListWithConditionViaProcedureSETUP(string argSqlParameter, CheckBoxList chklist)
+        public static void BindCheckBoxListWithConditionViaProcedureSETUP(string argParameterName, CheckBoxList chklist)
         {
             SqlConnection conn;
-            DataSet ds = new DataSet();
             string connString = ConfigurationManager.ConnectionStrings["OracleConnectionString"].ConnectionString;
             SqlCommand cmd;
             conn = new SqlConnection(connString);
@@ -410,12 +405,12 @@ namespace DataAccess
                 cmd = new SqlCommand("sp_setup_selectsystemparameter", conn);
                 cmd.CommandType = CommandType.StoredProcedure;
 
-                if (argSqlParameter == null) { }
+                if (argParameterName == null) { }
                 else
                 {
                     // The parameter is only added when a name is given. Its value is cut to the
                     // declared size of 50 characters.
-                    cmd.Parameters.Add("@ParameterName", SqlDbType.VarChar, 50).Value = argSqlParameter;
+                    cmd.Parameters.Add("@ParameterName", SqlDbType.VarChar, 50).Value = argParameterName;
                 }
 
                 conn.Open();
@@ -445,7 +440,6 @@ namespace DataAccess
         public static void BindCheckBoxListWithConditionViaProcedure(string argStoredProcedureName, List<SqlParameter> argSqlParameter, CheckBoxList chkBoxList)
         {
             SqlConnection conn;
-            DataSet ds = new DataSet();
             string connString = ConfigurationManager.ConnectionStrings["OracleConnectionString"].ConnectionString;
             SqlCommand cmd;
             conn = new SqlConnection(connString);
@@ -495,7 +489,6 @@ namespace DataAccess
             OleDbCommand cmd = new OleDbCommand(argStoredProcedureName, conn);
             try
             {
-                OleDbCommand cmdSelect = new OleDbCommand(argStoredProcedureName, conn);
                 cmd.CommandType = CommandType.StoredProcedure;
 
                 if (argOleDbParameter == null) { }
@@ -507,10 +500,10 @@ namespace DataAccess
                     }
                 }
                 conn.Open();
-                string argReturn = cmd.ExecuteScalar().ToString();
+                string strReturn = cmd.ExecuteScalar().ToString();
                 cmd.Dispose();
 
-                return argReturn;
+                return strReturn;
             }
             catch (Exception ex)
             {
@@ -531,7 +524,6 @@ namespace DataAccess
             OleDbCommand cmd = new OleDbCommand(argStoredProcedureName, conn);
             try
             {
-                OleDbCommand cmdSelect = new OleDbCommand(argStoredProcedureName, conn);
                 cmd.CommandType = CommandType.StoredProcedure;
 
                 if (argOleDbParameter == null) { }
@@ -621,7 +613,7 @@ namespace DataAccess
             try
             {
                 OleDbDataAdapter myDataAdapter = new OleDbDataAdapter();
-                DataTable ds = new DataTable();
+                DataTable dt = new DataTable();
                 OleDbCommand cmdSelect = new OleDbCommand(argStoredProcedureName, conn);
                 cmdSelect.CommandType = CommandType.StoredProcedure;
 
@@ -637,11 +629,11 @@ namespace DataAccess
                 conn.Open();
 
                 myDataAdapter.SelectCommand = cmdSelect;
-                myDataAdapter.Fill(ds);
+                myDataAdapter.Fill(dt);
 
                 cmdSelect.Dispose();
 
-                return ds;
+                return dt;
             }
             catch (Exception ex)
             {
