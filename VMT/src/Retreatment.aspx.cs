@@ -263,9 +263,6 @@ namespace VMT
                 filter.Add("Year", ddlYear.SelectedItem.Text);
                 filter.Add("Event Code", ddlEventCode.SelectedItem.Text);
 
-                // Kept for the export call.
-                List<int> contractorNameIndex = new List<int>(new[] { 4 });
-
                 VDMUtil.ExportGridToExcel(gdvOpenRetreatment, "Open for Retreatment", "Open_for_Retreatment", filter, null);
             }
             catch

@@ -179,8 +179,6 @@ namespace VMT
                 filter.Add("Year", ddlYear.SelectedItem.Text);
                 filter.Add("Event Code", ddlEventCode.SelectedItem.Text);
 
-                List<int> contractorNameIndex = new List<int>(new[] { 4 });
-
                 VDMUtil.ExportGridToExcel(gdvOpenContretreat, "Open for Re-Treatment Contractor", "Open_for_Re-Treatment_Contractor", filter, null);
             }
             catch

@@ -11,7 +11,6 @@ using System.Data.OleDb;
 using OfficeOpenXml;
 using OfficeOpenXml.Drawing;
 using System.Drawing.Imaging;
-using DataAccess;
 
 namespace VMT
 {
@@ -92,12 +91,12 @@ namespace VMT
         {
             try
             {
-                int outageId = 0;
+                int businessUnitId = 0;
 
-                outageId = Convert.ToInt32(ddlBUnit.SelectedValue);
+                businessUnitId = Convert.ToInt32(ddlBUnit.SelectedValue);
 
                 List<OleDbParameter> paramList_com = new List<OleDbParameter>();
-                paramList_com.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", outageId));
+                paramList_com.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", businessUnitId));
                 DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SPRPI_VDM_SEL_YEAR_CC, paramList_com, ddlYear);
                
             }
@@ -112,14 +111,14 @@ namespace VMT
         {
             try
             {
-                int outageId = 0;
+                int businessUnitId = 0;
                 int year = 0;
 
-                outageId = Convert.ToInt32(ddlBUnit.SelectedValue);
+                businessUnitId = Convert.ToInt32(ddlBUnit.SelectedValue);
                 year = Convert.ToInt32(ddlYear.SelectedValue);
 
                 List<OleDbParameter> paramList_com = new List<OleDbParameter>();
-                paramList_com.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", outageId));
+                paramList_com.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", businessUnitId));
                 paramList_com.Add(new OleDbParameter("V_YEAR", year));
                 DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SPRPI_VDM_SEL_EC, paramList_com, ddlEventCode);
             }
@@ -277,7 +276,7 @@ namespace VMT
         {
             
                 string data = string.Empty;
-                int cnt = 0;
+                int result = 0;
                 int statusid = 7;
                 int eventCodeId;
                 string eventcode;
@@ -294,9 +293,9 @@ namespace VMT
                         paramList_com.Add(new OleDbParameter("V_EVENT_CODE_ID", eventCodeId));
                         paramList_com.Add(new OleDbParameter("V_WORK_STATUS_ID", statusid));
                         paramList_com.Add(new OleDbParameter("V_LAST_UPDATED_USER_ID", HttpContext.Current.User.Identity.Name.Replace("PRINORIX\\", "").ToUpper()));
-                    cnt = DataAccessUtility.InsertUpdateDeleteViaStoreProcedureParam(m_SP_SPRPI_UPD_STATUS_PJTCLOSE_S, paramList_com);
+                    result = DataAccessUtility.InsertUpdateDeleteViaStoreProcedureParam(m_SP_SPRPI_UPD_STATUS_PJTCLOSE_S, paramList_com);
 
-                        if (cnt == 2)
+                        if (result == 2)
                         {
                             data = data + "," + eventcode;
                         }
@@ -337,8 +336,6 @@ namespace VMT
                 gridHeader.Add("Year", ddlYear.SelectedItem.Text);
                 gridHeader.Add("Event Code", ddlEventCode.SelectedItem.Text);
 
-
-                List<int> NoFormatFields = new List<int>(new int[]{4});
 
                 VDMUtil.ExportGridToExcel(gdvCloseProject, "Close Project", "Close_Project",gridHeader,null);
 

@@ -11,7 +11,6 @@ using System.Data.OleDb;
 using OfficeOpenXml;
 using OfficeOpenXml.Drawing;
 using System.Drawing.Imaging;
-using DataAccess;
 
 namespace VMT
 {
@@ -287,7 +286,6 @@ namespace VMT
                 List<OleDbParameter> paramList_spr = new List<OleDbParameter>();
                 try
                 {
-                    int moveCycle = 0;
                     paramList_com.Add(new OleDbParameter("V_EVENTCODE", ddlEventCode.SelectedValue));
 
 

@@ -192,9 +192,6 @@ namespace VMT
                 System.Data.DataView dv = new System.Data.DataView();
                 dv.Table = dsSort.Tables[0];
                 dv.Sort = "inspection_due_date DESC";
-                string orderbyDate = "";
-                if (dsSort.Tables[0].Rows.Count > 0)
-                { orderbyDate = dv.Table.Rows[0]["inspection_due_date"].ToString(); }
 
                 gdvOpenContractor.SelectedIndex = -1;
                 if (gdvOpenContractor.Rows.Count > 0)
@@ -329,7 +326,7 @@ namespace VMT
             string strLegend = string.Empty;
             int BusinessUnitId = 0;
             int result = 0;
-            int iEventCodeId, iWorkStatus, iCompanionId;
+            int iEventCodeId, iWorkStatus, iCompanyId;
 
             string strDueDate = string.Empty;
 
@@ -364,7 +361,7 @@ namespace VMT
                     }
                 }
                 
-                iCompanionId = Convert.ToInt32(((Label)row.FindControl("lbl_COMPANY_ID")).Text);
+                iCompanyId = Convert.ToInt32(((Label)row.FindControl("lbl_COMPANY_ID")).Text);
 
                 try
                 {

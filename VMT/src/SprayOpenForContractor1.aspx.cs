@@ -219,7 +219,7 @@ namespace VMT
         {
             int result = 0;
             bool updateFailed = false;
-            int iEventCodeId, iWorkStatus, iCompanionId;
+            int iEventCodeId, iWorkStatus, iCompanyId;
             foreach (GridViewRow row in gdvOpenContractor.Rows)
             {
                 if(((CheckBox)row.FindControl("cbSelect")).Checked)
@@ -233,12 +233,12 @@ namespace VMT
                     iWorkStatus = 1;//if row is checked then 4 (open) else 1 (Close)
                 }
                 
-                iCompanionId = Convert.ToInt32(((Label)row.FindControl("lbl_COMPANY_ID")).Text);
+                iCompanyId = Convert.ToInt32(((Label)row.FindControl("lbl_COMPANY_ID")).Text);
                 
                 try
                 {
                     List<System.Data.OleDb.OleDbParameter> lstParam = new List<System.Data.OleDb.OleDbParameter>();
-                    lstParam.Add(new System.Data.OleDb.OleDbParameter("V_COMPANY_ID", iCompanionId));
+                    lstParam.Add(new System.Data.OleDb.OleDbParameter("V_COMPANY_ID", iCompanyId));
                     lstParam.Add(new System.Data.OleDb.OleDbParameter("V_EVENT_CODE_ID", iEventCodeId));
                     lstParam.Add(new System.Data.OleDb.OleDbParameter("V_WORK_STATUS_ID", iWorkStatus));
                     lstParam.Add(new System.Data.OleDb.OleDbParameter("V_LAST_UPDATED_USER_ID", HttpContext.Current.User.Identity.Name.Replace(@"PRINORIX\","").ToUpper()));

@@ -328,9 +328,9 @@ namespace VMT
         protected void cbSelectAll_CheckedChanged(object sender, EventArgs e)
         {
             CheckBox cball = (CheckBox)gdvOpenContractor.HeaderRow.FindControl("cbSelectAll");
-            foreach (GridViewRow row1 in gdvOpenContractor.Rows)
+            foreach (GridViewRow row in gdvOpenContractor.Rows)
             {
-                CheckBox cb = (CheckBox)row1.FindControl("cbSelect");
+                CheckBox cb = (CheckBox)row.FindControl("cbSelect");
                 if (cb.Enabled == true)
                 {
                     if (cball.Checked == true)
@@ -367,7 +367,7 @@ namespace VMT
             int v_WorkStatus = 0;
             int v_CompanyId = 0;
             bool v_Failed = false;
-            string v_EventCodeDesc = string.Empty;
+            string v_EventCodeText = string.Empty;
 
             v_BussinessUnit = Convert.ToInt32(ddlBUnit.SelectedValue);
 
@@ -376,7 +376,7 @@ namespace VMT
                 if (((CheckBox)gvr.FindControl("cbSelect")).Checked == true)
                 {
                     v_EventCode = Convert.ToInt32(((Label)gvr.FindControl("lbl_EVENT_CODE_ID")).Text);
-                    v_EventCodeDesc = ((Label)gvr.FindControl("lbl_EVENT_CODE")).Text;
+                    v_EventCodeText = ((Label)gvr.FindControl("lbl_EVENT_CODE")).Text;
                     if (m_InspectionStatus == 10)
                     {
                         v_WorkStatus = 11;
@@ -389,7 +389,7 @@ namespace VMT
                 else
                 {
                     v_EventCode = Convert.ToInt32(((Label)gvr.FindControl("lbl_EVENT_CODE_ID")).Text);
-                    v_EventCodeDesc = ((Label)gvr.FindControl("lbl_EVENT_CODE")).Text;
+                    v_EventCodeText = ((Label)gvr.FindControl("lbl_EVENT_CODE")).Text;
                     if (m_InspectionStatus == 10)
                     {
                         v_WorkStatus = 10;
@@ -414,7 +414,7 @@ namespace VMT
                     v_RetVal = DataAccessUtility.InsertUpdateDeleteViaStoreProcedureParam(m_SP_SPRRT_VDM_INP_UPD_STATUS, param);
                     if (v_RetVal == 2)
                     {
-                        strRetunForSelWA = strRetunForSelWA + "," + v_EventCodeDesc;
+                        strRetunForSelWA = strRetunForSelWA + "," + v_EventCodeText;
                     }
                 }
                 catch

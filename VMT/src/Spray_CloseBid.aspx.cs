@@ -47,8 +47,8 @@ namespace VMT
                 //Selecting the corresponding Bid Status 
                 if (this.ddlBidStatus.Items.Count > 0)
                 {
-                    ListItem s = this.ddlBidStatus.Items.FindByValue(m_SELECTED_BID_STATUS);
-                    if (s != null)
+                    ListItem bidStatusItem = this.ddlBidStatus.Items.FindByValue(m_SELECTED_BID_STATUS);
+                    if (bidStatusItem != null)
                     {
                         this.ddlBidStatus.SelectedValue = m_SELECTED_BID_STATUS;
                         this.BindBidDescription();
@@ -207,13 +207,6 @@ namespace VMT
  
 
             }
-
-            string pageName;
-
-            //Retriecing the Page name 
-            pageName = string.Empty;
-            if (ddlBidDesc.SelectedIndex >= 0)
-                pageName = ddlBidDesc.Items[ddlBidDesc.SelectedIndex].Text;
         }
 
         protected void gdvBidClose_RowDataBound(object sender, GridViewRowEventArgs e)
@@ -222,9 +215,9 @@ namespace VMT
             if (e.Row.RowType == DataControlRowType.DataRow)
             {
                 LinkButton lkbDelete = (LinkButton)e.Row.FindControl("lkBtnDelete");
-                HiddenField wrkAreaID = (HiddenField)e.Row.FindControl("hdn_WkStsID");
+                HiddenField wrkStatusID = (HiddenField)e.Row.FindControl("hdn_WkStsID");
 
-                if (Convert.ToInt32(wrkAreaID.Value) == 3 || userRole == "View")
+                if (Convert.ToInt32(wrkStatusID.Value) == 3 || userRole == "View")
                 {
                     if (this.gdvBidClose.Rows.Count == 0)
                         this.gdvBidClose.Columns[1].Visible = false;
@@ -315,7 +308,7 @@ namespace VMT
         {
 
             int idel = 0;
-            List<OleDbParameter> parDeleteExpTree = new List<OleDbParameter>();
+            List<OleDbParameter> parDeleteBid = new List<OleDbParameter>();
             try
             {
                 if (ddlBidDesc.SelectedValue == "")
@@ -324,10 +317,10 @@ namespace VMT
                 }
                 else
                 {
-                    parDeleteExpTree.Add(new OleDbParameter("V_EVENT_CODE_ID", int.Parse(ddlBidDesc.SelectedValue)));
+                    parDeleteBid.Add(new OleDbParameter("V_EVENT_CODE_ID", int.Parse(ddlBidDesc.SelectedValue)));
 
                     idel = DataAccessUtility.InsertUpdateDeleteViaStoreProcedureParam(this.m_SP_SPR_BID_HEADER_DEL_ALL_S,
-                        parDeleteExpTree);
+                        parDeleteBid);
 
                     if (idel == 1)
                     {

@@ -99,9 +99,9 @@ namespace VMT
         {
             try
             {
-                List<OleDbParameter> arrA = new List<OleDbParameter>();
-                arrA.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", ddl_Bunit.SelectedValue));
-                DataAccess.DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SPRWRA_YEAR, arrA, ddl_Year);
+                List<OleDbParameter> arrParam = new List<OleDbParameter>();
+                arrParam.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", ddl_Bunit.SelectedValue));
+                DataAccess.DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SPRWRA_YEAR, arrParam, ddl_Year);
                 // An empty list raises no DataBound, so the lists below and the grid follow here.
                 if (ddl_Year.Items.Count == 0) bindEventCode();
             }
@@ -112,12 +112,12 @@ namespace VMT
         {
             try
             {
-                List<OleDbParameter> arrA = new List<OleDbParameter>();
-                arrA.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", ddl_Bunit.SelectedValue));
-                arrA.Add(new OleDbParameter("V_YEAR_ID", ddl_Year.SelectedValue));
-                arrA.Add(new OleDbParameter("V_COMPANY_ID", ddl_Company.SelectedValue));
-                arrA.Add(new OleDbParameter("V_EVENT_CODE_ID", ddl_EventCode.SelectedValue));
-                DataAccess.DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SPRWRA_SEL_WORKAREA, arrA, ddl_WorkArea);
+                List<OleDbParameter> arrParam = new List<OleDbParameter>();
+                arrParam.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", ddl_Bunit.SelectedValue));
+                arrParam.Add(new OleDbParameter("V_YEAR_ID", ddl_Year.SelectedValue));
+                arrParam.Add(new OleDbParameter("V_COMPANY_ID", ddl_Company.SelectedValue));
+                arrParam.Add(new OleDbParameter("V_EVENT_CODE_ID", ddl_EventCode.SelectedValue));
+                DataAccess.DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SPRWRA_SEL_WORKAREA, arrParam, ddl_WorkArea);
             }
             catch { }
         }
@@ -126,13 +126,13 @@ namespace VMT
         {
             try
             {
-                List<OleDbParameter> arrA = new List<OleDbParameter>();
-                arrA.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", ddl_Bunit.SelectedValue));
-                arrA.Add(new OleDbParameter("V_YEAR_ID", ddl_Year.SelectedValue));
-                arrA.Add(new OleDbParameter("V_COMPANY_ID", ddl_Company.SelectedValue));
-                arrA.Add(new OleDbParameter("V_EVENT_CODE_ID", ddl_EventCode.SelectedValue));
-                arrA.Add(new OleDbParameter("V_WORK_AREA_ID", ddl_WorkArea.SelectedValue));
-                DataAccess.DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SPRWRA_SEL_WA_GRID, arrA, ddl_gridWorkArea);
+                List<OleDbParameter> arrParam = new List<OleDbParameter>();
+                arrParam.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", ddl_Bunit.SelectedValue));
+                arrParam.Add(new OleDbParameter("V_YEAR_ID", ddl_Year.SelectedValue));
+                arrParam.Add(new OleDbParameter("V_COMPANY_ID", ddl_Company.SelectedValue));
+                arrParam.Add(new OleDbParameter("V_EVENT_CODE_ID", ddl_EventCode.SelectedValue));
+                arrParam.Add(new OleDbParameter("V_WORK_AREA_ID", ddl_WorkArea.SelectedValue));
+                DataAccess.DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SPRWRA_SEL_WA_GRID, arrParam, ddl_gridWorkArea);
             }
             catch { }
         }
@@ -141,11 +141,11 @@ namespace VMT
         {
             try
             {
-                List<OleDbParameter> arrA = new List<OleDbParameter>();
-                arrA.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", ddl_Bunit.SelectedValue));
-                arrA.Add(new OleDbParameter("V_YEAR_ID", ddl_Year.SelectedValue));
-                arrA.Add(new OleDbParameter("V_EVENT_CODE_ID", ddl_EventCode.SelectedValue));
-                DataAccess.DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SPRWRA_SEL_COMPANY, arrA, ddl_Company);
+                List<OleDbParameter> arrParam = new List<OleDbParameter>();
+                arrParam.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", ddl_Bunit.SelectedValue));
+                arrParam.Add(new OleDbParameter("V_YEAR_ID", ddl_Year.SelectedValue));
+                arrParam.Add(new OleDbParameter("V_EVENT_CODE_ID", ddl_EventCode.SelectedValue));
+                DataAccess.DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SPRWRA_SEL_COMPANY, arrParam, ddl_Company);
                 // An empty list raises no DataBound, so the lists below and the grid follow here.
                 if (ddl_Company.Items.Count == 0) bindWorkAreas();
             }
@@ -156,10 +156,10 @@ namespace VMT
         {
             try
             {
-                List<OleDbParameter> arrA = new List<OleDbParameter>();
-                arrA.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", ddl_Bunit.SelectedValue));
-                arrA.Add(new OleDbParameter("V_YEAR_ID", ddl_Year.SelectedValue));
-                DataAccess.DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SPRWRA_SEL_EVENTCODE, arrA, ddl_EventCode);
+                List<OleDbParameter> arrParam = new List<OleDbParameter>();
+                arrParam.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", ddl_Bunit.SelectedValue));
+                arrParam.Add(new OleDbParameter("V_YEAR_ID", ddl_Year.SelectedValue));
+                DataAccess.DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SPRWRA_SEL_EVENTCODE, arrParam, ddl_EventCode);
                 // An empty list raises no DataBound, so the lists below and the grid follow here.
                 if (ddl_EventCode.Items.Count == 0) bindCompany();
             }
@@ -169,16 +169,16 @@ namespace VMT
 
         public int intnull( string inttext)
         {
-            int num = 0;
+            int result = 0;
             try
             {
-                num = System.Convert.ToInt32(inttext);
+                result = System.Convert.ToInt32(inttext);
             }
             catch (Exception)
             {
-                num = 0;
+                result = 0;
             }
-            return num;
+            return result;
         }
 
         private void bindrateType()
@@ -197,13 +197,13 @@ namespace VMT
                 Wa = intnull(ddl_gridWorkArea.SelectedValue);
                 evnt = intnull(ddl_EventCode.SelectedValue);
 
-                List<OleDbParameter> arrA = new List<OleDbParameter>();
-                arrA.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", BUnit));
-                arrA.Add(new OleDbParameter("V_YEAR", Year));
-                arrA.Add(new OleDbParameter("V_COMPANY_ID", Comp));
-                arrA.Add(new OleDbParameter("V_WORK_AREA_ID", Wa));
-                arrA.Add(new OleDbParameter("V_EVENT_CODE_ID", evnt));
-                DataAccess.DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SPRWRA_SEL_RATETYPE, arrA, ddl_RateTypes);
+                List<OleDbParameter> arrParam = new List<OleDbParameter>();
+                arrParam.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", BUnit));
+                arrParam.Add(new OleDbParameter("V_YEAR", Year));
+                arrParam.Add(new OleDbParameter("V_COMPANY_ID", Comp));
+                arrParam.Add(new OleDbParameter("V_WORK_AREA_ID", Wa));
+                arrParam.Add(new OleDbParameter("V_EVENT_CODE_ID", evnt));
+                DataAccess.DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SPRWRA_SEL_RATETYPE, arrParam, ddl_RateTypes);
             }
             catch { }
         }
@@ -221,12 +221,12 @@ namespace VMT
                 EventCode = System.Convert.ToInt32(ddl_EventCode.SelectedValue);
                 Company = System.Convert.ToInt32(ddl_Company.SelectedValue);
 
-                List<OleDbParameter> arrA = new List<OleDbParameter>();
-                arrA.Add(new OleDbParameter("V_YEAR", Year));
-                arrA.Add(new OleDbParameter("V_COMPANY_ID", Company));
-                arrA.Add(new OleDbParameter("V_EVENT_CODE_ID", EventCode));
-                arrA.Add(new OleDbParameter("V_WORK_AREA_ID", WorkArea));
-                DataAccess.DataAccessUtility.BindGridViewWithConditionViaProcedure(m_SP_SPRWRA_SEL_RATES_COMPANY_WA, arrA, gdv_Rate_Company);
+                List<OleDbParameter> arrParam = new List<OleDbParameter>();
+                arrParam.Add(new OleDbParameter("V_YEAR", Year));
+                arrParam.Add(new OleDbParameter("V_COMPANY_ID", Company));
+                arrParam.Add(new OleDbParameter("V_EVENT_CODE_ID", EventCode));
+                arrParam.Add(new OleDbParameter("V_WORK_AREA_ID", WorkArea));
+                DataAccess.DataAccessUtility.BindGridViewWithConditionViaProcedure(m_SP_SPRWRA_SEL_RATES_COMPANY_WA, arrParam, gdv_Rate_Company);
             }
             catch
             {
