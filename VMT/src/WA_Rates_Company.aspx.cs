@@ -162,9 +162,9 @@ namespace VMT
         {
             try
             {
-                List<OleDbParameter> strResult = new List<OleDbParameter>();
-                strResult.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", ddl_Bunit.SelectedValue));
-                DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SELECT_YEAR_FOR_RATE_ASSGN, strResult, ddl_Year);
+                List<OleDbParameter> listPara = new List<OleDbParameter>();
+                listPara.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", ddl_Bunit.SelectedValue));
+                DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SELECT_YEAR_FOR_RATE_ASSGN, listPara, ddl_Year);
                 // An empty list raises no DataBound, so the lists below and the grid follow here.
                 if (ddl_Year.Items.Count == 0)
                     bindEventCode();
@@ -181,12 +181,12 @@ namespace VMT
         {
             try
             {
-                List<OleDbParameter> strResult = new List<OleDbParameter>();
-                strResult.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", ddl_Bunit.SelectedValue));
-                strResult.Add(new OleDbParameter("V_YEAR_ID", ddl_Year.SelectedValue));
-                strResult.Add(new OleDbParameter("V_COMPANY_ID", ddl_Company.SelectedValue));
-                strResult.Add(new OleDbParameter("V_EVENT_CODE_ID", ddl_EventCode.SelectedValue));
-                DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SELECT_WA_FOR_RATE_ASSGN, strResult, ddl_WorkArea);
+                List<OleDbParameter> listPara = new List<OleDbParameter>();
+                listPara.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", ddl_Bunit.SelectedValue));
+                listPara.Add(new OleDbParameter("V_YEAR_ID", ddl_Year.SelectedValue));
+                listPara.Add(new OleDbParameter("V_COMPANY_ID", ddl_Company.SelectedValue));
+                listPara.Add(new OleDbParameter("V_EVENT_CODE_ID", ddl_EventCode.SelectedValue));
+                DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SELECT_WA_FOR_RATE_ASSGN, listPara, ddl_WorkArea);
             }
             catch
             {
@@ -200,13 +200,13 @@ namespace VMT
         {
             try
             {
-                List<OleDbParameter> strResult = new List<OleDbParameter>();
-                strResult.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", ddl_Bunit.SelectedValue));
-                strResult.Add(new OleDbParameter("V_YEAR_ID", ddl_Year.SelectedValue));
-                strResult.Add(new OleDbParameter("V_COMPANY_ID", ddl_Company.SelectedValue));
-                strResult.Add(new OleDbParameter("V_EVENT_CODE_ID", ddl_EventCode.SelectedValue));
-                strResult.Add(new OleDbParameter("V_WORK_AREA_ID", ddl_WorkArea.SelectedValue));
-                DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SELECT_WA_GRID_RATE_ASSGN, strResult, ddl_gridWorkArea);
+                List<OleDbParameter> listPara = new List<OleDbParameter>();
+                listPara.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", ddl_Bunit.SelectedValue));
+                listPara.Add(new OleDbParameter("V_YEAR_ID", ddl_Year.SelectedValue));
+                listPara.Add(new OleDbParameter("V_COMPANY_ID", ddl_Company.SelectedValue));
+                listPara.Add(new OleDbParameter("V_EVENT_CODE_ID", ddl_EventCode.SelectedValue));
+                listPara.Add(new OleDbParameter("V_WORK_AREA_ID", ddl_WorkArea.SelectedValue));
+                DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SELECT_WA_GRID_RATE_ASSGN, listPara, ddl_gridWorkArea);
             }
             catch
             {
@@ -220,11 +220,11 @@ namespace VMT
         {
             try
             {
-                List<OleDbParameter> strResult = new List<OleDbParameter>();
-                strResult.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", ddl_Bunit.SelectedValue));
-                strResult.Add(new OleDbParameter("V_YEAR_ID", ddl_Year.SelectedValue));
-                strResult.Add(new OleDbParameter("V_EVENT_CODE_ID", ddl_EventCode.SelectedValue));
-                DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SELECT_CMPNY_FOR_RATE_ASSGN, strResult, ddl_Company);
+                List<OleDbParameter> listPara = new List<OleDbParameter>();
+                listPara.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", ddl_Bunit.SelectedValue));
+                listPara.Add(new OleDbParameter("V_YEAR_ID", ddl_Year.SelectedValue));
+                listPara.Add(new OleDbParameter("V_EVENT_CODE_ID", ddl_EventCode.SelectedValue));
+                DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SELECT_CMPNY_FOR_RATE_ASSGN, listPara, ddl_Company);
                 // An empty list raises no DataBound, so the lists below and the grid follow here.
                 if (ddl_Company.Items.Count == 0)
                     bindWorkAreas();
@@ -241,10 +241,10 @@ namespace VMT
         {
             try
             {
-                List<OleDbParameter> strResult = new List<OleDbParameter>();
-                strResult.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", ddl_Bunit.SelectedValue));
-                strResult.Add(new OleDbParameter("V_YEAR_ID", ddl_Year.SelectedValue));
-                DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SELECT_EC_FOR_RATE_ASSGN, strResult, ddl_EventCode);
+                List<OleDbParameter> listPara = new List<OleDbParameter>();
+                listPara.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", ddl_Bunit.SelectedValue));
+                listPara.Add(new OleDbParameter("V_YEAR_ID", ddl_Year.SelectedValue));
+                DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SELECT_EC_FOR_RATE_ASSGN, listPara, ddl_EventCode);
                 // An empty list raises no DataBound, so the lists below and the grid follow here.
                 if (ddl_EventCode.Items.Count == 0)
                     bindCompany();
@@ -286,13 +286,13 @@ namespace VMT
                 C =Convert.ToInt32(ddl_Company.SelectedValue);
                 WA =intnull(ddl_gridWorkArea.SelectedValue);
                 EC =intnull(ddl_EventCode.SelectedValue);
-                List<OleDbParameter> strResult = new List<OleDbParameter>();
-                strResult.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", BU));
-                strResult.Add(new OleDbParameter("V_YEAR", Y));
-                strResult.Add(new OleDbParameter("V_COMPANY_ID", C));
-                strResult.Add(new OleDbParameter("V_WORK_AREA_ID", WA));
-                strResult.Add(new OleDbParameter("V_EVENT_CODE_ID", EC));
-                DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SELECT_RTYPE_FOR_RATE_ASSGN, strResult, ddl_RateTypes);
+                List<OleDbParameter> listPara = new List<OleDbParameter>();
+                listPara.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", BU));
+                listPara.Add(new OleDbParameter("V_YEAR", Y));
+                listPara.Add(new OleDbParameter("V_COMPANY_ID", C));
+                listPara.Add(new OleDbParameter("V_WORK_AREA_ID", WA));
+                listPara.Add(new OleDbParameter("V_EVENT_CODE_ID", EC));
+                DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_SELECT_RTYPE_FOR_RATE_ASSGN, listPara, ddl_RateTypes);
             }
             catch
             {
@@ -311,12 +311,12 @@ namespace VMT
                 Y = Convert.ToInt32(ddl_Year.SelectedValue);
                 EC = Convert.ToInt32(ddl_EventCode.SelectedValue);
                 C = Convert.ToInt32(ddl_Company.SelectedValue);
-                List<OleDbParameter> strResult = new List<OleDbParameter>();
-                strResult.Add(new OleDbParameter("V_YEAR",Y));
-                strResult.Add(new OleDbParameter("V_COMPANY_ID", C));
-                strResult.Add(new OleDbParameter("V_EVENT_CODE_ID", EC));
-                strResult.Add(new OleDbParameter("V_WORK_AREA_ID", WA));
-                DataAccessUtility.BindGridViewWithConditionViaProcedure(m_SP_VDM_SELECT_RATES_COMPANY_WA, strResult, gdv_Rate_Company);
+                List<OleDbParameter> listPara = new List<OleDbParameter>();
+                listPara.Add(new OleDbParameter("V_YEAR",Y));
+                listPara.Add(new OleDbParameter("V_COMPANY_ID", C));
+                listPara.Add(new OleDbParameter("V_EVENT_CODE_ID", EC));
+                listPara.Add(new OleDbParameter("V_WORK_AREA_ID", WA));
+                DataAccessUtility.BindGridViewWithConditionViaProcedure(m_SP_VDM_SELECT_RATES_COMPANY_WA, listPara, gdv_Rate_Company);
             }
             catch
             {
@@ -336,9 +336,9 @@ namespace VMT
                 if (ddl_RateTypes.SelectedIndex >= 0)
                 {
                     DataSet ds_GetUnitOfMeasure = new DataSet();
-                    List<OleDbParameter> strResult = new List<OleDbParameter>();
-                    strResult.Add(new OleDbParameter("V_RATE_TYPE_ID", ddl_RateTypes.SelectedValue));
-                    ds_GetUnitOfMeasure = DataAccessUtility.SelectDataSetViaStoreProcedureParam(m_SP_SELECT_RATE_TYPES_DETAIL, strResult);
+                    List<OleDbParameter> listPara = new List<OleDbParameter>();
+                    listPara.Add(new OleDbParameter("V_RATE_TYPE_ID", ddl_RateTypes.SelectedValue));
+                    ds_GetUnitOfMeasure = DataAccessUtility.SelectDataSetViaStoreProcedureParam(m_SP_SELECT_RATE_TYPES_DETAIL, listPara);
                     lbl_UOM.Text = ds_GetUnitOfMeasure.Tables[0].Rows[0]["UOM"].ToString();
                 }
                 else lbl_UOM.Text = "";
@@ -364,19 +364,19 @@ namespace VMT
             int iReturn = 0;
             try
             {
-                List<OleDbParameter> strResult = new List<OleDbParameter>();
+                List<OleDbParameter> listPara = new List<OleDbParameter>();
                 {
-                    strResult.Add(new OleDbParameter("V_OPERATION", strOperation));
-                    strResult.Add(new OleDbParameter("V_RATE_YEAR_ID", V_RATE_YEAR_ID));
-                    strResult.Add(new OleDbParameter("V_RATE_TYPE_ID", V_RATE_TYPE_ID));
-                    strResult.Add(new OleDbParameter("V_COMPANY_ID", V_COMPANY_ID));
-                    strResult.Add(new OleDbParameter("V_EVENT_CODE_ID", V_EVENT_CODE_ID));
-                    strResult.Add(new OleDbParameter("V_WORK_AREA_ID", V_WORK_AREA_ID));
-                    strResult.Add(new OleDbParameter("V_RATE_TYPE_AMOUNT", V_RATE_TYPE_AMOUNT));
+                    listPara.Add(new OleDbParameter("V_OPERATION", strOperation));
+                    listPara.Add(new OleDbParameter("V_RATE_YEAR_ID", V_RATE_YEAR_ID));
+                    listPara.Add(new OleDbParameter("V_RATE_TYPE_ID", V_RATE_TYPE_ID));
+                    listPara.Add(new OleDbParameter("V_COMPANY_ID", V_COMPANY_ID));
+                    listPara.Add(new OleDbParameter("V_EVENT_CODE_ID", V_EVENT_CODE_ID));
+                    listPara.Add(new OleDbParameter("V_WORK_AREA_ID", V_WORK_AREA_ID));
+                    listPara.Add(new OleDbParameter("V_RATE_TYPE_AMOUNT", V_RATE_TYPE_AMOUNT));
                     // The last-updated user is stored without the domain prefix and in uppercase.
                     // For example, "PRINORIX\\abc" becomes "ABC".
-                    strResult.Add(new OleDbParameter("V_LAST_UPDATED_USER_ID", HttpContext.Current.User.Identity.Name.Replace("PRINORIX\\", "").ToUpper()));
-                    iReturn = DataAccessUtility.InsertUpdateDeleteViaStoreProcedureParam(m_SP_VDM_RATES_WA_CMPNY_INS_DEL, strResult);
+                    listPara.Add(new OleDbParameter("V_LAST_UPDATED_USER_ID", HttpContext.Current.User.Identity.Name.Replace("PRINORIX\\", "").ToUpper()));
+                    iReturn = DataAccessUtility.InsertUpdateDeleteViaStoreProcedureParam(m_SP_VDM_RATES_WA_CMPNY_INS_DEL, listPara);
                 }
             }
             catch
@@ -441,7 +441,7 @@ namespace VMT
                 }
 
                 string strOperation = "";
-                int Y = 0, RT = 0, C = 0, A = 0, WA = 0;
+                int Y = 0, RT = 0, C = 0, EC = 0, WA = 0;
               try{
 
                   // All keys come from the current dropdown selections. The work area is taken
@@ -450,9 +450,9 @@ namespace VMT
                   Y = Convert.ToInt32(ddl_Year.SelectedValue);
                   RT = Convert.ToInt32(ddl_RateTypes.SelectedValue);
                   C = Convert.ToInt32(ddl_Company.SelectedValue);
-                  A = Convert.ToInt32(ddl_EventCode.SelectedValue);
+                  EC = Convert.ToInt32(ddl_EventCode.SelectedValue);
                   WA = Convert.ToInt32(ddl_gridWorkArea.SelectedValue);
-                  if (AddDelete(strOperation, Y, RT, C, A, WA, Rate) != 1)
+                  if (AddDelete(strOperation, Y, RT, C, EC, WA, Rate) != 1)
                       return;
                   // After an insert that succeeded, the grid, the grid work area list and the rate
                   // type list are rebound, because their procedures take the current assignment
@@ -620,12 +620,12 @@ namespace VMT
                 Int32 RY = Convert.ToInt32(((Label)row.FindControl("lbl_RATE_YEAR_ID")).Text);
                 Int32 RT = Convert.ToInt32(((Label)row.FindControl("lbl_RATE_TYPE_ID")).Text);
                 Int32 C = Convert.ToInt32(((Label)row.FindControl("lbl_COMPANY_ID")).Text);
-                Int32 A = Convert.ToInt32(((Label)row.FindControl("lbl_EVENT_CODE_ID")).Text);
+                Int32 EC = Convert.ToInt32(((Label)row.FindControl("lbl_EVENT_CODE_ID")).Text);
                 Int32 WA = Convert.ToInt32(((Label)row.FindControl("lbl_WORK_AREA_ID")).Text);
                 // A delete still passes an amount, because the insert/delete procedure takes the
                 // same parameter list for both operations.
                 Double RA = 0.0;
-                if (AddDelete("DELETE", RY,RT, C, A, WA, RA) != 1)
+                if (AddDelete("DELETE", RY,RT, C, EC, WA, RA) != 1)
                     return;
                 bindGrid();
                 bindrateType();
@@ -668,11 +668,11 @@ namespace VMT
             if (e.Row.RowType == DataControlRowType.DataRow)
             {
                 LinkButton linkbtn = (LinkButton)e.Row.FindControl("LinkButton1");
-                Label workArea = (Label)e.Row.FindControl("lbl_WS_ID");
-                Int32 workAreaId = Convert.ToInt32(workArea.Text.ToString());
+                Label workStatus = (Label)e.Row.FindControl("lbl_WS_ID");
+                Int32 workStatusId = Convert.ToInt32(workStatus.Text.ToString());
                 // Rows whose lbl_WS_ID is 3 or less never get a delete link, whatever the user's
                 // role.
-                if (workAreaId <= 3)
+                if (workStatusId <= 3)
                 {
                     linkbtn.Visible = false;
                 }
@@ -693,13 +693,13 @@ namespace VMT
                 C = intnull(ddl_Company.SelectedValue);
                 EC = intnull(ddl_EventCode.SelectedValue);
                 WA_ID = intnull(ddl_WorkArea.SelectedValue);
-                List<OleDbParameter> strResult = new List<OleDbParameter>();
-                strResult.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", BU));
-                strResult.Add(new OleDbParameter("V_YEAR_ID", Y));
-                strResult.Add(new OleDbParameter("V_EVENT_CODE_ID", EC));
-                strResult.Add(new OleDbParameter("V_COMPANY_ID", C));
-                strResult.Add(new OleDbParameter("V_WORK_AREA_ID", WA_ID));
-                result = DataAccessUtility.SelectSingleValueViaStoreProcedureParamWithOutPutParam(m_SP_SEL_WA_RATEASSIGNMENT_CHECK, strResult);
+                List<OleDbParameter> listPara = new List<OleDbParameter>();
+                listPara.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", BU));
+                listPara.Add(new OleDbParameter("V_YEAR_ID", Y));
+                listPara.Add(new OleDbParameter("V_EVENT_CODE_ID", EC));
+                listPara.Add(new OleDbParameter("V_COMPANY_ID", C));
+                listPara.Add(new OleDbParameter("V_WORK_AREA_ID", WA_ID));
+                result = DataAccessUtility.SelectSingleValueViaStoreProcedureParamWithOutPutParam(m_SP_SEL_WA_RATEASSIGNMENT_CHECK, listPara);
             }
             catch
             {
