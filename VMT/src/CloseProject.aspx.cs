@@ -206,7 +206,7 @@ namespace VMT
         protected void btnSubmit_Click(object sender, EventArgs e)
         {
             int result = 0;
-            int pId;
+            int workAreaId;
             int statusId = 7;
             int eventcodeId;
             bool failed = false;
@@ -222,12 +222,12 @@ namespace VMT
             {
                 if (((CheckBox)row.FindControl("cbSelect")).Checked)
                 {
-                    pId = Convert.ToInt32(((Label)row.FindControl("lbl_WORK_AREA_ID")).Text);
+                    workAreaId = Convert.ToInt32(((Label)row.FindControl("lbl_WORK_AREA_ID")).Text);
                     eventcodeId = Convert.ToInt32(((Label)row.FindControl("lbl_event_code_id")).Text);
 
                     List<OleDbParameter> cmdList = new List<OleDbParameter>();
                     cmdList.Add(new OleDbParameter("V_EVENT_CODE_ID", eventcodeId));
-                    cmdList.Add(new OleDbParameter("V_WORK_AREA_ID", pId));
+                    cmdList.Add(new OleDbParameter("V_WORK_AREA_ID", workAreaId));
                     cmdList.Add(new OleDbParameter("V_WORK_STATUS_ID", statusId));
                     cmdList.Add(new OleDbParameter("V_LAST_UPDATED_USER_ID", HttpContext.Current.User.Identity.Name.Replace("PRINORIX\\", "").ToUpper()));
                     result = DataAccessUtility.InsertUpdateDeleteViaStoreProcedureParam(m_SP_VDM_UPDATE_STATUS_PJTCLOSE, cmdList);

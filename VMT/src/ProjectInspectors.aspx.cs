@@ -330,11 +330,11 @@ namespace VMT
                 }
 
                 bool added = true;
-                foreach (ListItem item2 in lst_selEmployee.Items)
+                foreach (ListItem employeeItem in lst_selEmployee.Items)
                 {
-                    foreach (ListItem item1 in lst_selWorkArea.Items)
+                    foreach (ListItem eventItem in lst_selWorkArea.Items)
                     {
-                        if (AddDelete("INSERT", int.Parse(ddl_Bunit.SelectedValue), int.Parse(item1.Value), int.Parse(item2.Value)) != 1)
+                        if (AddDelete("INSERT", int.Parse(ddl_Bunit.SelectedValue), int.Parse(eventItem.Value), int.Parse(employeeItem.Value)) != 1)
                             added = false;
                     }
                 }
@@ -417,10 +417,10 @@ namespace VMT
             try
             {
                 //Get the selected index row.
-                GridViewRow ss = gdv_EC_CompEmp.Rows[e.RowIndex];
-                int BUnitID = Convert.ToInt32(((Label)ss.FindControl("lbl_BUSINESS_UNIT_ID")).Text);
-                int ECID = Convert.ToInt32(((Label)ss.FindControl("lbl_EVENT_CODE_ID")).Text);
-                int EMPID = Convert.ToInt32(((Label)ss.FindControl("lbl_EMPLOYEE_ID")).Text);
+                GridViewRow row = gdv_EC_CompEmp.Rows[e.RowIndex];
+                int BUnitID = Convert.ToInt32(((Label)row.FindControl("lbl_BUSINESS_UNIT_ID")).Text);
+                int ECID = Convert.ToInt32(((Label)row.FindControl("lbl_EVENT_CODE_ID")).Text);
+                int EMPID = Convert.ToInt32(((Label)row.FindControl("lbl_EMPLOYEE_ID")).Text);
 
                 AddDelete("DELETE", BUnitID, ECID, EMPID);
                 bindGrid();

@@ -144,16 +144,16 @@ namespace VMT
             // Event codes depend on both business unit and year; a non-numeric value in either
             // empties the list.
             int i_BUSINESS_UNIT_ID = 0;
-            int i_BID_YEAR = 0;
+            int i_YEAR = 0;
             try
             {
                 i_BUSINESS_UNIT_ID = Convert.ToInt32(ddlBUnit.SelectedValue);
-                i_BID_YEAR = Convert.ToInt32(ddlYear.SelectedValue);
+                i_YEAR = Convert.ToInt32(ddlYear.SelectedValue);
 
                 List<OleDbParameter> parameters1 = new List<OleDbParameter>();
                 {
                     parameters1.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", i_BUSINESS_UNIT_ID));
-                    parameters1.Add(new OleDbParameter("V_YEAR", i_BID_YEAR));
+                    parameters1.Add(new OleDbParameter("V_YEAR", i_YEAR));
                 }
                 DataAccess.DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_TR_SELECT_EVENTCODE, parameters1, ddlEventCode);
             }
@@ -199,18 +199,18 @@ namespace VMT
             // Work areas are filtered by business unit, year and event code together; the
             // parameters are added in that order, which OleDb uses for positional binding.
             int i_BUSINESS_UNIT_ID = 0;
-            int i_BID_YEAR = 0;
+            int i_YEAR = 0;
             int i_EVENT_CODE = 0;
             try
             {
                 i_BUSINESS_UNIT_ID = Convert.ToInt32(ddlBUnit.SelectedValue);
-                i_BID_YEAR = Convert.ToInt32(ddlYear.SelectedValue);
+                i_YEAR = Convert.ToInt32(ddlYear.SelectedValue);
                 i_EVENT_CODE = Convert.ToInt32(ddlEventCode.SelectedValue);
 
                 List<OleDbParameter> parameters1 = new List<OleDbParameter>();
                 {
                     parameters1.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", i_BUSINESS_UNIT_ID));
-                    parameters1.Add(new OleDbParameter("V_YEAR", i_BID_YEAR));
+                    parameters1.Add(new OleDbParameter("V_YEAR", i_YEAR));
                     parameters1.Add(new OleDbParameter("V_EVENT_CODE_ID", i_EVENT_CODE));
                 }
                 DataAccess.DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_TR_SELECT_WA, parameters1, ddlWorkArea);
@@ -229,21 +229,21 @@ namespace VMT
             // Companies are filtered by all four choices above them; any non-numeric selection
             // empties the list.
             int i_BUSINESS_UNIT_ID = 0;
-            int i_BID_YEAR = 0;
+            int i_YEAR = 0;
             int i_EVENT_CODE = 0;
             int i_WORK_AREA = 0;
 
             try
             {
                 i_BUSINESS_UNIT_ID = Convert.ToInt32(ddlBUnit.SelectedValue);
-                i_BID_YEAR = Convert.ToInt32(ddlYear.SelectedValue);
+                i_YEAR = Convert.ToInt32(ddlYear.SelectedValue);
                 i_EVENT_CODE = Convert.ToInt32(ddlEventCode.SelectedValue);
                 i_WORK_AREA = Convert.ToInt32(ddlWorkArea.SelectedValue);
 
                 List<OleDbParameter> parameters1 = new List<OleDbParameter>();
                 {
                     parameters1.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", i_BUSINESS_UNIT_ID));
-                    parameters1.Add(new OleDbParameter("V_YEAR", i_BID_YEAR));
+                    parameters1.Add(new OleDbParameter("V_YEAR", i_YEAR));
                     parameters1.Add(new OleDbParameter("V_EVENT_CODE_ID", i_EVENT_CODE));
                     parameters1.Add(new OleDbParameter("V_WORK_AREA_ID", i_WORK_AREA));
                 }

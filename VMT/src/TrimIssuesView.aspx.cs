@@ -199,7 +199,7 @@ namespace VMT
         /// <summary>
         /// Populates the gridview with details
         /// </summary>
-        private void BindBidGrid()
+        private void BindTrimIssuesGrid()
         {
             int V_BUSINESS_UNIT_ID = 0;
             int V_EVENT_CODE_ID = 0;
@@ -253,7 +253,7 @@ namespace VMT
         /// <param name="e"></param>
         protected void btnGo_Click(object sender, EventArgs e)
         {
-            BindBidGrid();
+            BindTrimIssuesGrid();
         }
         protected void gdvWorkArea_Sorting(object sender, GridViewSortEventArgs e)
         {

@@ -96,14 +96,14 @@ namespace VMT
         private void BindWorkAreaStatus()
         {
             // If either value does not parse or the query fails, the status list is emptied.
-            int BU = 0, Y = 0;
+            int businessUnitId = 0, year = 0;
             try
             {
-                BU = Convert.ToInt32(ddlBUnit.SelectedValue);
-                Y = Convert.ToInt32(ddlYear.SelectedValue);
+                businessUnitId = Convert.ToInt32(ddlBUnit.SelectedValue);
+                year = Convert.ToInt32(ddlYear.SelectedValue);
                 List<OleDbParameter> parList = new List<OleDbParameter>();
-                parList.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", BU));
-                parList.Add(new OleDbParameter("V_YEAR", Y));
+                parList.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", businessUnitId));
+                parList.Add(new OleDbParameter("V_YEAR", year));
                 DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_FLT_SELECT_WA_STATUS, parList, ddlBidStatus);
             }
             catch
@@ -126,16 +126,16 @@ namespace VMT
         /// </summary>
         private void BindEventCode()
         {
-            int BU1 = 0, Y1 = 0, S1 = 0;
+            int businessUnitId = 0, year = 0, statusId = 0;
             try
             {
-                BU1 = Convert.ToInt32(ddlBUnit.SelectedValue);
-                Y1 = Convert.ToInt32(ddlYear.SelectedValue);
-                S1 = Convert.ToInt32(ddlBidStatus.SelectedValue);
+                businessUnitId = Convert.ToInt32(ddlBUnit.SelectedValue);
+                year = Convert.ToInt32(ddlYear.SelectedValue);
+                statusId = Convert.ToInt32(ddlBidStatus.SelectedValue);
                 List<OleDbParameter> parList = new List<OleDbParameter>();
-                parList.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", BU1));
-                parList.Add(new OleDbParameter("V_YEAR", Y1));
-                parList.Add(new OleDbParameter("V_STATUS", S1));
+                parList.Add(new OleDbParameter("V_BUSINESS_UNIT_ID", businessUnitId));
+                parList.Add(new OleDbParameter("V_YEAR", year));
+                parList.Add(new OleDbParameter("V_STATUS", statusId));
                 DataAccessUtility.BindDropdownListWithConditionViaProcedure(m_SP_FLT_SELECT_EVENT_CODE, parList, ddlEventCode);
             }
             catch
