@@ -58,7 +58,7 @@ namespace VMT
             }
             catch
             {
-                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
             }
         }
         protected void btn_add0_Click(object sender, EventArgs e)
@@ -77,7 +77,7 @@ namespace VMT
         {
             if (txt_EmployeeName.Text.Length == 0)
             {
-                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('Employee name could not be blank!')", true);
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Employee name could not be blank!')", true);
                 txt_EmployeeName.Focus();
                 return;
             }
@@ -116,17 +116,17 @@ namespace VMT
             }
             catch
             {
-                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('" + strOperation + " failed')", true);
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('" + strOperation + " failed')", true);
             }
             if (check == 1)
             {
                 clearfields();
                 bindGrid();
-                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('" + strOperation + " successful')", true);
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('" + strOperation + " successful')", true);
             }
             else if (check == -1)
             {
-                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('Employee Network ID already exists')", true);
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Employee Network ID already exists')", true);
             }
         }
 
@@ -147,7 +147,7 @@ namespace VMT
             {
                 gdv_Company.DataSource = null;
                 gdv_Company.DataBind();
-                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
             }
         }
 
@@ -249,7 +249,7 @@ namespace VMT
             {
                 if (IsValidEmail(txt_txtempemailid.Text.Trim()) == false)
                 {
-                    ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('Not a Valid Email Address!')", true);
+                    ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Not a Valid Email Address!')", true);
                     txt_txtempemailid.Focus();
                 }
                 else

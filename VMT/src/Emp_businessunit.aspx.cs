@@ -50,7 +50,7 @@ namespace VMT
 
             if (ddl_BUnit.SelectedIndex == -1)
             {
-                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('Choose Business Unit!')", true);
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Choose Business Unit!')", true);
                 ddl_BUnit.Focus();
                 return;
             }
@@ -60,7 +60,7 @@ namespace VMT
             {
                 if (lst_BUnitEmp.SelectedIndex == -1)
                 {
-                    ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('Choose Employee to Add')", true);
+                    ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Choose Employee to Add')", true);
                     lst_BUnitEmp.Focus();
                     return;
                 }
@@ -71,7 +71,7 @@ namespace VMT
             {
                 if (ddl_emp.SelectedIndex == -1)
                 {
-                    ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('Choose Employee!')", true);
+                    ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Choose Employee!')", true);
                     ddl_emp.Focus();
                     return;
                 }
@@ -98,17 +98,17 @@ namespace VMT
             }
             catch
             {
-                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('" + strOperation + " failed')", true);
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('" + strOperation + " failed')", true);
             }
             if (check == 1)
             {
                 bindBusinessUnitNotEmp();
                 bindBusinessUnitExistingEmp();
-                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('" + strOperation + " successful')", true);
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('" + strOperation + " successful')", true);
             }
             else if (check == -1)
             {
-                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('Employee already exists')", true);
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Employee already exists')", true);
             }
         }
 
@@ -121,7 +121,7 @@ namespace VMT
             }
             catch
             {
-                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
             }
         }
 
@@ -141,7 +141,7 @@ namespace VMT
             catch
             {
                 ddl_emp.Items.Clear();
-                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
             }
         }
 
@@ -161,7 +161,7 @@ namespace VMT
             catch
             {
                 lst_BUnitEmp.Items.Clear();
-                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
             }
         }
 

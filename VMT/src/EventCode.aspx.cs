@@ -53,7 +53,7 @@ namespace VMT
             }
             catch
             {
-                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
             }
         }
 
@@ -66,7 +66,7 @@ namespace VMT
             }
             catch
             {
-                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
             }
         }
 
@@ -86,7 +86,7 @@ namespace VMT
         {
             if (txt_EventCode.Text.Length == 0)
             {
-                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('Event code could not be blank!')", true);
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Event code could not be blank!')", true);
                 txt_EventCode.Focus();
                 return;
             }
@@ -95,11 +95,11 @@ namespace VMT
             {
                 try
                 {
-                    DateTime txn_date = Convert.ToDateTime(txt_ProjectTrimDate.Text.ToString().Trim());
+                    DateTime projTrimDate = Convert.ToDateTime(txt_ProjectTrimDate.Text.ToString().Trim());
                 }
                 catch
                 {
-                    ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('Invalida date!')", true);
+                    ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Invalida date!')", true);
                     return;
                 }
             }
@@ -138,17 +138,17 @@ namespace VMT
             }
             catch
             {
-                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('" + strOperation + " failed')", true);
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('" + strOperation + " failed')", true);
             }
             if (check == 1)
             {
                 clearfields();				                
                 BindGrid();
-                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('" + strOperation + " successful')", true);
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('" + strOperation + " successful')", true);
             }
             else if (check == -1)
             {
-                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('Event code already exists')", true);
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Event code already exists')", true);
             }
         }
 
@@ -166,7 +166,7 @@ namespace VMT
             {
                 gdv_EventCode.DataSource = null;
                 gdv_EventCode.DataBind();
-                ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Data could not be loaded')", true);
             }
         }
 

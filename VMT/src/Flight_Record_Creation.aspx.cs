@@ -200,8 +200,8 @@ namespace VMT
 
         protected void gdv_list_RowDeleting(object sender, GridViewDeleteEventArgs e)
         {
-            int kid = Convert.ToInt32(gdv_list.DataKeys[e.RowIndex].Values["flight_record_id"].ToString());
-            AddUpdate("DELETE", kid);
+            int recordId = Convert.ToInt32(gdv_list.DataKeys[e.RowIndex].Values["flight_record_id"].ToString());
+            AddUpdate("DELETE", recordId);
         }
 
         protected void gdv_list_RowCancelingEdit(object sender, GridViewCancelEditEventArgs e)

@@ -104,14 +104,14 @@ namespace VMT
             }
             else
             {
-                Int32 resultId = 0;
+                Int32 flightTypeId = 0;
                 if (strOperation == "INSERT")
                 {
-                    resultId = 0;
+                    flightTypeId = 0;
                 }
                 else
                 {
-                    resultId = int.Parse(hdn_keyid.Value);
+                    flightTypeId = int.Parse(hdn_keyid.Value);
                 }
 
               
@@ -120,7 +120,7 @@ namespace VMT
                 {
                     List<OleDbParameter> oleDbParameters = new List<OleDbParameter>();
                     oleDbParameters.Add(new OleDbParameter("V_OPERATION", strOperation));
-                    oleDbParameters.Add(new OleDbParameter("V_FLIGHT_TYPE_ID", resultId));
+                    oleDbParameters.Add(new OleDbParameter("V_FLIGHT_TYPE_ID", flightTypeId));
                     oleDbParameters.Add(new OleDbParameter("V_FLIGHT_TYPE_DESC", txt_desc.Text.Trim()));
                     oleDbParameters.Add(new OleDbParameter("V_LAST_UPDATED_USER_ID", HttpContext.Current.User.Identity.Name.Replace("PRINORIX\\", "").ToUpper()));
                     result = DataAccess.DataAccessUtility.InsertUpdateDeleteViaStoreProcedureParam(m_SP_VDM_FLIGHT_TYPE_INS_UPD, oleDbParameters);

@@ -114,21 +114,21 @@ namespace VMT
             else
             {
 
-                Int32 iStatusCodeKey;
+                Int32 iIssueId;
                 if (strOperation == "INSERT")
                 {
-                    iStatusCodeKey = 0;
+                    iIssueId = 0;
                 }
                 else
                 {
-                    iStatusCodeKey = Int32.Parse(hdn_keyid.Value);
+                    iIssueId = Int32.Parse(hdn_keyid.Value);
                 }
                 Int32 RetValue = 0;
                 try
                 {
                     List<OleDbParameter> OleDbparam = new List<OleDbParameter>();                    
                     OleDbparam.Add(new OleDbParameter("V_OPERATION", strOperation));
-                    OleDbparam.Add(new OleDbParameter("V_IST_ISSUE_ID",iStatusCodeKey));
+                    OleDbparam.Add(new OleDbParameter("V_IST_ISSUE_ID",iIssueId));
                     OleDbparam.Add(new OleDbParameter("V_IST_ISSUE_TYPE", txtIssueType.Text.Trim()));
                     OleDbparam.Add(new OleDbParameter("V_IST_ISSUE_GROUP", ddlIssueGroup.SelectedValue));
                     OleDbparam.Add(new OleDbParameter("V_IST_ISSUE_SUBGROUP", ddlIssueSubGroup.SelectedValue));

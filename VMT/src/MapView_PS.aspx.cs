@@ -40,7 +40,7 @@ namespace VMT
         /// </summary>
         protected void Page_Load(object sender, EventArgs e)
         {
-            int lineId = 0;
+            int eventCodeId = 0;
             if (!this.Page.IsPostBack)
             {
 
@@ -64,8 +64,8 @@ namespace VMT
             }
             // Runs on every request, postbacks included, so the map centre always follows the
             // currently selected event code; an empty list makes this conversion throw.
-            lineId = Convert.ToInt32(ddl_EventCode.SelectedValue.ToString());
-            GetEventCodeDescLatlink(lineId);
+            eventCodeId = Convert.ToInt32(ddl_EventCode.SelectedValue.ToString());
+            GetEventCodeDescLatlink(eventCodeId);
         }
 
         #endregion
@@ -86,13 +86,13 @@ namespace VMT
         /// </summary>
         private void bindWorkarea()
         {
-            int _evenCode_id = 0;
+            int _eventCode_id = 0;
 
             try
             {
-                _evenCode_id = Convert.ToInt32(ddl_EventCode.SelectedValue);
+                _eventCode_id = Convert.ToInt32(ddl_EventCode.SelectedValue);
                 List<OleDbParameter> oParamsCol = new List<OleDbParameter>();
-                oParamsCol.Add(new OleDbParameter("V_EVENT_CODE_ID", _evenCode_id));
+                oParamsCol.Add(new OleDbParameter("V_EVENT_CODE_ID", _eventCode_id));
 
                 DataAccessUtility.BindDropdownListWithConditionViaProcedure(this.m_SP_VDM_SEL_MAP_WORKAREA, oParamsCol, ddl_WorkArea);
 

@@ -102,15 +102,15 @@ namespace VMT
 
         protected void ddlWorkArea_SelectedIndexChanged(object sender, EventArgs e)
         {
-            this.BindTreeRemoval();
+            this.BindWorkComments();
         }
 
         protected void ddlWorkArea_DataBound(object sender, EventArgs e)
         {
-            this.BindTreeRemoval();
+            this.BindWorkComments();
         }
 
-        private void BindTreeRemoval()
+        private void BindWorkComments()
         {
             try
             {
@@ -139,8 +139,8 @@ namespace VMT
                 headerList.Add("Business Unit", ddlBUnit.SelectedItem.Text);
                 headerList.Add("Event Code", ddlEventCode.SelectedItem.Text);
                 headerList.Add("Work Area", ddlWorkArea.SelectedItem.Text);
-                List<int> numbericFormatColoumnIndexList = new List<int> { 3 };
-                VDMUtil.ExportGridToExcel(this.gdvBidProcess, "Work Notes", "Work Notes", headerList, numbericFormatColoumnIndexList);
+                List<int> columnsToLeaveOut = new List<int> { 3 };
+                VDMUtil.ExportGridToExcel(this.gdvBidProcess, "Work Notes", "Work Notes", headerList, columnsToLeaveOut);
             }
             catch
             {
@@ -167,24 +167,24 @@ namespace VMT
         protected void gdvBidProcess_RowEditing(object sender, GridViewEditEventArgs e)
         {
             this.gdvBidProcess.EditIndex = e.NewEditIndex;
-            this.BindTreeRemoval();
+            this.BindWorkComments();
         }
 
         protected void gdvBidProcess_RowCancelingEdit(object sender, GridViewCancelEditEventArgs e)
         {
             this.gdvBidProcess.EditIndex = -1;
-            this.BindTreeRemoval();
+            this.BindWorkComments();
         }
 
         protected void gdvBidProcess_RowDeleting(object sender, GridViewDeleteEventArgs e)
         {
-            GridViewRow row = (GridViewRow)this.gdvBidProcess.Rows[e.RowIndex];
+            GridViewRow row = this.gdvBidProcess.Rows[e.RowIndex];
             try
             {
                 Int32 V_WORKCOMMENTS_ID = Convert.ToInt32(((Label)row.FindControl("lbl_WORKCOMMENT_ID")).Text);
 
                 this.EditDelete("DELETE", V_WORKCOMMENTS_ID, null);
-                this.BindTreeRemoval();
+                this.BindWorkComments();
             }
             catch (System.Exception)
             { 
@@ -193,21 +193,21 @@ namespace VMT
 
         protected void gdvBidProcess_RowUpdating(object sender, GridViewUpdateEventArgs e)
         {
-            GridViewRow row = (GridViewRow)this.gdvBidProcess.Rows[e.RowIndex];
+            GridViewRow row = this.gdvBidProcess.Rows[e.RowIndex];
             try
             {
                 Int32 V_WORKCOMMENTS_ID = Convert.ToInt32(((Label)row.FindControl("lbl_WORKCOMMENT_ID")).Text);
-                String V_COMMENT_TEXT = ((TextBox)(((System.Web.UI.WebControls.TextBox)(((DataControlFieldCell)(this.gdvBidProcess.Rows[e.RowIndex].Cells[4])).Controls[1])))).Text.ToString();
+                String V_COMMENT_TEXT = ((TextBox)(((DataControlFieldCell)(this.gdvBidProcess.Rows[e.RowIndex].Cells[4])).Controls[1])).Text.ToString();
 
                 if (V_COMMENT_TEXT.Trim() == "")
                 {
-                    ((TextBox)(((System.Web.UI.WebControls.TextBox)(((DataControlFieldCell)(this.gdvBidProcess.Rows[e.RowIndex].Cells[4])).Controls[1])))).Focus();
+                    ((TextBox)(((DataControlFieldCell)(this.gdvBidProcess.Rows[e.RowIndex].Cells[4])).Controls[1])).Focus();
                     return;
                 }
 
                 this.EditDelete("UPDATE", V_WORKCOMMENTS_ID, V_COMMENT_TEXT);
                 this.gdvBidProcess.EditIndex = -1;
-                this.BindTreeRemoval();
+                this.BindWorkComments();
             }
             catch (System.Exception)
             {

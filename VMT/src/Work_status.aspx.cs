@@ -126,8 +126,8 @@ namespace VMT
         }
         protected void gdv_list_SelectedIndexChanging(object sender, GridViewSelectEventArgs e)
         {
-            GridViewRow worwstatus = gdv_list.Rows[e.NewSelectedIndex];
-            hdn_keyid.Value = worwstatus.Cells[1].Text;
+            GridViewRow row = gdv_list.Rows[e.NewSelectedIndex];
+            hdn_keyid.Value = row.Cells[1].Text;
             btn_add.Text = "Update";
             btn_create.Visible = true;
             btn_delete.Visible = true;
