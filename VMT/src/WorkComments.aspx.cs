@@ -139,8 +139,8 @@ namespace VMT
                 headerList.Add("Business Unit", ddlBUnit.SelectedItem.Text);
                 headerList.Add("Event Code", ddlEventCode.SelectedItem.Text);
                 headerList.Add("Work Area", ddlWorkArea.SelectedItem.Text);
-                List<int> columnsToLeaveOut = new List<int> { 3 };
-                VDMUtil.ExportGridToExcel(this.gdvBidProcess, "Work Notes", "Work Notes", headerList, columnsToLeaveOut);
+                List<int> numbericFormatColoumnIndexList = new List<int> { 3 };
+                VDMUtil.ExportGridToExcel(this.gdvBidProcess, "Work Notes", "Work Notes", headerList, numbericFormatColoumnIndexList);
             }
             catch
             {
