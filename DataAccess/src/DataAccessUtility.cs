@@ -756,7 +756,6 @@ namespace DataAccess
             {
                 SqlCommand cmd = new SqlCommand(argStoredProcedureName, connection);
                 cmd.CommandType = CommandType.StoredProcedure;
-                cmd.CommandType = CommandType.StoredProcedure;
                 if (argParameters == null) { }
                 else
                 {

@@ -352,12 +352,11 @@ namespace VMT
                     else if (returnValue != "")
                     {
                         ScriptManager.RegisterStartupScript(this, this.GetType(), "alert", "alert('Spray Event code saved successfully.')", true);
-                        string returnSaveValue = returnValue;
                         this.rblEventCode.SelectedValue = "1";
                         this.ddlEventCode.Enabled = true;
                         //bind event code
                         this.BindEventCode();
-                        this.ddlEventCode.SelectedValue = returnSaveValue;
+                        this.ddlEventCode.SelectedValue = returnValue;
                     }
                     else
                     {
